@@ -1,8 +1,6 @@
 using System;
 using DMSoft.ObjectRepository.Interf;
-using DMSoft.ObjectRepository.Core;
 using ProjectBase.Utils;
-using PB=ProjectBase.Core;
 
 
 namespace DvrDesign.Core.Domain

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using mivatix.ActDoc.Core;
 using System.Drawing;
-using DvrDesign.Core.Common;
 using ProjectBase.Utils;
-using NorbeRel.ObjectRepository.Interf;
-using DvrDesign.Core.Exceptions;
+using DMSoft.ObjectRepository.Interf;
 
 namespace DvrDesign.Core.Domain
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using mivatix.ActDoc.Core;
 using System.Diagnostics;
-using NorbeRel.ObjectRepository.Interf;
+using DMSoft.ObjectRepository.Interf;
 using System.Runtime.Serialization;
 using DvrDesign.Core.Domain;
 using ProjectBase.Utils;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using mivatix.ActDoc.Core;
-using NorbeRel.ObjectRepository.Interf;
+using DMSoft.ObjectRepository.Interf;
 
 namespace DvrDesign.Core.Domain
 {

@@ -2,7 +2,6 @@ namespace DvrDesign.Core.Domain {
 	using System;
 
 	using ProjectBase.Data;
-	using ProjectBase.Utils.DoVaRisk;
 
 
 	/// <summary>

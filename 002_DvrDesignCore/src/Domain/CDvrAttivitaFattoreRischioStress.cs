@@ -4,7 +4,7 @@ using mivatix.ActDoc.Core;
 using DvrDesign.Core.DomainDB;
 using NHibernate.Mapping;
 using NHibernate.Cfg;
-using NorbeRel.ObjectRepository.Interf;
+using DMSoft.ObjectRepository.Interf;
 
 namespace DvrDesign.Core.Domain
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using mivatix.ActDoc.Core;
 using System.Windows.Forms;
-using NorbeRel.ObjectRepository.Interf;
+using DMSoft.ObjectRepository.Interf;
 using System.Runtime.Serialization;
 using DvrDesign.Core.DomainDB;
 using ProjectBase.Utils;

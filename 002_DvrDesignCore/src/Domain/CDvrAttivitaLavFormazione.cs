@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using mivatix.ActDoc.Core;
-using DvrDesign.Core.General;
 using DvrDesign.Core.DomainDB;
 using System.Drawing;
 

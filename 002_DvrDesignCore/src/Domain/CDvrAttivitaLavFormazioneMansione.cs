@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using ProjectBase.Data.DoVaRisk.Domain;
 using mivatix.ActDoc.Core;
-using DvrDesign.Core.Domain.Generic;
 
 namespace DvrDesign.Core.Domain 
 {

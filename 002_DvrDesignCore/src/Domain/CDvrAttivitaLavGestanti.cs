@@ -6,15 +6,12 @@ using System.Collections.Specialized;
 using System.Drawing;
 using System.IO;
 
-using PB=ProjectBase.Core;
 using mivatix.ActDoc.Core;
 using DvrDesign.Core.DomainDB;
 using ProjectBase;
 using DMSoft.ObjectRepository.Interf;
-using DMSoft.ObjectRepository.Core;
 using ProjectBase.Utils;
 using System.Runtime.Serialization;
-using mivatix.ActDoc.Inspect;
 
 
 namespace DvrDesign.Core.Domain

@@ -4,14 +4,12 @@ using System.Text;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using System.Collections.Generic;
-using NorbeRel.ObjectRepository.Interf;
+using DMSoft.ObjectRepository.Interf;
 
 using mivatix.ActDoc.Core;
 using System.Drawing;
-using DvrDesign.Core.DataBaseIO;
 using DvrDesign.Core.DomainDB;
 using NHibernate;
-using ProjectBase.Data.DoVaRisk;
 using ProjectBase.Utils;
 using System.Data.SqlClient;
 using System.Xml;

@@ -3,7 +3,7 @@ using mivatix.ActDoc.Core;
 using DvrDesign.Core.DomainDB;
 using NHibernate.Mapping;
 using NHibernate.Cfg;
-using NorbeRel.ObjectRepository.Interf;
+using DMSoft.ObjectRepository.Interf;
 using System.Runtime.Serialization;
 
 namespace DvrDesign.Core.Domain

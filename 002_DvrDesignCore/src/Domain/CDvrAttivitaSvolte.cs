@@ -6,7 +6,7 @@ using System.Runtime.Serialization;
 using ProjectBase.Utils;
 using mivatix.ActDoc.Core;
 using ProjectBase.Data;
-using NorbeRel.ObjectRepository.Interf;
+using DMSoft.ObjectRepository.Interf;
 
 namespace DvrDesign.Core.Domain
 {

@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 
 
-using NorbeRel.ObjectRepository.Interf;
-using NorbeRel.ObjectRepository;
+using DMSoft.ObjectRepository.Interf;
 
 using mivatix.ActDoc.Core;
 

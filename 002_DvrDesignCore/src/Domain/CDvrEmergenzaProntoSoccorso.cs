@@ -3,10 +3,9 @@ using System.Runtime.Serialization;
 using mivatix.ActDoc.Core;
 using NHibernate.Mapping;
 using NHibernate.Cfg;
-using NorbeRel.ObjectRepository.Interf;
+using DMSoft.ObjectRepository.Interf;
 using DvrDesign.Core.DomainDB;
 using System.Drawing;
-using ProjectBase.Data.Interf;
 
 namespace DvrDesign.Core.Domain
 {

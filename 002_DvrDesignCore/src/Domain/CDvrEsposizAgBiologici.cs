@@ -7,9 +7,7 @@ using mivatix.ActDoc.Core;
 using NHibernate.Dialect.Function;
 
 
-using DvrDesign.Core.Collections;
 using DvrDesign.Core.DomainDB;
-using DvrDesign.Core.Helper;
 
 namespace DvrDesign.Core.Domain
 {

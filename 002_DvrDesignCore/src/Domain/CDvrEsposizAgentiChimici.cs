@@ -4,7 +4,6 @@ using DvrDesign.Core.DomainDB;
 using ProjectBase.Utils;
 using mivatix.ActDoc.Core;
 using ProjectBase.Data;
-using ProjectBase.Data.DAO;
 using System.Windows.Forms;
 
 namespace DvrDesign.Core.Domain

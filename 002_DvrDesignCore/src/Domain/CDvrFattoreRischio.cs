@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.Serialization;
 using System.Diagnostics;
-using NorbeRel.ObjectRepository.Interf;
+using DMSoft.ObjectRepository.Interf;
 using DvrDesign.Core.DomainDB;
 using mivatix.ActDoc.Core;
 

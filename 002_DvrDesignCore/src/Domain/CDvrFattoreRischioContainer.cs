@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using ProjectBase.Data.DoVaRisk.Domain;
-using ProjectBase.Utils.DoVaRisk;
 using DvrDesign.Core.DomainDB;
 using mivatix.ActDoc.Core;
 using System.Runtime.Serialization;
-using ProjectBase.Data.DoVaRisk;
 using DMSoft.ObjectRepository.Interf;
 
 namespace DvrDesign.Core.Domain 

@@ -4,7 +4,6 @@ using System.Runtime.Serialization;
 using System.Drawing;
 using mivatix.ActDoc.Core;
 using DMSoft.ObjectRepository.Interf;
-using ProjectBase.Data.DoVaRisk;
 
 namespace DvrDesign.Core.Domain
 {

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using System.Runtime.Serialization;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
-using NorbeRel.ObjectRepository.Interf;
+using DMSoft.ObjectRepository.Interf;
 using mivatix.ActDoc.Core;
 
 namespace DvrDesign.Core.Domain

@@ -2,7 +2,7 @@ using System.Text;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Xml.Schema;
-using NorbeRel.ObjectRepository.Interf;
+using DMSoft.ObjectRepository.Interf;
 using ProjectBase.Utils;
 
 namespace DvrDesign.Core.Domain

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using NHibernate;
 using mivatix.ActDoc.Core;
-using ProjectBase.Model.DoVaRisk;
 using DMSoft.ObjectRepository.Interf;
 
 namespace DvrDesign.Core.Domain

@@ -2,11 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using mivatix.ActDoc.Core;
-using ProjectBase.Data.DoVaRisk;
 using System.Diagnostics;
 using DvrDesign.Core.DomainDB;
 using ProjectBase.Utils;
-using NorbeRel.ObjectRepository.Interf;
+using DMSoft.ObjectRepository.Interf;
 using System.Runtime.Serialization;
 
 namespace DvrDesign.Core.Domain

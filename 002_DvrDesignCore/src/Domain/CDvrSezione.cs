@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using mivatix.ActDoc.Core;
-using ProjectBase.Data.DoVaRisk.Domain;
 using DvrDesign.Core.Domain.VRI;
 using ProjectBase.Utils;
-using ProjectBase.Utils.DoVaRisk;
 
 namespace DvrDesign.Core.Domain 
 {

@@ -1,4 +1,3 @@
-using NHibernate.Expression;
 
 
 

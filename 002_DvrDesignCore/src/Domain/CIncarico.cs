@@ -3,7 +3,7 @@ namespace DvrDesign.Core.Domain
 	using System;
 	using System.Collections.Generic;
 
-	using NorbeRel.ObjectRepository.Interf;
+	using DMSoft.ObjectRepository.Interf;
 	using ProjectBase.Utils;
 
 

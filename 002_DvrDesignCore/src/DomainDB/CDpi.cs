@@ -1,13 +1,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using NorbeRel.ObjectRepository.Interf;
+using DMSoft.ObjectRepository.Interf;
 using ProjectBase.Utils;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Drawing;
 using System.Runtime.Serialization;
-using ProjectBase.Resources;
 using System.Resources;
 
 namespace DvrDesign.Core.DomainDB

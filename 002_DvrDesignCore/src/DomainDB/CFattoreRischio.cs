@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using mivatix.ActDoc.Core;
 using ProjectBase.Utils;
 using DMSoft.ObjectRepository.Interf;
-using ProjectBase.Data.DoVaRisk;
 using SerializationReader = DMSoft.ObjectRepository.Interf.SerializationReader;
 using SerializationWriter = DMSoft.ObjectRepository.Interf.SerializationWriter;
 

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using NorbeRel.ObjectRepository.Interf;
-using NorbeRel.ObjectRepository;
+using DMSoft.ObjectRepository.Interf;
 
 
 namespace DvrDesign.Core.DomainDB

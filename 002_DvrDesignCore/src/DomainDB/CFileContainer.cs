@@ -2,7 +2,6 @@ using System;
 //
 using mivatix.ActDoc.Core;
 using NHibernate;
-using NHibernate.Expression;
 using ProjectBase.Utils;
 
 namespace DvrDesign.Core.DomainDB

@@ -1,6 +1,6 @@
 namespace DvrDesign.Core.DomainDB
 {
-    using NorbeRel.ObjectRepository.Interf;
+    using DMSoft.ObjectRepository.Interf;
     using ProjectBase.Utils;
     using System;
     using System.Drawing;

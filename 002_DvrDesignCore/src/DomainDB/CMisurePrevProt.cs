@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using NHibernate;
-using NHibernate.Expression;
 using DMSoft.ObjectRepository.Interf;
-using ProjectBase.Data.DoVaRisk;
-using ProjectBase.Model.DoVaRisk;
 using ProjectBase.Utils;
 
 namespace DvrDesign.Core.DomainDB

@@ -1,6 +1,5 @@
 using ProjectBase.Utils;
 using ProjectBase.Data;
-using ProjectBase.Data.DoVaRisk;
 
 namespace DvrDesign.Core.DomainDB
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using DvrDesign.Core.Domain.ProgMisure;
-using NorbeRel.ObjectRepository.Interf;
+using DMSoft.ObjectRepository.Interf;
 using System.Diagnostics;
 using System.Runtime.Serialization;
 using System.Drawing;

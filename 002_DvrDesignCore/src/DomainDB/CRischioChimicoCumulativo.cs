@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 using NHibernate;
-using NHibernate.Expression;
 using DMSoft.ObjectRepository.Interf;
 using ProjectBase.Data;
-using ProjectBase.Data.DoVaRisk;
-using ProjectBase.Model;
-using ProjectBase.Model.DoVaRisk;
 
 namespace DvrDesign.Core.DomainDB
 {

@@ -4,9 +4,7 @@ namespace DvrDesign.Core.DomainDB
 {
     using System.Windows.Forms;
 
-    using NorbeRel.ObjectRepository.Interf;
-    using NorbeRel.ProjectBase.Utils.DoVaRisk;
-    using NorbeRel.ProjectBase.Data.DoVaRisk;
+    using DMSoft.ObjectRepository.Interf;
 
     [Serializable]
     public class CRischioChimicoCutaneo : CRischioChimico

@@ -4,12 +4,7 @@ using System.Runtime.Serialization;
 using System.Diagnostics;
 
 using DMSoft.ObjectRepository;
-using DMSoft.ObjectRepository.Attributes;
-using DMSoft.ObjectRepository.Data;
-using DMSoft.ObjectRepository.Query;
 using DMSoft.ObjectRepository.Interf;
-using ProjectBase.Data.DoVaRisk.Base;
-using ProjectBase.Utils.DoVaRisk;
 
 namespace DvrDesign.Core.DomainDB
 {    

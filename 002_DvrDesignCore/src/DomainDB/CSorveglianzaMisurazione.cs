@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using NorbeRel.ObjectRepository.Interf;
+using DMSoft.ObjectRepository.Interf;
 using System.Runtime.Serialization;
 using ProjectBase.Utils;
 

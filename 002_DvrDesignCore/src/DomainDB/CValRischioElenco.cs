@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.Serialization;
-using NorbeRel.ObjectRepository.Interf;
+using DMSoft.ObjectRepository.Interf;
 
 
 namespace DvrDesign.Core.DomainDB

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Runtime.Serialization;
-using NorbeRel.ObjectRepository.Interf;
+using DMSoft.ObjectRepository.Interf;
 
 
 namespace DvrDesign.Core.DomainDB

@@ -1,7 +1,5 @@
 using System.Drawing;
 using DvrDesign.Core.Domain;
-using ProjectBase.Data.DoVaRisk;
-using DvrDesign.Core.DataBaseIO;
 using System.Diagnostics;
 
 namespace DvrDesign.Core.DomainDB

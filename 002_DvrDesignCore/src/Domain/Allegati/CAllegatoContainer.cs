@@ -4,7 +4,6 @@ namespace DvrDesign.Core.Domain.Allegati
 	using System.IO;
 
 	using ProjectBase.Utils;
-	using ProjectBase.Data.Common;
 	using mivatix.ActDoc.Core;
 	
 

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Collections.Generic;
 
 using mivatix.ActDoc.Core;
-using NorbeRel.ObjectRepository.Interf;
+using DMSoft.ObjectRepository.Interf;
 
 namespace DvrDesign.Core.Domain.Allegati
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using ProjectBase.Utils;
-using ProjectBase.Data.NHibernate;
 
 using mivatix.ActDoc.Core;
 using DMSoft.ObjectRepository.Interf;

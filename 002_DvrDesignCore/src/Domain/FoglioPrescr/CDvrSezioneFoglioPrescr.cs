@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using mivatix.ActDoc.Core;
 using ProjectBase;
-using DvrDesign.Core.DomainDB.Disposizioni;
 
 namespace DvrDesign.Core.Domain.FoglioPrescr
 {

@@ -1,5 +1,3 @@
-using ProjectBase.Base.CoreDomain;
-using ProjectBase.Data.DoVaRisk;
 using mivatix.ActDoc.Core;
 namespace DvrDesign.Core.Domain.ProgMisure
 {

@@ -1,7 +1,7 @@
 using System.Data.SqlClient;
 
 using NLog;
-using NorbeRel.ObjectRepository.Interface;
+using DMSoft.ObjectRepository.Interf;
 
 
 namespace DvrDesign.Core.Domain.Stress

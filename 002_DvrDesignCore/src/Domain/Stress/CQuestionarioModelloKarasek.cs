@@ -1,12 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using ProjectBase.Core;
-using ProjectBase.Core.NHibernate;
-using ProjectBase.Core.DomainModel.LookupValue;
-using ProjectBase.Core.DomainModel;
-using ProjectBase.Core.DomainModel.Properties;
-using ProjectBase.Core.DomainModel.Attributes;
 using System.Diagnostics.CodeAnalysis;
 
 //effettua calcoli, riempimento per modello di valutazione stress

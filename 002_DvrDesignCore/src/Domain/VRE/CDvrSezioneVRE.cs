@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Text;
-using ProjectBase.Data.DoVaRisk.Domain;
 using DvrDesign.Core.DomainDB;
 using VRE = DvrDesign.Core.Domain.VRE;
 using mivatix.ActDoc.Core;
-using UT = ProjectBase.Utils.DoVaRisk;
 using DvrDesign.Core.Domain.VRI;
 
 

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 
-using PB=ProjectBase.Core;
-using DvrDesign.Core.Services;
 using DvrDesign.Core.Domain;
 
 

@@ -1,7 +1,6 @@
 using mivatix.ActDoc.Core;
 using ProjectBase.Utils;
-using DvrDesign.Core.Exceptions;
-using NorbeRel.ObjectRepository.Interf;
+using DMSoft.ObjectRepository.Interf;
 
 namespace DvrDesign.Core.Domain.VRE
 {

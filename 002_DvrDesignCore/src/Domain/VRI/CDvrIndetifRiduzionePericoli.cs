@@ -3,8 +3,6 @@ using System.Text;
 //
 using mivatix.ActDoc.Core;
 using ProjectBase.Data;
-using ProjectBase.Model.DoVaRisk;
-using ProjectBase.Model;
 //
 using DvrDesign.Core.DomainDB;
 using DMSoft.ObjectRepository.Interf;

@@ -7,11 +7,10 @@ namespace DvrDesign.Core.Domain.VRI
 	using System.Windows;
 	using System.Xml.Schema;
 	using ProjectBase.Data;
-	using ProjectBase.Data.Common;
 	using ProjectBase.Utils;
 
 	using mivatix.ActDoc.Core;
-	using NorbeRel.ObjectRepository.Interf;
+	using DMSoft.ObjectRepository.Interf;
 
 	using Domain;
 

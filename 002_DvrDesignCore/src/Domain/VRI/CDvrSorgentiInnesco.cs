@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using mivatix.ActDoc.Core;
-using MIVATIXTranslator;
 
 namespace DvrDesign.Core.Domain.VRI
 {

@@ -1,6 +1,5 @@
 using System.Drawing;
 using mivatix.ActDoc.Core;
-using MIVATIXTranslator;
 
 namespace DvrDesign.Core.Domain.VRI
 {

@@ -1,6 +1,5 @@
 using System;
 using mivatix.ActDoc.Core;
-using ProjectBase.Data.DoVaRisk;
 using DMSoft.ObjectRepository.Interf;
 using Utils = ProjectBase.Utils;
 

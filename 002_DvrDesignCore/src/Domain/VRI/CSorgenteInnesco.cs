@@ -1,9 +1,7 @@
 //
 using NHibernate;
-using NHibernate.Expression;
 using ProjectBase.Utils;
 using ProjectBase.Data;
-using ProjectBase.Model;
 
 namespace DvrDesign.Core.Domain.VRI
 {

@@ -5,9 +5,7 @@ using ProjectBase.Utils;
 
 using System.Diagnostics;
 using DvrDesign;
-using DvrDesign.Core.Data;
 using DvrDesign.Core.Domain.Stress;
-using ProjectBase.Utils.DoVaRisk;
 using System.Collections;
 
 namespace DvrDesign.Core.Domain.VRI

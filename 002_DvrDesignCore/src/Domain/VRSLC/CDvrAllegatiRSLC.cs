@@ -3,7 +3,6 @@ using System.Drawing;
 //
 using mivatix.ActDoc.Core;
 using NHibernate;
-using NHibernate.Expression;
 using DMSoft.ObjectRepository.Interf;
 using ProjectBase.Utils;
 //

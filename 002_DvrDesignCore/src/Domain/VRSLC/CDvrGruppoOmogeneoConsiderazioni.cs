@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using mivatix.ActDoc.Core;
-using MIVATIXTranslator;
 using System.Drawing;
 using DvrDesign.Core.Domain.Stress;
 

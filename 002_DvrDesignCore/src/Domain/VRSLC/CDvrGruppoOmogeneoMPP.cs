@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 using mivatix.ActDoc.Core;
 using System.Drawing;
-using StressProject.Domain;
 using DvrDesign.Core.Domain.Stress;
 
 namespace DvrDesign.Core.Domain.VRSLC

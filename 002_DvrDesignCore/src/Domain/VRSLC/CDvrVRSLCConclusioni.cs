@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using mivatix.ActDoc.Core;
 using System.Xml;
-using NorbeRel.ObjectRepository.Interf;
+using DMSoft.ObjectRepository.Interf;
 
 namespace DvrDesign.Core.Domain.VRSLC
 {

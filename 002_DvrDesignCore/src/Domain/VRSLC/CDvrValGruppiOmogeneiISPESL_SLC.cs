@@ -1,8 +1,6 @@
-using PB=ProjectBase.Core;
 using mivatix.ActDoc.Core;
 
 using DvrDesign.Core.DomainDB;
-using mivatix.ActDoc.Inspect;
 
 namespace DvrDesign.Core.Domain.VRSLC
 {

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 
-using PB=ProjectBase.Core;
 using mivatix.ActDoc.Core;
 
-using mivatix.ActDoc.Inspect;
 using DvrDesign.Core.DomainDB;
 
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using mivatix.ActDoc.Core;
-using StressProject.Domain;
 using DvrDesign.Core.Domain.Stress;
 
 namespace DvrDesign.Core.Domain.VRSLC
