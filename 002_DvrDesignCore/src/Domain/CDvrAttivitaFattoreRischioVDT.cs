@@ -164,8 +164,8 @@ namespace DvrDesign.Core.Domain
             get { return m_lavoratori; }
             set
             {
-                // Health surveillance on the first risk is set to specific if any worker is over
-                // 20 hours a week, and to normal otherwise. An empty list also gives normal.
+                // Health surveillance on the first risk is set to affermativo if any worker is over
+                // 20 hours a week, and to negativo otherwise. An empty list also gives negativo.
                 bool vdt = false;
                 foreach (LavoratoreVDT lav in value)
                 {
@@ -177,7 +177,7 @@ namespace DvrDesign.Core.Domain
 
                 // This reads Fattore, so Fattore must already be set before the list is assigned,
                 // including during deserialization.
-                Fattore.Rischi[0].SorveglianzaSanitaria = vdt ? ESorveglianzaSanitaria.SiSpecifico : ESorveglianzaSanitaria.SiNormale;
+                Fattore.Rischi[0].SorveglianzaSanitaria = vdt ? ESorveglianzaSanitaria.affermativo : ESorveglianzaSanitaria.negativo;
                 m_lavoratori = value;
             }
         }

@@ -199,7 +199,7 @@ namespace DvrDesign.Core.Domain
 				// Reparto factor containers skip the health-surveillance check.
 				if (!(this is CDvrRepartoFattoreRischio))
 					// validazione effettuata solo per sorg.di.rischio ...
-					if (rischio.SorveglianzaSanitaria == ESorveglianzaSanitaria.forse)
+					if (rischio.SorveglianzaSanitaria == ESorveglianzaSanitaria.incerto)
 					{
 						msg += "|Non è stata specificata l'opportunità o meno della sorveglianza sanitaria.";
 					}

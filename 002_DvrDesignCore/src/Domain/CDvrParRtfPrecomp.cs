@@ -36,7 +36,7 @@ namespace DvrDesign.Core.Domain
 		public CDvrParRtfPrecomp(string titolo, IBinManager binMan, ETestiPredefiniti testoDaCaricare, params CMenuTestoPredef[] listaTestiPredef)
 			: base (titolo, new StringBuilder("")) //in questo modo non carica il testo predef
 		{
-			if (binMan != null && testoDaCaricare != ETestiPredefiniti.NONE)
+			if (binMan != null && testoDaCaricare != ETestiPredefiniti._undef)
 				RtfData = GetTestoPredefinito(binMan, testoDaCaricare);
 			
 			// The list is rebuilt from the params array, so an empty call leaves an empty menu

@@ -64,7 +64,7 @@ namespace DvrDesign.Core.Domain
                     if (fd != comp.FasciaDurata)
                         throw new ApplicationException("Indice di Sollevamento Composto non valutabile perchè i compiti frammisti non presentano tutti la fascia di durata.");
                 }
-                if (fd == CValNiosh.EFasceDurata.Undefined)
+                if (fd == CValNiosh.EFasceDurata.undef)
                     throw new ApplicationException("Indice di Sollevamento Composto non valutabile perchè la fascia di durata risulta non specificata.");
                     
 

@@ -27,7 +27,7 @@ namespace DvrDesign.Core.DomainDB
         /// </summary>
         public override CValRischioBase GetValutazione()
         {
-            if (TipoValutazione == ETipoValutazioneRischio.undef)
+            if (TipoValutazione == ETipoValutazioneRischio._undef)
                 return null;
             if (TipoValutazione == ETipoValutazioneRischio.PxD)
                 return ValRischioPxD;

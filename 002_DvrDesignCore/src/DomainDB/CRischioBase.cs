@@ -50,8 +50,8 @@ namespace DvrDesign.Core.DomainDB
             set { m_primario = value; }
         }
 
-        private Domain.CFattoreRischio m_fattoreRischio;
-        public Domain.CFattoreRischio FattoreRischio
+        private CFattoreRischio m_fattoreRischio;
+        public CFattoreRischio FattoreRischio
         {
             get { return this.m_fattoreRischio; }
             set { this.m_fattoreRischio = value; }
@@ -108,8 +108,8 @@ namespace DvrDesign.Core.DomainDB
             }
         }
 
-        private Domain.ETipoValutazioneRischio m_tipoValutazione = Domain.ETipoValutazioneRischio.PxD;
-        public Domain.ETipoValutazioneRischio TipoValutazione
+        private ETipoValutazioneRischio m_tipoValutazione = ETipoValutazioneRischio.PxD;
+        public ETipoValutazioneRischio TipoValutazione
         {
             get { return m_tipoValutazione; }
             set { m_tipoValutazione = value; }

@@ -31,7 +31,7 @@ namespace DvrDesign.Core.Domain.ProgMisure
         /// Aggiunta del sottoalbero relativo al programma misure.
         /// </summary>
         /// <param name="binMan">Hibernate binary manager</param>
-        public override void CreateDefaultSubTree(CActiveDocNode parentNode, DMSoft.ObjectRepository.Interf.IBinManager binMan)
+        public override void CreateDefaultSubTree(CActiveDocNode parentNode, IBinManager binMan)
         {
             // Replaces any title passed to the constructor.
             Titolo = "Programmazione delle misure per garantire il miglioramento nel tempo dei livelli di sicurezza";

@@ -681,7 +681,7 @@ namespace DvrDesign.Core.Domain.VRE
             foreach (CSorgenteAccensioneVRE sorgente in GetSorgenti())
             {
                 // This counts by Punteggio, while ValoreK and ProdSi count by Valore > 0.
-                if (sorgente.Punteggio != EPunteggioSorgVRE.nessuno)
+                if (sorgente.Punteggio != ETipoPunteggioSorgenteVRE.indefinito)
                 {
                     nSorgenti++;
                 }

@@ -5,18 +5,6 @@ using System.Collections;
 
 namespace DvrDesign.Core.Domain.VRE
 {
-    public enum ETipoGruppoSorgente
-    {
-        indefinito,
-        riduzione,
-        prevenzione,
-        protezione,
-        e,
-        caratteristiche_proprioattrezzature,
-        caratteristiche_sostanze,
-        sostanze_incompatibli,
-        caratteristiche_ambiente_lavoro
-    }
     /// <summary>
     /// An ignition source with a score, a group and a position used for sorting.
     /// </summary>

@@ -80,7 +80,7 @@ namespace DvrDesign.Core.Domain.VRI
                 foreach (CAmbienteIncendio amb in Ambienti)
                 {
                     // True as soon as any single environment's index maps to the nn band.
-                    if (CAmbienteIncendio.FasciaRischio(amb.LivelloRischioIndice) == EValIncendio.nn)
+                    if (CAmbienteIncendio.FasciaRischio(amb.LivelloRischioIndice) == EValIncendio.undef)
                     {
                         return true;
                     }
@@ -215,7 +215,7 @@ namespace DvrDesign.Core.Domain.VRI
                 EValIncendio indice = CAmbienteIncendio.FasciaRischio(LivelloRischioTotaleIndice);
                 // In auto mode a write is kept only while the band is nn, the case where the
                 // default text is empty. Other writes are dropped.
-                if (!AutoCompilaInformazioneFormazione || indice == EValIncendio.nn)
+                if (!AutoCompilaInformazioneFormazione || indice == EValIncendio.undef)
                 {
 					             FormazioneInfoFormazImpl = value;
 				        }
@@ -241,7 +241,7 @@ namespace DvrDesign.Core.Domain.VRI
 				return new StringBuilder(EmbeddedTextData.VRI_InfoFormaz_RischioElevato_rtf);
 			}
 			
-			else if (fasciaRischio == EValIncendio.nn)
+			else if (fasciaRischio == EValIncendio.undef)
 			{
 				return new StringBuilder("");
 			}

@@ -101,7 +101,7 @@ namespace DvrDesign.Core.Domain.VRSLC
 				CRisultatoFinaleStressSpisal fascia = CQuestionarioModelloSpisal.CalcolaStressLavoroCorrelato(questionario, isFinoA10);
 				// A null result and the nondefinito band get the same treatment, as an incomplete
 				// evaluation.
-				if ((fascia == null) || (fascia.Fascia == CRisultatoIndicatoreSpisal.ETipoFasciaSpisal.nondefinito))
+				if ((fascia == null) || (fascia.Fascia == CRisultatoIndicatoreSpisal.ETipoFasciaSpisal.indefinito))
 				{
 					if (nonSonoPresentiCasiParticolari)
 					{
@@ -222,7 +222,7 @@ namespace DvrDesign.Core.Domain.VRSLC
             }
 
             CRisultatoFinaleStressSpisal fascia = CQuestionarioModelloSpisal.CalcolaStressLavoroCorrelato(questionario, isFinoA10);
-            if ((fascia == null) || (fascia.Fascia == CRisultatoIndicatoreSpisal.ETipoFasciaSpisal.nondefinito))
+            if ((fascia == null) || (fascia.Fascia == CRisultatoIndicatoreSpisal.ETipoFasciaSpisal.indefinito))
             {
                 // An undefined band without the flag returns here. With the flag it falls to the
                 // next block, which always returns, so fascia is never dereferenced while null
@@ -239,7 +239,7 @@ namespace DvrDesign.Core.Domain.VRSLC
             }
 
 
-            if ((fascia == null) || (fascia.Fascia == CRisultatoIndicatoreSpisal.ETipoFasciaSpisal.nondefinito))
+            if ((fascia == null) || (fascia.Fascia == CRisultatoIndicatoreSpisal.ETipoFasciaSpisal.indefinito))
             {
                 if (checkListNonCompleta)
                 {
