@@ -318,7 +318,7 @@ namespace DvrDesign.Core.Domain
         /// <summary>
         /// Looked up by this type, not the base, so each section shows its own icon.
         /// </summary>
-        public static Image SmallImage { get { return CActiveDocNode.GetImage(typeof(CDvrAttivitaFattoriDiffGenere), EImageFormat.Small); } }
+        public static Image SmallImage { get { return CActiveDocNode.GetImage(typeof(CDvrAttivitaFattoriDiffGenere), EImageFormat.img16); } }
 
         /// <summary>
         /// A risk belongs in this section exactly when its ConsideraPerDiffGenere flag is set; a
@@ -348,7 +348,7 @@ namespace DvrDesign.Core.Domain
         {
             return new CDvrAttivitaFattoriDiffEta(TITOLO);
         }
-        public static Image SmallImage { get { return CActiveDocNode.GetImage(typeof(CDvrAttivitaFattoriDiffEta), EImageFormat.Small); } }
+        public static Image SmallImage { get { return CActiveDocNode.GetImage(typeof(CDvrAttivitaFattoriDiffEta), EImageFormat.img16); } }
 
         /// <summary>
         /// A risk belongs here when its ConsideraPerDiffEta flag is set.
@@ -378,7 +378,7 @@ namespace DvrDesign.Core.Domain
         {
             return new CDvrAttivitaFattoriStranieri(TITOLO);
         }
-        public static Image SmallImage { get { return CActiveDocNode.GetImage(typeof(CDvrAttivitaFattoriStranieri), EImageFormat.Small); } }
+        public static Image SmallImage { get { return CActiveDocNode.GetImage(typeof(CDvrAttivitaFattoriStranieri), EImageFormat.img16); } }
 
         /// <summary>
         /// A risk belongs here when its ConsideraPerStranieri flag is set.

@@ -102,7 +102,7 @@ namespace DvrDesign.Core.Domain
 
         public static Image SmallImage
         {
-            get { return GetImage(typeof(CDvrAttivitaLavFormazione), EImageFormat.small); }
+            get { return GetImage(typeof(CDvrAttivitaLavFormazione), EImageFormat.img16); }
         }
 
         public static string ClassDescr

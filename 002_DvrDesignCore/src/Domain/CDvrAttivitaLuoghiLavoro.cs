@@ -73,7 +73,7 @@ namespace DvrDesign.Core.Domain {
 
         public static System.Drawing.Image SmallImage
         {
-            get { return CActiveDocNode.GetImage(typeof(CDvrAttivitaLuoghiLavoro), EImageFormat.size16x16); }
+            get { return CActiveDocNode.GetImage(typeof(CDvrAttivitaLuoghiLavoro), EImageFormat.img16); }
         }
         public static string ClassDescr
         {

@@ -36,7 +36,7 @@ namespace DvrDesign.Core.Domain
         //..........................................................................
         public static Image SmallImage
         {
-            get { return CActiveDocNode.GetImage(typeof(CDvrParRtf), EImageFormat.Small); }
+            get { return CActiveDocNode.GetImage(typeof(CDvrParRtf), EImageFormat.img16); }
         }
 
         //..........................................................................

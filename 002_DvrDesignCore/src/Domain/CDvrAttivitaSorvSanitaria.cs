@@ -73,7 +73,7 @@ namespace DvrDesign.Core.Domain
         {
             get
             {
-                return mivatix.ActDoc.Core.CActiveDocNode.GetImage(typeof(CDvrAttivitaSorvSanitaria), mivatix.ActDoc.Core.EImageFormat.treeNodeSmall);
+                return mivatix.ActDoc.Core.CActiveDocNode.GetImage(typeof(CDvrAttivitaSorvSanitaria), mivatix.ActDoc.Core.EImageFormat.img16);
             }
         }
 

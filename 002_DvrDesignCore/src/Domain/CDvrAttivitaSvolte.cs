@@ -88,7 +88,7 @@ namespace DvrDesign.Core.Domain
 
         public static System.Drawing.Image SmallImage
         {
-            get { return CActiveDocNode.GetImage(typeof(CDvrAttivitaSvolte), EImageFormat.Small); }
+            get { return CActiveDocNode.GetImage(typeof(CDvrAttivitaSvolte), EImageFormat.img16); }
         }
 
         public static string ClassDescr

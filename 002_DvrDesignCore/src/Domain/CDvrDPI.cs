@@ -107,7 +107,7 @@ namespace DvrDesign.Core.Domain
 
     #region Add-ins support
     public static new System.Drawing.Image SmallImage {
-      get { return CActiveDocNode.GetImage(typeof(CDvrDPI), EImageFormat.Small); }
+      get { return CActiveDocNode.GetImage(typeof(CDvrDPI), EImageFormat.img16); }
     }
     public static string ClassDescr {
       get { return TITOLO; }

@@ -174,7 +174,7 @@ namespace DvrDesign.Core.Domain
         {
             get
             {
-                return CActiveDocNode.GetImage(typeof(CDvrDescrStabilimento), EImageFormat.Small);
+                return CActiveDocNode.GetImage(typeof(CDvrDescrStabilimento), EImageFormat.img16);
             }
         }
 

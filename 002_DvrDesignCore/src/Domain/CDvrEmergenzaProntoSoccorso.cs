@@ -28,7 +28,7 @@ namespace DvrDesign.Core.Domain
 		/// </summary>
 		public static Image SmallImage
 		{
-			get { return GetImage(typeof(CDvrEmergenzaProntoSoccorso), EImageFormat.Small); }
+			get { return GetImage(typeof(CDvrEmergenzaProntoSoccorso), EImageFormat.img16); }
 		}
 
 		/// <summary>

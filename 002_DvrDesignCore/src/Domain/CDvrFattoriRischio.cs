@@ -200,7 +200,7 @@ namespace DvrDesign.Core.Domain
 
         public static System.Drawing.Image SmallImage
         {
-            get { return CActiveDocNode.GetImage(typeof(CDvrFattoriRischioSicurezza), EImageFormat.FolderSmall); }
+            get { return CActiveDocNode.GetImage(typeof(CDvrFattoriRischioSicurezza), EImageFormat.img16); }
         }
 
         public static string ClassDescr
@@ -265,7 +265,7 @@ namespace DvrDesign.Core.Domain
 
         public static System.Drawing.Image SmallImage
         {
-            get { return CActiveDocNode.GetImage(typeof(CDvrFattoriRischioSalute), EImageFormat.FolderSmall); }
+            get { return CActiveDocNode.GetImage(typeof(CDvrFattoriRischioSalute), EImageFormat.img16); }
         }
 
         public static string ClassDescr

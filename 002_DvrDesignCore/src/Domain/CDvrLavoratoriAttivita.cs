@@ -68,7 +68,7 @@ namespace DvrDesign.Core.Domain
             get
             {
                 return CActiveDocNode.GetImage(
-                        typeof(CDvrLavoratoriAttivita), EImageFormat.Small);
+                        typeof(CDvrLavoratoriAttivita), EImageFormat.img16);
             }
         }
 

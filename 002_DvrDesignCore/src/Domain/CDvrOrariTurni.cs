@@ -107,7 +107,7 @@ namespace DvrDesign.Core.Domain
 
         public static System.Drawing.Image SmallImage
         {
-            get { return CActiveDocNode.GetImage(typeof(CDvrOrariTurni), EImageFormat.FolderSmall); }
+            get { return CActiveDocNode.GetImage(typeof(CDvrOrariTurni), EImageFormat.img16); }
         }
 
         public static string ClassDescr

@@ -172,7 +172,7 @@ namespace DvrDesign.Core.Domain
 		public string SubAttivita { get; set; } // bindata
 		public int? IdDvrAttivita { get; set; } // bindata
 		
-		public static Image SmallImage { get { return CActiveDocNode.GetImage(typeof(CDvrParRtf), EImageFormat.smallImage); } }
+		public static Image SmallImage { get { return CActiveDocNode.GetImage(typeof(CDvrParRtf), EImageFormat.img16); } }
 		public static string ClassDescr { get { return "paragrafo"; } }
 
 		private bool m_nuovaPagina = false;

@@ -119,7 +119,7 @@ namespace DvrDesign.Core.Domain
 		#endregion
 
 		#region public definitions
-		public static Image SmallImage { get { return CActiveDocNode.GetImage(typeof(CDvrLocaliTecnologici), EImageFormat.smallImage); } }
+		public static Image SmallImage { get { return CActiveDocNode.GetImage(typeof(CDvrLocaliTecnologici), EImageFormat.img16); } }
 		public static string ClassDescr { get { return "locali tecnologici"; } }
 		#endregion
 	}
@@ -161,7 +161,7 @@ namespace DvrDesign.Core.Domain
 		#endregion
 
 		#region public definitions
-		public static Image SmallImage { get { return CActiveDocNode.GetImage(typeof(CDvrNodeImageList), EImageFormat.smallImage); } }
+		public static Image SmallImage { get { return CActiveDocNode.GetImage(typeof(CDvrNodeImageList), EImageFormat.img16); } }
 		public static string ClassDescr { get { return "immagini"; } }
 		#endregion
 	}

@@ -40,7 +40,7 @@ namespace DvrDesign.Core.Domain
 
         public static System.Drawing.Image SmallImage
         {
-            get { return CActiveDocNode.GetImage(typeof(CDvrRischioCaricoFisicoNIOSH), EImageFormat.Small); }
+            get { return CActiveDocNode.GetImage(typeof(CDvrRischioCaricoFisicoNIOSH), EImageFormat.img16); }
         }
 
         public CDvrRischioCaricoFisicoNIOSH(CFattoreRischioAttivita fattore)

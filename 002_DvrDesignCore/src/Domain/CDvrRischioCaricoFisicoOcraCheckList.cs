@@ -57,7 +57,7 @@ namespace DvrDesign.Core.Domain {
         /// Ritorna l'immagine in formato piccolo dell'oggetto
         /// </summary>
         public static Image SmallImage {
-            get { return GetImage(typeof(CDvrRischioCaricoFisicoOcraCheckList), EImageFormat.Small); }
+            get { return GetImage(typeof(CDvrRischioCaricoFisicoOcraCheckList), EImageFormat.img16); }
         }
 
         public CValOcraCheckList RischioMovimRipetitivo {

@@ -41,7 +41,7 @@ namespace DvrDesign.Core.Domain {
         /// Ritorna l'immagine in formato piccolo dell'oggetto
         /// </summary>
         public static Image SmallImage {
-            get { return GetImage(typeof(CDvrRischioCaricoFisicoSnookCiriello), EImageFormat.Small); }
+            get { return GetImage(typeof(CDvrRischioCaricoFisicoSnookCiriello), EImageFormat.img16); }
         }
 
         /// <summary>

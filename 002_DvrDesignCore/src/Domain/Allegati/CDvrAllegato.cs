@@ -131,7 +131,7 @@ namespace DvrDesign.Core.Domain.Allegati
 		{
 			get 
             {
-                return GetImage(typeof(CDvrAllegato), EImageFormat.Small);
+                return GetImage(typeof(CDvrAllegato), EImageFormat.img16);
             }
 		}
 

@@ -37,7 +37,7 @@ namespace DvrDesign.Core.Domain.FoglioPrescr
 
         public static System.Drawing.Image SmallImage
         {
-            get { return CActiveDocNode.GetImage(typeof(CDvrPrescrizioniRilevate), EImageFormat.FolderSmall); }
+            get { return CActiveDocNode.GetImage(typeof(CDvrPrescrizioniRilevate), EImageFormat.img16); }
         }
 
         public static string ClassDescr

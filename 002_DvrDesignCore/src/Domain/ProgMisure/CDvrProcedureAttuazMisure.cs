@@ -39,7 +39,7 @@ namespace DvrDesign.Core.Domain.ProgMisure
 
     public static Image SmallImage
     {
-      get { return CActiveDocNode.GetImage(typeof(CDvrProcedureAttuazMisure), EImageFormat.Small); }
+      get { return CActiveDocNode.GetImage(typeof(CDvrProcedureAttuazMisure), EImageFormat.img16); }
     }
 
     public static string ClassDescr

@@ -44,7 +44,7 @@ namespace DvrDesign.Core.Domain.ProgMisure
 		//..........................................................................
 		public static Image SmallImage
 		{
-			get{return CActiveDocNode.GetImage(typeof(CDvrProgrammaMisure),EImageFormat.Small);}
+			get{return CActiveDocNode.GetImage(typeof(CDvrProgrammaMisure),EImageFormat.img16);}
 		}
 		//..........................................................................
 		public static String ClassDescr

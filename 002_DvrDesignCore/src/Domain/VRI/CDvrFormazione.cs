@@ -8,7 +8,7 @@ namespace DvrDesign.Core.Domain.VRI {
 		/// The small icon comes from CDvrAttivitaLavFormazione, not from this class, so both show
 		/// the same image.
 		/// </summary>
-		public static System.Drawing.Image SmallImage { get { return GetImage(typeof(CDvrAttivitaLavFormazione), EImageFormat.Small); } }
+		public static System.Drawing.Image SmallImage { get { return GetImage(typeof(CDvrAttivitaLavFormazione), EImageFormat.img16); } }
 		public static string ClassDescr { get { return "Informazione, formazione, esercitazione"; } }
 	}
 }

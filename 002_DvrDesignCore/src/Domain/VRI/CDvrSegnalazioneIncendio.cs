@@ -22,7 +22,7 @@ namespace DvrDesign.Core.Domain.VRI
         {
             get
             {
-                return CActiveDocNode.GetImage(typeof(CDvrSegnalazioneIncendio), EImageFormat.Small);
+                return CActiveDocNode.GetImage(typeof(CDvrSegnalazioneIncendio), EImageFormat.img16);
             }
         }
 

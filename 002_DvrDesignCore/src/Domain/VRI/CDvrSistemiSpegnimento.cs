@@ -24,7 +24,7 @@ namespace DvrDesign.Core.Domain.VRI
         /// </summary>
         public new static Image SmallImage
         {
-            get { return CActiveDocNode.GetImage(typeof(CDvrSistemiSpegnimento), EImageFormat.SmallImage); }
+            get { return CActiveDocNode.GetImage(typeof(CDvrSistemiSpegnimento), EImageFormat.img16); }
         }
 
         public new static string ClassDescr

@@ -23,7 +23,7 @@ namespace DvrDesign.Core.Domain.VRI
         /// </summary>
         new public static Image SmallImage
         {
-            get { return CActiveDocNode.GetImage(typeof(CDvrParRtf), EImageFormat.eifImageSmall); }
+            get { return CActiveDocNode.GetImage(typeof(CDvrParRtf), EImageFormat.img16); }
         }
 
         new public static string ClassDescr

@@ -16,7 +16,7 @@ namespace DvrDesign.Core.Domain.VRI
         {
             get
             {
-                return CActiveDocNode.GetImage(typeof(CDvrUsciteEmergenza), EImageFormat.size16x16);
+                return CActiveDocNode.GetImage(typeof(CDvrUsciteEmergenza), EImageFormat.img16);
             }
         }
         public static string ClassDescr

@@ -39,7 +39,7 @@ namespace DvrDesign.Core.Domain.VRSLC
 		{
 			get
 			{
-				return CActiveDocNode.GetImage(typeof(CDvrAllegatiRSLC), EImageFormat.smallImage);
+				return CActiveDocNode.GetImage(typeof(CDvrAllegatiRSLC), EImageFormat.img16);
 			} // get
 		} // SmallImage
 		//

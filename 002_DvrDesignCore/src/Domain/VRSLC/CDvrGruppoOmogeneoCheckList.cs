@@ -42,7 +42,7 @@ namespace DvrDesign.Core.Domain.VRSLC
     public static Image SmallImage
     {
       get { return CActiveDocNode.GetImage(typeof(CDvrGruppoOmogeneoCheckList), 
-                                          EImageFormat.smallImage); }
+                                          EImageFormat.img16); }
     }
 
     public IList<CQuestionarioSpisal> Questionari

@@ -52,7 +52,7 @@ namespace DvrDesign.Core.Domain.VRSLC
 		/// </summary>
 		new public static Image SmallImage
 		{
-			get { return CActiveDocNode.GetImage(typeof(CDvrParRtf), EImageFormat.eifImageSmall); }
+			get { return CActiveDocNode.GetImage(typeof(CDvrParRtf), EImageFormat.img16); }
 		}
 
 		/// <summary>

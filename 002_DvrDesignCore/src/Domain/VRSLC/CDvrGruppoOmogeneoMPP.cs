@@ -21,7 +21,7 @@ namespace DvrDesign.Core.Domain.VRSLC
         #region Static
         public static System.Drawing.Image SmallImage
         {
-            get { return GetImage(typeof(CDvrGruppoOmogeneoMPP), EImageFormat.Png16x16); }
+            get { return GetImage(typeof(CDvrGruppoOmogeneoMPP), EImageFormat.img16); }
         }
 
         #endregion

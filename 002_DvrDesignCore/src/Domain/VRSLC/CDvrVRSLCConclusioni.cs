@@ -33,7 +33,7 @@ namespace DvrDesign.Core.Domain.VRSLC
         {
             get
             {
-                return CActiveDocNode.GetImage(typeof(CDvrParRtf), EImageFormat.size16x16);
+                return CActiveDocNode.GetImage(typeof(CDvrParRtf), EImageFormat.img16);
             }
         }
         public static string ClassDescr

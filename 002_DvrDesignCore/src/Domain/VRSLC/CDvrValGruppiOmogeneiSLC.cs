@@ -63,7 +63,7 @@ namespace DvrDesign.Core.Domain.VRSLC
         {
             get
             {
-                return GetImage(typeof(CDvrValGruppiOmogeneiSLC), EImageFormat.Normal);
+                return GetImage(typeof(CDvrValGruppiOmogeneiSLC), EImageFormat.img16);
             }
         }
 

@@ -30,7 +30,7 @@ namespace DvrDesign.Core.Domain.VRSLC
 
         public static System.Drawing.Image SmallImage
         {
-            get { return GetImage(typeof(CDvrValGruppoOmogeneoSLC), EImageFormat.Png16x16); }
+            get { return GetImage(typeof(CDvrValGruppoOmogeneoSLC), EImageFormat.img16); }
         }
 
         #endregion
