@@ -1,0 +1,6 @@
+using ProjectBase.Data;
+using DvrDesign.Core.DomainDB;
+
+namespace DvrDesign.Core.DataInterfaces {
+     public interface ICChiaveRicercaDao : IDao<CChiaveRicerca, int> { }
+}
