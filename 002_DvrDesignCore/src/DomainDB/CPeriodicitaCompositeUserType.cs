@@ -2,6 +2,8 @@ namespace DvrDesign.Core.DomainDB
 {
     using System;
     using System.Data;
+    using System.Data.Common;
+    using NHibernate.Engine;
 
     /// <summary>
     /// CPeriodicitaCompositeUserType.
@@ -51,13 +53,14 @@ namespace DvrDesign.Core.DomainDB
         /// </summary>
         /// <param name="rs">rs.</param>
         /// <param name="names">Names.</param>
+        /// <param name="session">Session.</param>
         /// <param name="owner">Owner.</param>
         /// <returns>New.</returns>
-        public object NullSafeGet(IDataReader rs, string[] names, object owner)
+        public object NullSafeGet(DbDataReader rs, string[] names, ISessionImplementor session, object owner)
         {
             // Only the first column (the unit) is checked for DB null. A row with a unit and a
             // null number still reaches Convert.ToInt32 below.
-            if (rs.IsDBNull(rs.GetOrdinal(names[0])) || Convert.ToString(rs.GetOrdinal(names[0])) == string.Empty)
+            if (rs.IsDBNull(rs.GetOrdinal(names[0])) || Convert.ToString(rs[names[0]]) == string.Empty)
             {
                 return null;
             }
@@ -76,14 +79,15 @@ namespace DvrDesign.Core.DomainDB
         /// <param name="cmd">Comando.</param>
         /// <param name="value">Valore.</param>
         /// <param name="index">Indice.</param>
-        public void NullSafeSet(IDbCommand cmd, object value, int index)
+        /// <param name="session">Sessione.</param>
+        public void NullSafeSet(DbCommand cmd, object value, int index, ISessionImplementor session)
         {
             // Both parameters are always written, so the two columns stay in step. A null period
-            // stores null in both.
+            // stores DBNull in both.
             if (value == null)
             {
-                ((IDataParameter)cmd.Parameters[index]).Value = null;
-                ((IDataParameter)cmd.Parameters[index + 1]).Value = null;
+                ((IDataParameter)cmd.Parameters[index]).Value = DBNull.Value;
+                ((IDataParameter)cmd.Parameters[index + 1]).Value = DBNull.Value;
             }
             else
             {
