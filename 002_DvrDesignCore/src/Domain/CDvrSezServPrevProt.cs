@@ -67,7 +67,7 @@ namespace DvrDesign.Core.Domain
         {
             get 
             {
-                return CSerializer.Serialize(m_incaricati, typeof(CIncarico));
+                return CSerializer.Serialize(m_incaricati, new Type[] { typeof(CIncarico) });
             }
             set 
             {

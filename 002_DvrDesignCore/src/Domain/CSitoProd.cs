@@ -76,7 +76,7 @@ namespace DvrDesign.Core.Domain
         {
             // The adapter wraps Reparti without copying, so sorting it reorders Reparti itself and
             // RemoveAt below works on the same indices.
-            ArrayList lista = ArrayList.Adapter(Reparti);
+            ArrayList lista = ArrayList.Adapter((IList)Reparti);
             lista.Sort();
 
             CReparto prec = null;
