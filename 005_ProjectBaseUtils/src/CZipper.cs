@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using ICSharpCode.SharpZipLib.Zip;
 
 namespace ProjectBase.Utils
@@ -100,8 +101,9 @@ namespace ProjectBase.Utils
         {
             FastZip fastZip = new FastZip();
             // The archive is built from the source file's folder, with recursion off so that
-            // subfolders are not scanned, and with the file name passed as the file filter.
-            fastZip.CreateZip(zipFullFileName, Path.GetDirectoryName(srcFileName), false, Path.GetFileName(srcFileName));
+            // subfolders are not scanned. FastZip matches the filter as a regex against each full
+            // path, so the source's full path is escaped and anchored (';' splits filters unless escaped).
+            fastZip.CreateZip(zipFullFileName, Path.GetDirectoryName(srcFileName), false, "^" + Regex.Escape(Path.GetFullPath(srcFileName)).Replace(";", "\\;") + "$");
         }
 
         public void ZipFile(string fullFileName, out byte[] data)
@@ -259,8 +261,9 @@ namespace ProjectBase.Utils
             // replaced.
             FastZip.Overwrite over = overwriteAlways ? FastZip.Overwrite.Always : FastZip.Overwrite.Never;
             FastZip fastZip = new FastZip();
-            // The null arguments pass no confirm callback and no file or directory filter.
-            fastZip.ExtractZip(zipFileName, targetDirectory, over, null, null, null);
+            // The null arguments pass no confirm callback and no file or directory filter; file
+            // dates are restored as FastZip's RestoreDateTimeOnExtract says (off by default).
+            fastZip.ExtractZip(zipFileName, targetDirectory, over, null, null, null, fastZip.RestoreDateTimeOnExtract);
         }
 
         public void UnzipToFile(byte[] data, string fullFileName)
