@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using mivatix.ActDoc.Core;
-using DvrDesign.Core.General;
 using DvrDesign.Core.DomainDB;
 using System.Drawing;
 
@@ -103,7 +102,7 @@ namespace DvrDesign.Core.Domain
 
         public static Image SmallImage
         {
-            get { return GetImage(typeof(CDvrAttivitaLavFormazione), EImageFormat.small); }
+            get { return GetImage(typeof(CDvrAttivitaLavFormazione), EImageFormat.img16); }
         }
 
         public static string ClassDescr

@@ -4,7 +4,6 @@ using System.Runtime.Serialization;
 using System.Drawing;
 using mivatix.ActDoc.Core;
 using DMSoft.ObjectRepository.Interf;
-using ProjectBase.Data.DoVaRisk;
 
 namespace DvrDesign.Core.Domain
 {
@@ -37,7 +36,7 @@ namespace DvrDesign.Core.Domain
         //..........................................................................
         public static Image SmallImage
         {
-            get { return CActiveDocNode.GetImage(typeof(CDvrParRtf), EImageFormat.Small); }
+            get { return CActiveDocNode.GetImage(typeof(CDvrParRtf), EImageFormat.img16); }
         }
 
         //..........................................................................

@@ -6,7 +6,7 @@ using System.Runtime.Serialization;
 using ProjectBase.Utils;
 using mivatix.ActDoc.Core;
 using ProjectBase.Data;
-using NorbeRel.ObjectRepository.Interf;
+using DMSoft.ObjectRepository.Interf;
 
 namespace DvrDesign.Core.Domain
 {
@@ -88,7 +88,7 @@ namespace DvrDesign.Core.Domain
 
         public static System.Drawing.Image SmallImage
         {
-            get { return CActiveDocNode.GetImage(typeof(CDvrAttivitaSvolte), EImageFormat.Small); }
+            get { return CActiveDocNode.GetImage(typeof(CDvrAttivitaSvolte), EImageFormat.img16); }
         }
 
         public static string ClassDescr

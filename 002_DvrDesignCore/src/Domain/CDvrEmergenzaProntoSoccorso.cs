@@ -3,10 +3,9 @@ using System.Runtime.Serialization;
 using mivatix.ActDoc.Core;
 using NHibernate.Mapping;
 using NHibernate.Cfg;
-using NorbeRel.ObjectRepository.Interf;
+using DMSoft.ObjectRepository.Interf;
 using DvrDesign.Core.DomainDB;
 using System.Drawing;
-using ProjectBase.Data.Interf;
 
 namespace DvrDesign.Core.Domain
 {
@@ -29,7 +28,7 @@ namespace DvrDesign.Core.Domain
 		/// </summary>
 		public static Image SmallImage
 		{
-			get { return GetImage(typeof(CDvrEmergenzaProntoSoccorso), EImageFormat.Small); }
+			get { return GetImage(typeof(CDvrEmergenzaProntoSoccorso), EImageFormat.img16); }
 		}
 
 		/// <summary>

@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using ProjectBase.Data.DoVaRisk.Domain;
-using ProjectBase.Utils.DoVaRisk;
 using DvrDesign.Core.DomainDB;
 using mivatix.ActDoc.Core;
 using System.Runtime.Serialization;
-using ProjectBase.Data.DoVaRisk;
 using DMSoft.ObjectRepository.Interf;
 
 namespace DvrDesign.Core.Domain 
@@ -202,7 +199,7 @@ namespace DvrDesign.Core.Domain
 				// Reparto factor containers skip the health-surveillance check.
 				if (!(this is CDvrRepartoFattoreRischio))
 					// validazione effettuata solo per sorg.di.rischio ...
-					if (rischio.SorveglianzaSanitaria == ESorveglianzaSanitaria.forse)
+					if (rischio.SorveglianzaSanitaria == ESorveglianzaSanitaria.incerto)
 					{
 						msg += "|Non è stata specificata l'opportunità o meno della sorveglianza sanitaria.";
 					}

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using DvrDesign.Core.Domain.ProgMisure;
-using NorbeRel.ObjectRepository.Interf;
+using DMSoft.ObjectRepository.Interf;
 using System.Diagnostics;
 using System.Runtime.Serialization;
 using System.Drawing;
@@ -27,7 +27,7 @@ namespace DvrDesign.Core.DomainDB
         /// </summary>
         public override CValRischioBase GetValutazione()
         {
-            if (TipoValutazione == ETipoValutazioneRischio.undef)
+            if (TipoValutazione == ETipoValutazioneRischio._undef)
                 return null;
             if (TipoValutazione == ETipoValutazioneRischio.PxD)
                 return ValRischioPxD;

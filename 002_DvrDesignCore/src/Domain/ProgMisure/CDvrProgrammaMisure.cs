@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using System.Drawing;
 using mivatix.ActDoc.Core;
 using DMSoft.ObjectRepository.Interf;
-using ProjectBase.Data.DoVaRisk;
 
 namespace DvrDesign.Core.Domain.ProgMisure
 {
@@ -45,7 +44,7 @@ namespace DvrDesign.Core.Domain.ProgMisure
 		//..........................................................................
 		public static Image SmallImage
 		{
-			get{return CActiveDocNode.GetImage(typeof(CDvrProgrammaMisure),EImageFormat.Small);}
+			get{return CActiveDocNode.GetImage(typeof(CDvrProgrammaMisure),EImageFormat.img16);}
 		}
 		//..........................................................................
 		public static String ClassDescr

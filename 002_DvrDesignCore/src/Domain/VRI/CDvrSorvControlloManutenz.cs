@@ -1,6 +1,5 @@
 using System.Drawing;
 using mivatix.ActDoc.Core;
-using MIVATIXTranslator;
 
 namespace DvrDesign.Core.Domain.VRI
 {
@@ -24,7 +23,7 @@ namespace DvrDesign.Core.Domain.VRI
         /// </summary>
         new public static Image SmallImage
         {
-            get { return CActiveDocNode.GetImage(typeof(CDvrParRtf), EImageFormat.eifImageSmall); }
+            get { return CActiveDocNode.GetImage(typeof(CDvrParRtf), EImageFormat.img16); }
         }
 
         new public static string ClassDescr

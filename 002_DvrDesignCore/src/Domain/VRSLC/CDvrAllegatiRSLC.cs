@@ -3,7 +3,6 @@ using System.Drawing;
 //
 using mivatix.ActDoc.Core;
 using NHibernate;
-using NHibernate.Expression;
 using DMSoft.ObjectRepository.Interf;
 using ProjectBase.Utils;
 //
@@ -40,7 +39,7 @@ namespace DvrDesign.Core.Domain.VRSLC
 		{
 			get
 			{
-				return CActiveDocNode.GetImage(typeof(CDvrAllegatiRSLC), EImageFormat.smallImage);
+				return CActiveDocNode.GetImage(typeof(CDvrAllegatiRSLC), EImageFormat.img16);
 			} // get
 		} // SmallImage
 		//

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 using mivatix.ActDoc.Core;
 using System.Drawing;
-using StressProject.Domain;
 using DvrDesign.Core.Domain.Stress;
 
 namespace DvrDesign.Core.Domain.VRSLC
@@ -22,7 +21,7 @@ namespace DvrDesign.Core.Domain.VRSLC
         #region Static
         public static System.Drawing.Image SmallImage
         {
-            get { return GetImage(typeof(CDvrGruppoOmogeneoMPP), EImageFormat.Png16x16); }
+            get { return GetImage(typeof(CDvrGruppoOmogeneoMPP), EImageFormat.img16); }
         }
 
         #endregion

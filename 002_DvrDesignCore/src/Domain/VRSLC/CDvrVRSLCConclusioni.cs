@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using mivatix.ActDoc.Core;
 using System.Xml;
-using NorbeRel.ObjectRepository.Interf;
+using DMSoft.ObjectRepository.Interf;
 
 namespace DvrDesign.Core.Domain.VRSLC
 {
@@ -33,7 +33,7 @@ namespace DvrDesign.Core.Domain.VRSLC
         {
             get
             {
-                return CActiveDocNode.GetImage(typeof(CDvrParRtf), EImageFormat.size16x16);
+                return CActiveDocNode.GetImage(typeof(CDvrParRtf), EImageFormat.img16);
             }
         }
         public static string ClassDescr

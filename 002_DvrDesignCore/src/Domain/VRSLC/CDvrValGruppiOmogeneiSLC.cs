@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 
-using PB=ProjectBase.Core;
 using mivatix.ActDoc.Core;
 
-using mivatix.ActDoc.Inspect;
 using DvrDesign.Core.DomainDB;
 
 
@@ -65,7 +63,7 @@ namespace DvrDesign.Core.Domain.VRSLC
         {
             get
             {
-                return GetImage(typeof(CDvrValGruppiOmogeneiSLC), EImageFormat.Normal);
+                return GetImage(typeof(CDvrValGruppiOmogeneiSLC), EImageFormat.img16);
             }
         }
 

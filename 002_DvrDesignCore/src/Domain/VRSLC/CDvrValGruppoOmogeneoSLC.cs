@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using ProjectBase.Data.DoVaRisk;
 using ProjectBase.Utils;
-using ProjectBase.Utils.DoVaRisk;
 using Nhibernate = NHibernate;
 using mivatix.ActDoc.Core;
 using System.Drawing;
@@ -32,7 +30,7 @@ namespace DvrDesign.Core.Domain.VRSLC
 
         public static System.Drawing.Image SmallImage
         {
-            get { return GetImage(typeof(CDvrValGruppoOmogeneoSLC), EImageFormat.Png16x16); }
+            get { return GetImage(typeof(CDvrValGruppoOmogeneoSLC), EImageFormat.img16); }
         }
 
         #endregion
