@@ -198,8 +198,6 @@ namespace Advanced.Data.Provider
 		public DataTable ExecuteDataTable()
 		{
 			DataSet dataSet = this.ExecuteDataSet();
-			// Raises the audit event a second time, after the one inside ExecuteDataSet.
-			this.OnExecuteQuery();
 			// Throws when the query returns no result set.
 			return dataSet.Tables[0];
 		}
@@ -207,7 +205,6 @@ namespace Advanced.Data.Provider
 		public DataTable ExecuteDataTable(string table)
 		{
 			DataSet dataSet = this.ExecuteDataSet(table);
-			this.OnExecuteQuery();
 			// Returns null when no table with that name was filled.
 			return dataSet.Tables[table];
 		}
@@ -257,9 +254,9 @@ namespace Advanced.Data.Provider
 			
 			AdpParameter parameter = new AdpParameter();
 			parameter.dataParameter = this.command.CreateParameter();
-			// A name is generated only when the provider leaves it null; for example, with two
+			// A name is generated only when the provider leaves it null or empty; for example, with two
 			// existing parameters it becomes "param3".
-			if(parameter.ParameterName == null)
+			if(string.IsNullOrEmpty(parameter.ParameterName))
 			{
 				int cantParams = this.Parameters.Count + 1;
 				parameter.ParameterName = "param" + cantParams.ToString();
