@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace QVFS
+{
+    public class FileEntryCollection : List<FileEntry>
+    {
+    }
+}
