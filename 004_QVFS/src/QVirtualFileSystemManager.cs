@@ -370,7 +370,7 @@ namespace QVFS
             VDirPath = VFileNameStandardization(VDirPath);
             if (!IsExisted(VDirPath, true))
             {
-                string present = Path.GetDirectoryName(VDirPath);
+                string present = GetVParentPath(VDirPath);
                 // The 64-byte capacity is only a starting size; the stream grows as needed.
                 MemoryStream tempStream = new MemoryStream(QVirtualFileSystemManager.EachDirEntryLength);
                 BinaryWriter tempBW = new BinaryWriter(tempStream);
@@ -408,7 +408,7 @@ namespace QVFS
                 // The same FileEntry object is reused; the fields set for "." are overwritten to
                 // describe the new subdirectory.
                 FileEntry fileEntry2 = item;
-                fileEntry2.Name = Path.GetFileName(VDirPath);
+                fileEntry2.Name = GetVName(VDirPath);
                 // Directory entries carry both the file and directory flags, so any lookup that
                 // tests only the file flag also matches directories.
                 fileEntry2.Property = Properties.IsFile | Properties.IsDirectory;
@@ -489,10 +489,10 @@ namespace QVFS
             tmpClusterStartIndex = SaveFileToVDisk(GetVFileData(SourceVFilePath));
             int tmpStartIndex = 0;
             file = GetVFileEntry(SourceVFilePath, false, ref tmpStartIndex);
-            file.Name = Path.GetFileName(DestinationVFilePath);
+            file.Name = GetVName(DestinationVFilePath);
             file.ModifyDateTime = DateAndTime.Now;
             file.ClusterStartIndex = tmpClusterStartIndex;
-            string dir = Path.GetDirectoryName(DestinationVFilePath);
+            string dir = GetVParentPath(DestinationVFilePath);
             RegNewFileInfoIntoDirEntry(dir, file);
         }
 
@@ -520,8 +520,8 @@ namespace QVFS
             }
             int tmpStartIndex = 0;
             FileEntry file = GetVFileEntry(SourceVFilePath, false, ref tmpStartIndex);
-            file.Name = Path.GetFileName(DestinationVFilePath);
-            string dir = Path.GetDirectoryName(DestinationVFilePath);
+            file.Name = GetVName(DestinationVFilePath);
+            string dir = GetVParentPath(DestinationVFilePath);
             RegNewFileInfoIntoDirEntry(dir, file);
             // The delete must run after the new entry is added. When source and destination share
             // a folder, the search by name then finds the first live match; that is the original
@@ -562,7 +562,7 @@ namespace QVFS
             int tmpStartIndex = SaveFileToVDisk(SourceFileStream);
             item = new FileEntry();
             FileEntry fileEntry = item;
-            fileEntry.Name = Path.GetFileName(VFilePath);
+            fileEntry.Name = GetVName(VFilePath);
             fileEntry.Property = Properties.IsFile | Properties.WaitToParse;
             fileEntry.CreateDateTime = DateAndTime.Now;
             fileEntry.ModifyDateTime = DateAndTime.Now;
@@ -571,7 +571,7 @@ namespace QVFS
             // storing a wrong size.
             fileEntry.Size = checked((int)SourceFileStream.Length);
             fileEntry = null;
-            RegNewFileInfoIntoDirEntry(Path.GetDirectoryName(VFilePath), item);
+            RegNewFileInfoIntoDirEntry(GetVParentPath(VFilePath), item);
         }
 
         /// <summary>
@@ -713,11 +713,11 @@ namespace QVFS
                 VFilePath = VFileNameStandardization(VFilePath);
                 try
                 {
-                    tempStream = GetVDirEntry(Path.GetDirectoryName(VFilePath), ref tmpStartIndex);
+                    tempStream = GetVDirEntry(GetVParentPath(VFilePath), ref tmpStartIndex);
                     BinaryReader tempReader = new BinaryReader(tempStream);
                     tempStream.Seek(0L, SeekOrigin.Begin);
                     byte num;
-                    string tmpFileName = Path.GetFileName(VFilePath);
+                    string tmpFileName = GetVName(VFilePath);
                     while (tempStream.Position < tempStream.Length)
                     {
                         num = tempReader.ReadByte();
@@ -977,10 +977,10 @@ namespace QVFS
                 byte tmpProperty;
                 FileEntry item;
                 int dirStartIndex = default(int);
-                MemoryStream tempStream = GetVDirEntry(Path.GetDirectoryName(VFilePath), ref dirStartIndex);
+                MemoryStream tempStream = GetVDirEntry(GetVParentPath(VFilePath), ref dirStartIndex);
                 tempReader = new BinaryReader(tempStream);
                 tempStream.Seek(0L, System.IO.SeekOrigin.Begin);
-                string tmpFileName = Path.GetFileName(VFilePath);
+                string tmpFileName = GetVName(VFilePath);
                 while (tempStream.Position < tempStream.Length)
                 {
                     tmpProperty = tempReader.ReadByte();
@@ -1364,6 +1364,19 @@ namespace QVFS
                 VFilePath = @"\" + VFilePath;
             }
             return VFilePath;
+        }
+        /// <summary>
+        /// The parent folder and the last part of a virtual path, split on "\" whatever the
+        /// platform's separator; a path with no parent folder has the root "\" as parent.
+        /// </summary>
+        private static string GetVParentPath(string VPath)
+        {
+            int i = VPath.LastIndexOf('\\');
+            return i <= 0 ? @"\" : VPath.Substring(0, i);
+        }
+        private static string GetVName(string VPath)
+        {
+            return VPath.Substring(VPath.LastIndexOf('\\') + 1);
         }
         /// <summary>
         /// Deletes every non-deleted file entry in one folder and frees its clusters.
