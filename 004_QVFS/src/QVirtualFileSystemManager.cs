@@ -52,9 +52,9 @@ namespace QVFS
         }
         /// <summary>
         /// Rebuilds the container compactly: exports every file to a temp disk folder, imports them
-        /// into a fresh container, then swaps file names. Returns 0 on success and -1 on any
-        /// failure. A failure part way through can leave the ".tmp" container and the temp folder
-        /// on disk.
+        /// into a fresh container, deletes the temp folder, then swaps file names. Returns 0 on
+        /// success and -1 on any failure. A failure part way through can leave the ".tmp" container
+        /// and the temp folder on disk.
         /// </summary>
         public static short Defrag(string FilePath)
         {
@@ -70,7 +70,7 @@ namespace QVFS
                 sourceFS = new QVirtualFileSystemManager();
                 // A 3-character temp path such as "C:\" already ends in a separator; any other
                 // path gets one added before the random folder name.
-                tmpOut = Conversions.ToString(Interaction.IIf(Path.GetTempPath().Length == 3, Path.GetTempPath() + "$QVFS$Tmp@" + Conversions.ToString(VBMath.Rnd()), Path.GetTempPath() + "\\$QVFS$Tmp@" + Conversions.ToString(VBMath.Rnd())));
+                tmpOut = Conversions.ToString(Interaction.IIf(Path.GetTempPath().Length == 3, Path.GetTempPath() + "$QVFS$Tmp@" + Conversions.ToString(VBMath.Rnd()), Path.GetTempPath() + Path.DirectorySeparatorChar + "$QVFS$Tmp@" + Conversions.ToString(VBMath.Rnd())));
                 desFS.OpenQVFSFile(FilePath);
                 // Deleted entries, and names that are not plain disk names, are not exported, so
                 // they are dropped from the rebuilt container.
@@ -79,6 +79,7 @@ namespace QVFS
                 sourceFS.OpenQVFSFile(FilePath + ".tmp");
                 sourceFS.ImportVFiles(tmpOut, "\\", true);
                 sourceFS.CloseQVFSFile();
+                Directory.Delete(tmpOut, true);
                 // The renames run in this order so the old pair is set aside before the new pair
                 // takes its names; File.Move fails if a ".old" file is already there.
                 File.Move(FilePath, FilePath + ".old");
@@ -178,7 +179,7 @@ namespace QVFS
             // already has one.
             if (ExportDiskFolder.Length > 3)
             {
-                ExportDiskFolder += @"\";
+                ExportDiskFolder += Path.DirectorySeparatorChar;
             }
             FileEntryCollection Files = GetVFileList(VFolderName, false);
             if (Files.Count > 0)
@@ -409,9 +410,8 @@ namespace QVFS
                 // describe the new subdirectory.
                 FileEntry fileEntry2 = item;
                 fileEntry2.Name = GetVName(VDirPath);
-                // Directory entries carry both the file and directory flags, so any lookup that
-                // tests only the file flag also matches directories.
-                fileEntry2.Property = Properties.IsFile | Properties.IsDirectory;
+                // Directory entries carry only the directory flag, so file listings leave them out.
+                fileEntry2.Property = Properties.IsDirectory;
                 fileEntry2.CreateDateTime = DateAndTime.Now;
                 fileEntry2.ModifyDateTime = DateAndTime.Now;
                 fileEntry2.ClusterStartIndex = tmpStartIndex;
@@ -594,8 +594,8 @@ namespace QVFS
                 binSource = new BinaryReader(SourceStream);
                 SourceStream.Seek(0L, SeekOrigin.Begin);
                 // Rounds up to whole clusters. A 4096-byte stream needs 1 cluster and a 4097-byte
-                // stream needs 2; an empty stream asks for 0 clusters.
-                if (SourceStream.Length % QVirtualFileSystemManager.EachClusterLength == 0)
+                // stream needs 2; an empty stream still takes 1, so no other file can share it.
+                if (SourceStream.Length % QVirtualFileSystemManager.EachClusterLength == 0 && SourceStream.Length > 0)
                 {
                     freeSpots = GetEmptyDataLocations((int)System.Math.Round(SourceStream.Length / (double)QVirtualFileSystemManager.EachClusterLength), ForcedClusterStartIndex);
                 }
@@ -782,13 +782,11 @@ namespace QVFS
             DeleteVFileOrDirEntry(VFilePath, Properties.IsFile, PhysicallyDelete);
         }
         /// <summary>
-        /// Refuses to delete a directory that still has subdirectories. Every entry is listed,
-        /// deleted ones included, so a directory whose subdirectories were deleted still counts as
-        /// not empty.
+        /// Refuses to delete a directory that still holds live files or subdirectories.
         /// </summary>
         public void DeleteVDirectory(string VDirPath)
         {
-            if (GetList(VDirPath, Properties.IsDirectory, false).Count > 0)
+            if (GetList(VDirPath, Properties.EmptyEntry, false).Count > 0)
             {
                 throw new InvalidOperationException("VDirectory is not empty");
             }
@@ -823,23 +821,20 @@ namespace QVFS
         }
         public void RenameVFile(string VFilePath, string NewVFileName)
         {
-            // The new name is limited to 39 bytes, not 47, and it only overwrites the first 39
-            // bytes of the stored name field.
+            // The new name overwrites the whole 47-byte name field of the entry.
             byte[] tmpByteFileName = Encoding.UTF8.GetBytes(NewVFileName);
-            if (tmpByteFileName.Length > 39)
+            if (tmpByteFileName.Length > QVirtualFileSystemManager.FileNameMaxLengthInBytes)
             {
                 throw new ArgumentOutOfRangeException("The file name of " + NewVFileName + " is too long");
             }
-            if (tmpByteFileName.Length < 39)
+            if (tmpByteFileName.Length < QVirtualFileSystemManager.FileNameMaxLengthInBytes)
             {
-                tmpByteFileName = (byte[])Utils.CopyArray(tmpByteFileName, new byte[39]);
+                tmpByteFileName = (byte[])Utils.CopyArray(tmpByteFileName, new byte[QVirtualFileSystemManager.FileNameMaxLengthInBytes]);
             }
             int tmpStartIndex = default(int);
             if (GetVFileEntry(VFilePath, false, ref tmpStartIndex) != null)
             {
-                // tmpStartIndex is the start of the parent directory's first cluster, so this
-                // writes into the first entry of that cluster. That entry is not necessarily the
-                // one that was found.
+                // tmpStartIndex is the entry's own offset; the name follows its property byte.
                 strmDataFile.Seek(tmpStartIndex + 1, SeekOrigin.Begin);
                 binDataWriter.Write(tmpByteFileName);
             }
@@ -922,7 +917,6 @@ namespace QVFS
         /// <summary>
         /// Walks the 64-byte directory entries, stopping at the first empty one. It returns entries
         /// whose flags include ListType, leaving out "." and, unless asked, deleted entries.
-        /// Directory entries also carry the file flag, so a file listing includes subdirectories.
         /// </summary>
         protected FileEntryCollection GetList(string VPath, Properties ListType, bool IncludeDeletedFiles = false)
         {
@@ -966,8 +960,8 @@ namespace QVFS
 
         /// <summary>
         /// Looks up a non-deleted entry by name in the parent directory, or a deleted one too when
-        /// asked. On a match the out value becomes the byte offset of the directory's first data
-        /// cluster in the data file, not the entry's own offset. Returns null when no entry
+        /// asked. On a match the out value becomes the byte offset of the entry itself in the data
+        /// file, found by following the directory's cluster chain. Returns null when no entry
         /// matches.
         /// </summary>
         protected FileEntry GetVFileEntry(string VFilePath, bool IncludeDeletedFile, ref int VFileEntryStartPositionInDataFile)
@@ -999,7 +993,13 @@ namespace QVFS
                             item.ModifyDateTime = GetDateTimeFromFourByte(tempReader.ReadBytes(4));
                             item.ClusterStartIndex = tempReader.ReadInt32();
                             item.Size = tempReader.ReadInt32();
-                            VFileEntryStartPositionInDataFile = dirStartIndex * QVirtualFileSystemManager.EachClusterLength;
+                            int entryPosition = (int)tempStream.Position - QVirtualFileSystemManager.EachDirEntryLength;
+                            for (int k = 0; k < entryPosition / QVirtualFileSystemManager.EachClusterLength; k++)
+                            {
+                                strmInfoFile.Seek(QVirtualFileSystemManager.FATSectionStartIndex + dirStartIndex * QVirtualFileSystemManager.EachFATEntryLength, SeekOrigin.Begin);
+                                dirStartIndex = binInfoReader.ReadInt32();
+                            }
+                            VFileEntryStartPositionInDataFile = dirStartIndex * QVirtualFileSystemManager.EachClusterLength + entryPosition % QVirtualFileSystemManager.EachClusterLength;
                             return item;
                         }
                         else
@@ -1380,7 +1380,6 @@ namespace QVFS
         }
         /// <summary>
         /// Deletes every non-deleted file entry in one folder and frees its clusters.
-        /// Subdirectories carry the file flag too, so their entries are listed here as well.
         /// </summary>
         public void DeleteAllVFiles(string VFolder)
         {
