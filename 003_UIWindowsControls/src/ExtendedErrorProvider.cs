@@ -47,6 +47,7 @@ namespace UIWindowsControls
                 return;
 
             base.SetError(control, value);
+            m_errors[control] = value;
 
             // Raised after the base update, so handlers that call GetError or ErrorCount already
             // see the new value.
@@ -84,6 +85,7 @@ namespace UIWindowsControls
         {
             // The base clears first, so ErrorsCleared handlers already see ErrorCount as zero.
             base.Clear();
+            m_errors.Clear();
             if (ErrorsCleared != null)
                 ErrorsCleared(this, EventArgs.Empty);
         }
@@ -117,7 +119,7 @@ namespace UIWindowsControls
             {
                 List<Control> controlsWithError = new List<Control>();
                 // Walks every control the base class keeps an entry for, through its private
-                // table, and skips entries whose error text is empty.
+                // table (or this class's own one on Mono), and skips entries whose error text is empty.
                 foreach (Control control in Items.Keys)
                 {
                     string error = GetError(control);
@@ -207,6 +209,7 @@ namespace UIWindowsControls
         }
 
         private FieldInfo m_fieldItems;
+        private Dictionary<Control, string> m_errors = new Dictionary<Control, string>();
         private System.Collections.IDictionary Items
         {
             get
@@ -214,6 +217,9 @@ namespace UIWindowsControls
                 if (m_fieldItems == null)
                     m_fieldItems = typeof(ErrorProvider).GetField("items", NonPublicInstanceFlags);
 
+                // Mono's ErrorProvider has no such field: the errors set through this class are read instead.
+                if (m_fieldItems == null)
+                    return m_errors;
                 return (m_fieldItems.GetValue(this) as System.Collections.IDictionary);
             }
         }
