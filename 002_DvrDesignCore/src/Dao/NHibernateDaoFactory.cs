@@ -4,6 +4,7 @@ using DvrDesign.Core.DataInterfaces;
 using DvrDesign.Core.DomainDB;
 using NHibernate;
 using NHibernate.Cfg;
+using Configuration = NHibernate.Cfg.Configuration;
 using NHibernate.Dialect;
 using NHibernate.Driver;
 using NHibernate.Tool.hbm2ddl;
