@@ -92,7 +92,10 @@ namespace DvrDesign.Core.Dao
         /// </summary>
         public void UpdateSchema()
         {
-            new SchemaUpdate(m_configuration).Execute(false, true);
+            SchemaUpdate update = new SchemaUpdate(m_configuration);
+            update.Execute(false, true);
+            if (update.Exceptions.Count > 0)
+                throw update.Exceptions[0];
         }
 
         /// <summary>

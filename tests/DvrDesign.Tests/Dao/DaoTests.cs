@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using DvrDesign.Core.Dao;
 using DvrDesign.Core.DomainDB;
+using NHibernate.Tool.hbm2ddl;
 using Xunit;
 
 namespace DvrDesign.Tests.Dao
@@ -229,8 +230,11 @@ namespace DvrDesign.Tests.Dao
         }
 
         [Fact]
-        public void AllegatiEMisureGeneriche_SiSalvanoERicaricano()
+        public void AllegatiEMisureGeneriche_SuSchemaCreatoDaUpdateSchema()
         {
+            // First start of the program: an empty database gets its tables from UpdateSchema.
+            new SchemaExport(m_factory.Configuration).Drop(false, true);
+            m_factory.UpdateSchema();
             DateTime data = new DateTime(2021, 3, 4, 5, 6, 7);
             CFileContainer fc = m_factory.GetDao<CFileContainer>().SaveOrUpdate(new CFileContainer { FileName = "piano.pdf", FileSize = 1536, FileSizeCompressed = 900, FileLastWriteTime = data, Posizione = 2 });
             CMisurePrevProtGeneriche mg = m_factory.GetDao<CMisurePrevProtGeneriche>().SaveOrUpdate(new CMisurePrevProtGeneriche("Pause") { Categoria = EMppGenCategoria.rischioMMC_Sollevamento });
