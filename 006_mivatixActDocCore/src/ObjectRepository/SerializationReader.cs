@@ -30,6 +30,14 @@ namespace DMSoft.ObjectRepository.Interf
             return new SerializationReader(new MemoryStream(data, false));
         }
 
+        public static object BytesToObject(byte[] data)
+        {
+            using (SerializationReader r = new SerializationReader(new MemoryStream(data, false)))
+            {
+                return r.ReadObject();
+            }
+        }
+
         public override string ReadString()
         {
             return base.ReadBoolean() ? base.ReadString() : null;

@@ -39,6 +39,20 @@ namespace DMSoft.ObjectRepository.Interf
         }
 
         /// <summary>
+        /// The bytes of obj as WriteObject writes it (a node subtree for the clipboard, for
+        /// example); SerializationReader.BytesToObject reads them back.
+        /// </summary>
+        public static byte[] ObjectToBytes(object obj)
+        {
+            using (SerializationWriter w = new SerializationWriter(new MemoryStream(), 1))
+            {
+                w.WriteObject(obj);
+                w.Flush();
+                return w.m_stream.ToArray();
+            }
+        }
+
+        /// <summary>
         /// Stores the version and the written bytes in info.
         /// </summary>
         public void AddToInfo(SerializationInfo info)
