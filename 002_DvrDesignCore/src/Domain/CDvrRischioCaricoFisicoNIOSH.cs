@@ -109,10 +109,10 @@ namespace DvrDesign.Core.Domain
 
         private CValNiosh.EFasceEta EtaToFascia(int? anni)
         {
-            // A missing age is treated as an adult. Only an age below 18 selects the 15 to 18
-            // band, so 17 maps to that band and 18 does not.
+            // A missing age is treated as an adult. Ages below 18 or above 45 select the reduced
+            // band (labelled "(<18 >45)" in CValNiosh.GenereEtaDescr).
             if (!anni.HasValue) return CValNiosh.EFasceEta.oltre_18;
-            if (anni.Value < 18) return CValNiosh.EFasceEta.da_15_a_18;
+            if (anni.Value < 18 || anni.Value > 45) return CValNiosh.EFasceEta.da_15_a_18;
             return CValNiosh.EFasceEta.oltre_18;
         }
 

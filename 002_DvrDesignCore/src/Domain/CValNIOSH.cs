@@ -186,7 +186,7 @@ namespace DvrDesign.Core.Domain
 
                     if (DistanzaCM > 63)
                     {
-                        return 1; // caso di soglia massima
+                        return 0; // caso di soglia massima
                     }
 
                     // formula: 25 / DO
@@ -575,7 +575,7 @@ namespace DvrDesign.Core.Domain
 
         // NUOVI DATI
         public int NumAddetti { get { return m_numAddetti; } set { m_numAddetti = value; } }
-        public int NumBraccia { get { return m_numBraccia; } set { if (m_numBraccia <= 0) throw new ApplicationException("Il numero di braccia impiegato non può essere inferiore a 1."); if (m_numBraccia > 2) throw new ApplicationException("Il numero di braccia impiegato non può essere superiore a 2."); m_numBraccia = value; } }
+        public int NumBraccia { get { return m_numBraccia; } set { if (value <= 0) throw new ApplicationException("Il numero di braccia impiegato non può essere inferiore a 1."); if (value > 2) throw new ApplicationException("Il numero di braccia impiegato non può essere superiore a 2."); m_numBraccia = value; } }
         public decimal FattoriComplementari { get { return m_fattoriComplementari; } set { m_fattoriComplementari = value; } }
         /// <summary>
         /// Any value other than exactly 1.0 is shown as "S".

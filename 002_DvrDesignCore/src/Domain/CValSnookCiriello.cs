@@ -383,7 +383,7 @@ namespace DvrDesign.Core.Domain
             dist = new decimal(15);
             m_tabellaTiro.SetTableValue(true, dist, 145, Tempi(dist, ETipoAzione.tiro), new decimal[] { 13, 15, 15, 15, 16, 17, 20 }, new decimal[] { 7, 8, 9, 9, 10, 11, 13 });
             m_tabellaTiro.SetTableValue(true, dist, 95, Tempi(dist, ETipoAzione.tiro), new decimal[] { 18, 20, 21, 21, 23, 23, 28 }, new decimal[] { 9, 10, 12, 12, 14, 14, 17 });
-            m_tabellaTiro.SetTableValue(true, dist, 65, Tempi(dist, ETipoAzione.tiro), new decimal[] { 20, 23, 24, 24, 26, 26, 11 }, new decimal[] { 9, 11, 12, 13, 15, 15, 18 });
+            m_tabellaTiro.SetTableValue(true, dist, 65, Tempi(dist, ETipoAzione.tiro), new decimal[] { 20, 23, 24, 24, 26, 26, 31 }, new decimal[] { 9, 11, 12, 13, 15, 15, 18 });
             dist = new decimal(30);
             m_tabellaTiro.SetTableValue(true, dist, 145, Tempi(dist, ETipoAzione.tiro), new decimal[] { 12, 13, 15, 15, 19 }, new decimal[] { 7, 8, 9, 11, 13 });
             m_tabellaTiro.SetTableValue(true, dist, 95, Tempi(dist, ETipoAzione.tiro), new decimal[] { 16, 18, 21, 21, 26 }, new decimal[] { 9, 10, 12, 14, 17 });

@@ -939,7 +939,7 @@ namespace DvrDesign.Core.Domain.VRE
                 dannoPersone = 4;
             }
             else if (m_CoinvolgimentoPersone == ETipoCoinvolgimentoPersone.presenza &&
-                     m_Ambiente == ETipoAmbiente.chiuso && distanzaDanno > 10 && distanzaDanno < 50)
+                     m_Ambiente == ETipoAmbiente.chiuso && distanzaDanno >= 10 && distanzaDanno < 50)
             {
                 dannoPersone = 4;
             }
@@ -959,7 +959,7 @@ namespace DvrDesign.Core.Domain.VRE
                 dannoPersone = 2;
             }
             else if (m_CoinvolgimentoPersone == ETipoCoinvolgimentoPersone.assenza &&
-                     m_Ambiente == ETipoAmbiente.chiuso && distanzaDanno > 10 && distanzaDanno < 50)
+                     m_Ambiente == ETipoAmbiente.chiuso && distanzaDanno >= 10 && distanzaDanno < 50)
             {
                 dannoPersone = 2;
             }
@@ -986,7 +986,7 @@ namespace DvrDesign.Core.Domain.VRE
             }
             else if (
                 m_CoinvolgimentoPersone == ETipoCoinvolgimentoPersone.presenza &&
-                m_Ambiente == ETipoAmbiente.aperto && distanzaDanno > 10 && distanzaDanno < 50)
+                m_Ambiente == ETipoAmbiente.aperto && distanzaDanno >= 10 && distanzaDanno < 50)
             {
                 dannoAmbiente = 4;
             }
@@ -1006,7 +1006,7 @@ namespace DvrDesign.Core.Domain.VRE
                 dannoAmbiente = 1;
             }
             else if (m_CoinvolgimentoPersone == ETipoCoinvolgimentoPersone.assenza &&
-                     m_Ambiente == ETipoAmbiente.aperto && distanzaDanno > 10 && distanzaDanno < 50)
+                     m_Ambiente == ETipoAmbiente.aperto && distanzaDanno >= 10 && distanzaDanno < 50)
             {
                 dannoAmbiente = 2;
             }
@@ -1020,7 +1020,7 @@ namespace DvrDesign.Core.Domain.VRE
                 dannoAmbiente = 0;
             }
 
-            // The result lies in 0..4, and 0 only when no branch matched.
+            // The result lies in 1..4.
             return Math.Max(dannoPersone, dannoAmbiente);
         }
 
