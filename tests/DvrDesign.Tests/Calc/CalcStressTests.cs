@@ -266,6 +266,19 @@ namespace DvrDesign.Tests.Calc
         }
 
         [Fact]
+        public void Vrslc_ChecklistColPunteggioMinimoConta()
+        {
+            // best answers everywhere: total −1 (home-work correction); it was skipped as "no checklist"
+            CQuestionarioSpisal migliore = Spisal();
+            CDvrGruppoOmogeneoCheckList cl = new CDvrGruppoOmogeneoCheckList("Checklist");
+            cl.Questionari.Add(migliore);
+            bool molestie;
+            Assert.Same(migliore, CQuestionarioModelloSpisal.GetWorstCheckList(cl.Questionari, out molestie, false));
+            Assert.Equal(Fascia.basso, cl.LivelloRischio(false));
+            Assert.False(cl.IsPsicologoNecessario(cl.Questionari, false));
+        }
+
+        [Fact]
         public void Vrslc_NecessitaDelloPsicologo()
         {
             CDvrGruppoOmogeneoCheckList cl = new CDvrGruppoOmogeneoCheckList("Checklist");

@@ -1162,7 +1162,7 @@ namespace DvrDesign.Core.Domain.Stress
         public static CQuestionarioSpisal GetWorstCheckList(IList<CQuestionarioSpisal> listaChecklist, out bool presentiMolestie, bool finoA10)
         {
             CQuestionarioSpisal quest = null;
-            int maxVal = -1;
+            int maxVal = int.MinValue;
             bool molestiePresenti = false;
             foreach (CQuestionarioSpisal q in listaChecklist)
             {
