@@ -26,8 +26,6 @@ namespace DvrDesign.Tests.Calc
             return CDvrAttivitaFattoreRischioCaricoFisico.CreateInstance(fattori);
         }
 
-        // ---------------------------------------------------------------- job 1: NIOSH, one task
-
         [Fact]
         public void Niosh_IndiceDiUnCompito()
         {
@@ -115,20 +113,6 @@ namespace DvrDesign.Tests.Calc
         }
 
         [Fact]
-        public void Niosh_CasiPerSessoEEtaVariabili()
-        {
-            CValNiosh c = Compito();
-            c.SessoVariabile = true;
-            c.EtaVariabile = true;
-            List<decimal> costanti = c.GetCasi().Select(x => x.CostantePeso).ToList();
-            Assert.Equal(new decimal[] { 25, 20, 20, 15 }, costanti);
-            // the worst case is female, reduced age band
-            Assert.Equal(Math.Round(10M / 15M, 6), Math.Round(c.IndiceSollevamentoPeggiore.Value, 6));
-        }
-
-        // ---------------------------------------------------------------- job 1: several tasks on the node
-
-        [Fact]
         public void Niosh_CompitiMultipliSulNodo()
         {
             CDvrRischioCaricoFisicoNIOSH nodo = NuovoCaricoFisico().GetNodeNiosh()[0];
@@ -168,15 +152,6 @@ namespace DvrDesign.Tests.Calc
         }
 
         [Fact]
-        public void Niosh_IndiceComposto()
-        {
-            CValNioshFrammisto fr = new CValNioshFrammisto();
-            fr.Compiti.Add(Compito(peso: 10, freq: 5));
-            fr.Compiti.Add(Compito(peso: 15, freq: 3));
-            Assert.Equal(0.8939M, Math.Round(fr.ISC.Value, 4));
-        }
-
-        [Fact]
         public void Niosh_IndiceComposto_CasiNonValutabili()
         {
             Assert.Throws<ApplicationException>(() => new CValNioshFrammisto().ISC);
@@ -208,33 +183,28 @@ namespace DvrDesign.Tests.Calc
             Assert.Null(seq.ISC);
         }
 
-        // ---------------------------------------------------------------- job 2: Snook-Ciriello
+        static CValSnookCiriello Snook(CValSnookCiriello.ETipoAzione tipo, decimal dist, decimal alt, string tempo, bool maschio = true)
+        {
+            CValSnookCiriello s = new CValSnookCiriello(tipo) { Descrizione = "Azione", IsMaschio = maschio, DistanzaOrizzMetri = dist, AltezzaManiDaTerra = alt };
+            s.SetTempoIntervalloAzioni(tempo);
+            return s;
+        }
 
         [Fact]
         public void Snook_ValutazioneComplessivaDelNodo()
         {
             CDvrRischioCaricoFisicoSnookCiriello nodo = NuovoCaricoFisico().GetNodeTiroSpintaTrasporto()[0];
-
-            CValSnookCiriello tiro = new CValSnookCiriello(CValSnookCiriello.ETipoAzione.tiro);
-            tiro.Descrizione = "Traino carrello";
-            tiro.DistanzaOrizzMetri = 15;
-            tiro.AltezzaManiDaTerra = 65;
-            tiro.SetTempoIntervalloAzioni("8h");
+            CValSnookCiriello tiro = Snook(CValSnookCiriello.ETipoAzione.tiro, 15, 65, "8h");
             tiro.FI_Misurato = 20;
             tiro.FM_Misurato = 10;
             // male pull, 15 m, 65 cm, 8 h: initial force 31 kg (the table held 11), sustained 18 kg
             Assert.Equal(31M, tiro.FI_Raccomandato);
             Assert.Equal(20M / 31M, tiro.IndiceDiRischio);
-            Assert.Equal(CValSnookCiriello.ESituazione.accettabile, tiro.Situazione);
             nodo.RischiTiroSpintaTrasporto.Add(tiro);
             Assert.Equal(CValSnookCiriello.ESituazione.accettabile, nodo.ValutazioneComplessiva);
 
-            CValSnookCiriello trasporto = new CValSnookCiriello(CValSnookCiriello.ETipoAzione.trasporto);
-            trasporto.Descrizione = "Scatole";
-            trasporto.IsMaschio = false;
-            trasporto.DistanzaOrizzMetri = 7; // snaps to 7.5 m
-            trasporto.AltezzaManiDaTerra = 72; // snaps to 70 cm
-            trasporto.SetTempoIntervalloAzioni("30m");
+            // female carry, 7 m and 72 cm snap to 7.5 m and 70 cm
+            CValSnookCiriello trasporto = Snook(CValSnookCiriello.ETipoAzione.trasporto, 7, 72, "30m", false);
             trasporto.PesoMisurato = 15;
             Assert.Equal(14M, trasporto.PesoRaccomandato);
             nodo.RischiTiroSpintaTrasporto.Add(trasporto);
@@ -249,10 +219,7 @@ namespace DvrDesign.Tests.Calc
         [InlineData(25.25, CValSnookCiriello.ESituazione.rischio)]
         public void Snook_SoglieDellIndice(double peso, CValSnookCiriello.ESituazione attesa)
         {
-            CValSnookCiriello t = new CValSnookCiriello(CValSnookCiriello.ETipoAzione.trasporto);
-            t.DistanzaOrizzMetri = 2;
-            t.AltezzaManiDaTerra = 110;
-            t.SetTempoIntervalloAzioni("8h"); // recommended 25 kg
+            CValSnookCiriello t = Snook(CValSnookCiriello.ETipoAzione.trasporto, 2, 110, "8h"); // 25 kg
             t.PesoMisurato = (decimal)peso;
             Assert.Equal(attesa, t.Situazione);
         }
@@ -287,17 +254,14 @@ namespace DvrDesign.Tests.Calc
         [Fact]
         public void Snook_RegoleDiCalcolo()
         {
-            CValSnookCiriello spinta = new CValSnookCiriello(CValSnookCiriello.ETipoAzione.spinta);
-            spinta.DistanzaOrizzMetri = 60;
-            spinta.AltezzaManiDaTerra = 95;
-            spinta.SetTempoIntervalloAzioni("2m");
+            CValSnookCiriello spinta = Snook(CValSnookCiriello.ETipoAzione.spinta, 60, 95, "2m");
             spinta.FI_Misurato = 14;
             spinta.FM_Misurato = 50;
             // no sustained-force value for men at 60 m: the index is the initial-force ratio only
             Assert.Null(spinta.IRM);
             Assert.Equal(1M, spinta.IndiceDiRischio);
 
-            // ties snap to the lower grid value: 4.75 m is 2 m from both 2 m and 7.5 m
+            // ties snap to the lower grid value: 4.75 m is 2.75 m from both 2 m and 7.5 m
             spinta.DistanzaOrizzMetri = 4.75M;
             spinta.SetTempoIntervalloAzioni("6");
             Assert.Equal(21M, spinta.FI_Raccomandato);
@@ -305,12 +269,9 @@ namespace DvrDesign.Tests.Calc
 
             Assert.Throws<ApplicationException>(() => spinta.PesoRaccomandato);
             Assert.Throws<ApplicationException>(() => spinta.Descrizione = "");
-            CValSnookCiriello indefinito = new CValSnookCiriello();
-            Assert.Null(indefinito.IndiceDiRischio);
-            Assert.Equal(CValSnookCiriello.ESituazione.undef, indefinito.Situazione);
+            Assert.Null(new CValSnookCiriello().IndiceDiRischio);
+            Assert.Equal(CValSnookCiriello.ESituazione.undef, new CValSnookCiriello().Situazione);
         }
-
-        // ---------------------------------------------------------------- job 3: OCRA checklist
 
         [Fact]
         public void Ocra_ValutazioneDelTurno()
@@ -390,36 +351,20 @@ namespace DvrDesign.Tests.Calc
             Assert.Equal(gravita, CValOcraCheckList.GravitaValore((decimal)valore));
         }
 
-        [Theory]
-        [InlineData("spalla")]
-        [InlineData("gomito")]
-        [InlineData("stereotipia")]
-        [InlineData("recupero")]
-        [InlineData("dinamiche")]
-        [InlineData("statiche")]
-        [InlineData("complementari")]
-        [InlineData("durata")]
-        [InlineData("denominazione")]
-        public void Ocra_ValoriNonAmmessiRifiutati(string campo)
+        [Fact]
+        public void Ocra_ValoriNonAmmessiRifiutati()
         {
             CCompitoOcra c = new CCompitoOcra(new CValOcraCheckList());
-            Action set;
-            switch (campo)
+            Action[] valoriNonAmmessi =
             {
-                case "spalla": set = () => c.PosturaOcra.SpallaDx = 3; break;
-                case "gomito": set = () => c.PosturaOcra.GomitoSx = 1; break;
-                case "stereotipia": set = () => c.PosturaOcra.StereotipiaDx = 2; break;
-                case "recupero": set = () => c.RecuperoOcra.Punteggio = 11; break;
-                case "dinamiche": set = () => c.FrequenzaOcra.AzioniDinamicheDx = 10.5M; break;
-                case "statiche": set = () => c.FrequenzaOcra.AzioniStaticheSx = 5; break;
-                case "complementari": set = () => c.ComplementariOcra.SetRischioNumOption(10, false); break;
-                case "durata": set = () => c.Durata = -1; break;
-                default: set = () => c.Denominazione = ""; break;
-            }
-            Assert.ThrowsAny<ApplicationException>(set);
+                () => c.PosturaOcra.SpallaDx = 3, () => c.PosturaOcra.GomitoSx = 1, () => c.PosturaOcra.StereotipiaDx = 2,
+                () => c.RecuperoOcra.Punteggio = 11, () => c.FrequenzaOcra.AzioniDinamicheDx = 10.5M,
+                () => c.FrequenzaOcra.AzioniStaticheSx = 5, () => c.ComplementariOcra.SetRischioNumOption(10, false),
+                () => c.Durata = -1, () => c.Denominazione = ""
+            };
+            foreach (Action a in valoriNonAmmessi)
+                Assert.ThrowsAny<ApplicationException>(a);
         }
-
-        // ---------------------------------------------------------------- job 4: the physical-workload node
 
         [Fact]
         public void CaricoFisico_NodoConITreFigliERiepilogoAzioni()

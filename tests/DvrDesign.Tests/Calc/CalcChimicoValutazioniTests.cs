@@ -45,8 +45,6 @@ namespace DvrDesign.Tests.Calc
             };
         }
 
-        // ---------------------------------------------------------------- job 10: chemical risk
-
         [Fact]
         public void Chimico_AgentiSulNodoEsposizione()
         {
@@ -122,8 +120,6 @@ namespace DvrDesign.Tests.Calc
             CRischioChimicoAttivita att = new CRischioChimicoAttivita { Sostanza = Sostanza(2), TempoEsposizione = CRischioChimico.ETempiEsposizione.undef };
             Assert.Null(att.I);
         }
-
-        // ---------------------------------------------------------------- job 11: generic ratings
 
         [Fact]
         public void Valutazione_PxDOElencoSecondoIlTipo()

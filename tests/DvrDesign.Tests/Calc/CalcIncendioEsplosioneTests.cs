@@ -25,8 +25,6 @@ namespace DvrDesign.Tests.Calc
             a.ProbCoinvolgimentoPersone = persone;
         }
 
-        // ---------------------------------------------------------------- job 8: fire risk
-
         [Fact]
         public void Vri_LivelloDegliAmbientiECoerenzaCPI()
         {
@@ -81,8 +79,6 @@ namespace DvrDesign.Tests.Calc
             vri.FormazioneInfoFormaz = "testo 3";
             Assert.Equal("testo 3", vri.FormazioneInfoFormaz);
         }
-
-        // ---------------------------------------------------------------- job 9: explosion risk
 
         static CCasoEsplosioneVRE NuovoCaso(CElementoEsplosione el)
         {

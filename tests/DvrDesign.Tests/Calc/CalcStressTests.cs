@@ -38,8 +38,6 @@ namespace DvrDesign.Tests.Calc
             return Checklist.Compila(new CQuestionarioISPESL(), Checklist.Aree(areeAlte));
         }
 
-        // ---------------------------------------------------------------- job 5: Karasek
-
         [Fact]
         public void Karasek_PunteggiEDistribuzioneDelGruppo()
         {
@@ -136,8 +134,6 @@ namespace DvrDesign.Tests.Calc
             Assert.Equal(2, att.Single(s => s.Titolo == "indefinito").Count);
         }
 
-        // ---------------------------------------------------------------- job 6: SPISAL and ISPESL checklists
-
         [Fact]
         public void Spisal_ChecklistCompleta()
         {
@@ -214,8 +210,6 @@ namespace DvrDesign.Tests.Calc
             Assert.Equal(67, CQuestionarioModelloSpisal.CalcolaStressLavoroCorrelato(Ispesl("a", "b", "c"), true).MaxVal);
         }
 
-        // ---------------------------------------------------------------- job 7: homogeneous groups
-
         [Fact]
         public void Vrslc_GruppoOmogeneoValutatoDalleChecklist()
         {
@@ -266,22 +260,17 @@ namespace DvrDesign.Tests.Calc
         }
 
         [Fact]
-        public void Vrslc_ChecklistColPunteggioMinimoConta()
-        {
-            // best answers everywhere: total −1 (home-work correction); it was skipped as "no checklist"
-            CQuestionarioSpisal migliore = Spisal();
-            CDvrGruppoOmogeneoCheckList cl = new CDvrGruppoOmogeneoCheckList("Checklist");
-            cl.Questionari.Add(migliore);
-            bool molestie;
-            Assert.Same(migliore, CQuestionarioModelloSpisal.GetWorstCheckList(cl.Questionari, out molestie, false));
-            Assert.Equal(Fascia.basso, cl.LivelloRischio(false));
-            Assert.False(cl.IsPsicologoNecessario(cl.Questionari, false));
-        }
-
-        [Fact]
         public void Vrslc_NecessitaDelloPsicologo()
         {
             CDvrGruppoOmogeneoCheckList cl = new CDvrGruppoOmogeneoCheckList("Checklist");
+            // best answers everywhere: total −1 (home-work correction); it was skipped as "no checklist"
+            CQuestionarioSpisal migliore = Spisal();
+            cl.Questionari.Add(migliore);
+            bool molestiePresenti;
+            Assert.Same(migliore, CQuestionarioModelloSpisal.GetWorstCheckList(cl.Questionari, out molestiePresenti, false));
+            Assert.Equal(Fascia.basso, cl.LivelloRischio(false));
+            Assert.False(cl.IsPsicologoNecessario(cl.Questionari, false));
+
             List<CQuestionarioSpisal> medio = new List<CQuestionarioSpisal> { Spisal("b.6", "c") };
             Assert.False(cl.IsPsicologoNecessario(medio, false));
             Assert.Null(cl.IsPsicologoNecessario(new List<CQuestionarioSpisal>(), false));
