@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Reflection;
 using System.Windows.Forms;
 using mivatix.ActDoc.Core;
 
@@ -12,6 +14,8 @@ namespace mivatix.ActDoc.Core.Components
     /// </summary>
     public class VwGeneric : VwBase
     {
+        private static readonly HashSet<Type> s_tipiVisti = new HashSet<Type>();
+
         private readonly PropertyGrid m_grid;
 
         public VwGeneric()
@@ -31,7 +35,14 @@ namespace mivatix.ActDoc.Core.Components
         public override void Initialize(CActiveDocNode nodo, IDaoManProvider daoManProv)
         {
             base.Initialize(nodo, daoManProv);
-            m_grid.SelectedObject = nodo == null ? null : new CDescrittoreOggetto(nodo);
+            if (nodo != null)
+            {
+                lock (s_tipiVisti)
+                {
+                    RendiEspandibili(nodo.GetType());
+                }
+            }
+            m_grid.SelectedObject = nodo;
         }
 
         private void OnPropertyValueChanged(object sender, PropertyValueChangedEventArgs e)
@@ -41,81 +52,22 @@ namespace mivatix.ActDoc.Core.Components
         }
 
         /// <summary>
-        /// Presents an object through expandable property descriptors.
+        /// Gives an ExpandableObjectConverter to the class types of t's properties (and of theirs)
+        /// that have no converter of their own.
         /// </summary>
-        private class CDescrittoreOggetto : CustomTypeDescriptor
+        private static void RendiEspandibili(Type t)
         {
-            private readonly object m_oggetto;
-
-            public CDescrittoreOggetto(object oggetto)
-                : base(TypeDescriptor.GetProvider(oggetto).GetTypeDescriptor(oggetto))
+            foreach (PropertyInfo p in t.GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
-                m_oggetto = oggetto;
+                Type pt = p.PropertyType;
+                if (!pt.IsClass || pt == typeof(string) || typeof(IEnumerable).IsAssignableFrom(pt)
+                    || typeof(Type).IsAssignableFrom(pt) || typeof(Delegate).IsAssignableFrom(pt))
+                    continue;
+                if (!s_tipiVisti.Add(pt)) continue;
+                if (TypeDescriptor.GetConverter(pt).GetType() == typeof(TypeConverter))
+                    TypeDescriptor.AddAttributes(pt, new TypeConverterAttribute(typeof(ExpandableObjectConverter)));
+                RendiEspandibili(pt);
             }
-
-            public override PropertyDescriptorCollection GetProperties()
-            {
-                return GetProperties(null);
-            }
-
-            public override PropertyDescriptorCollection GetProperties(Attribute[] attributes)
-            {
-                return CProprieta.Avvolgi(TypeDescriptor.GetProperties(m_oggetto, attributes));
-            }
-
-            public override object GetPropertyOwner(PropertyDescriptor pd)
-            {
-                return m_oggetto;
-            }
-        }
-
-        private class CConvertitore : ExpandableObjectConverter
-        {
-            public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
-            {
-                return CProprieta.Avvolgi(TypeDescriptor.GetProperties(value, attributes));
-            }
-        }
-
-        private class CProprieta : PropertyDescriptor
-        {
-            private readonly PropertyDescriptor m_inner;
-
-            private CProprieta(PropertyDescriptor inner)
-                : base(inner)
-            {
-                m_inner = inner;
-            }
-
-            public static PropertyDescriptorCollection Avvolgi(PropertyDescriptorCollection props)
-            {
-                PropertyDescriptor[] res = new PropertyDescriptor[props.Count];
-                for (int i = 0; i < props.Count; i++)
-                    res[i] = new CProprieta(props[i]);
-                return new PropertyDescriptorCollection(res);
-            }
-
-            public override TypeConverter Converter
-            {
-                get
-                {
-                    Type t = m_inner.PropertyType;
-                    bool oggetto = t.IsClass && t != typeof(string) && !typeof(IEnumerable).IsAssignableFrom(t)
-                        && !typeof(Type).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t);
-                    if (oggetto && !m_inner.Converter.GetPropertiesSupported())
-                        return new CConvertitore();
-                    return m_inner.Converter;
-                }
-            }
-
-            public override Type ComponentType { get { return m_inner.ComponentType; } }
-            public override bool IsReadOnly { get { return m_inner.IsReadOnly; } }
-            public override Type PropertyType { get { return m_inner.PropertyType; } }
-            public override bool CanResetValue(object component) { return m_inner.CanResetValue(component); }
-            public override object GetValue(object component) { return m_inner.GetValue(component); }
-            public override void ResetValue(object component) { m_inner.ResetValue(component); }
-            public override void SetValue(object component, object value) { m_inner.SetValue(component, value); }
-            public override bool ShouldSerializeValue(object component) { return m_inner.ShouldSerializeValue(component); }
         }
     }
 }
