@@ -59,15 +59,15 @@ namespace DvrDesign.Core.Domain
         {
             get
             {
-                // Cap, Comune and Provincia must not be null, or Trim throws. Example: "00100",
+                // Cap, Comune and Provincia may be null (unset); example: "00100",
                 // "Roma", "rm" gives "00100 Roma (RM)".
-                string loc = Cap.Trim();
-                if (!String.IsNullOrEmpty(Comune.Trim()))
+                string loc = (Cap ?? "").Trim();
+                if (!String.IsNullOrEmpty(Comune?.Trim()))
                 {
                     if (!String.IsNullOrEmpty(loc)) loc += " ";
                     loc += Comune.Trim();
                 }
-                if (!String.IsNullOrEmpty(Provincia.Trim()))
+                if (!String.IsNullOrEmpty(Provincia?.Trim()))
                 {
                     if (!String.IsNullOrEmpty(loc)) loc += " ";
                     loc += "(" + Provincia.Trim().ToUpper() + ")";
@@ -83,19 +83,18 @@ namespace DvrDesign.Core.Domain
             get
             {
                 string riferimenti = "";
-                // Telefono, Fax and Email must not be null, or Trim throws. Empty parts are
-                // skipped and the rest are joined with " - ".
-                if (!String.IsNullOrEmpty(Telefono.Trim()))
+                // Empty or null parts are skipped and the rest are joined with " - ".
+                if (!String.IsNullOrEmpty(Telefono?.Trim()))
                 {
                     if (!String.IsNullOrEmpty(riferimenti)) riferimenti += " - ";
                     riferimenti += "tel.: " + Telefono.Trim();
                 }
-                if (!String.IsNullOrEmpty(Fax.Trim()))
+                if (!String.IsNullOrEmpty(Fax?.Trim()))
                 {
                     if (!String.IsNullOrEmpty(riferimenti)) riferimenti += " - ";
                     riferimenti += "fax: " + Fax.Trim();
                 }
-                if (!String.IsNullOrEmpty(Email.Trim()))
+                if (!String.IsNullOrEmpty(Email?.Trim()))
                 {
                     if (!String.IsNullOrEmpty(riferimenti)) riferimenti += " - ";
                     riferimenti += "e-mail: " + Email.Trim();

@@ -103,6 +103,7 @@ namespace DvrDesign.Core.Domain
             {
                 this.Titolo = ((BinaryReader)rw).ReadString();
                 this.Nodi = rw.ReadList<CActiveDocNode>();
+                foreach (CActiveDocNode n in this.Nodi) n.Parent = this;
             }
         }
 

@@ -90,6 +90,7 @@ namespace DvrDesign.Core.Domain
             {
                 Titolo = data.ReadString();
                 Nodi = data.ReadList<CActiveDocNode>();
+                foreach (CActiveDocNode n in Nodi) n.Parent = this;
             } // version
         } // CDvrReparto
         public void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)

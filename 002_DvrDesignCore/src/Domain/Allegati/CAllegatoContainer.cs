@@ -13,6 +13,7 @@ namespace DvrDesign.Core.Domain.Allegati
 		private CAllegatoAttributes m_attr = new CAllegatoAttributes();
 
 		private String m_nomeFile;
+		private CDvrAllegato m_dvrAllegato;
 
 		/// <summary>
 		/// Costruttore di default.
@@ -61,9 +62,10 @@ namespace DvrDesign.Core.Domain.Allegati
 			FileLastWriteTime = dvrAllegato.FileLastWriteTime;
 			FileSize = dvrAllegato.FileSize;
 			FileSizeCompressed = dvrAllegato.FileSizeCompressed;
-			// Only the description is copied; the content is not loaded, so Data stays null until
-			// it is set.
+			// Only the description is copied; the content is loaded from the attachment by
+			// UnzipToFile through the store manager it is given.
 			Data = null;
+			m_dvrAllegato = dvrAllegato;
 			NomeFile = dvrAllegato.NomeFile;
 		}
 
@@ -130,8 +132,8 @@ namespace DvrDesign.Core.Domain.Allegati
 		public void UnzipToFile(String fullFileName, IBinItemStoreManager bism)
 		{
 			CZipper zip = new CZipper();
-			// Needs Data to be loaded; the bism parameter is not used.
-			zip.UnzipToFile(Data, fullFileName);
+			// Without loaded Data, the bytes come from the attachment through bism.
+			zip.UnzipToFile(Data ?? m_dvrAllegato.GetData(bism), fullFileName);
 		}
 	}
 }

@@ -14,7 +14,7 @@ namespace DvrDesign.Core.Domain.FoglioPrescr
         /// <summary>
         /// Vettore di <see cref="CImgData"/>: la coppia di immagini di intestazione, <see cref="UpperLeftLogo"/> e <see cref="UpperRightLogo"/>.
         /// </summary>
-        private IList<CImgData> m_immagini = new List<CImgData>();
+        private IList<CImgData> m_immagini = new List<CImgData>(new CImgData[2]);
 
         public CDvrSezioneFoglioPrescr() { }
 
@@ -64,7 +64,6 @@ namespace DvrDesign.Core.Domain.FoglioPrescr
             set
             {
                 // Assigning null stores a fresh empty image, so the getters never hand out null.
-                // The setter does not resize the list, so it relies on a getter having run first.
                 if (value == null) m_immagini[0] = new CImgData(this);
                 else m_immagini[0] = value;
             }
