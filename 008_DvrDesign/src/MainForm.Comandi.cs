@@ -6,13 +6,13 @@ using System.Windows.Forms;
 using DvrDesign.Core.Domain;
 using DvrDesign.Core.Domain.Allegati;
 using mivatix.ActDoc.Core;
+using DMSoft.ObjectRepository.Interf;
 
 namespace DvrDesign
 {
     public partial class MainForm
     {
-        private Type m_clipboardTipo;
-        private SerializationInfo m_clipboard;
+        private byte[] m_clipboard;
 
         public void NuovoDocumento()
         {
@@ -35,7 +35,6 @@ namespace DvrDesign
             parent.AddNode(nodo);
             if (nodo is CDvrSezione)
                 (nodo as CDvrSezione).CreateDefaultSubTree(parent, m_binMan);
-            parent.OnNewNodeAdded(nodo);
             OnAddNode(nodo);
             return nodo;
         }
@@ -80,13 +79,10 @@ namespace DvrDesign
         /// </summary>
         public void CopiaNodo(CActiveDocNode nodo)
         {
-            ISerializable ser = nodo as ISerializable;
-            if (ser == null)
+            // Solo i nodi con la coppia GetObjectData / costruttore di deserializzazione.
+            if (!(nodo is ISerializable))
                 throw new ExcActDocInvalidData("Il nodo \"" + nodo.Titolo + "\" non può essere copiato.");
-            SerializationInfo info = new SerializationInfo(nodo.GetType(), new FormatterConverter());
-            ser.GetObjectData(info, new StreamingContext(StreamingContextStates.Clipboard));
-            m_clipboard = info;
-            m_clipboardTipo = nodo.GetType();
+            m_clipboard = SerializationWriter.ObjectToBytes(nodo);
         }
 
         public bool ClipboardPiena
@@ -102,10 +98,7 @@ namespace DvrDesign
         {
             if (m_clipboard == null)
                 throw new ExcActDocInvalidData("Nessun nodo copiato.");
-            CActiveDocNode nodo = (CActiveDocNode)m_clipboardTipo.GetConstructor(
-                BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null,
-                new Type[] { typeof(SerializationInfo), typeof(StreamingContext) }, null)
-                .Invoke(new object[] { m_clipboard, new StreamingContext(StreamingContextStates.Clipboard) });
+            CActiveDocNode nodo = (CActiveDocNode)SerializationReader.BytesToObject(m_clipboard);
             if (!dest.CanPasteFromClipboard(nodo))
                 throw new ExcActDocInvalidData("Il nodo \"" + nodo.Titolo + "\" non può essere incollato in \"" + dest.Titolo + "\".");
             PasteNodo(nodo, dest, false);
@@ -209,7 +202,6 @@ namespace DvrDesign
             CDvrAllegato allegato = new CDvrAllegato();
             allegato.SetByFile(m_bism, fullFileName, true);
             sez.AddNode(allegato);
-            sez.OnNewNodeAdded(allegato);
             OnAddNode(allegato);
             return allegato;
         }

@@ -61,8 +61,9 @@ namespace DvrDesign
             m_alerts.ItemActivate += (s, e) => Esegui(() => SelezionaAvviso(m_alerts.SelectedIndices.Count > 0 ? m_alerts.SelectedIndices[0] : -1));
 
             SplitContainer split = new SplitContainer();
-            split.Dock = DockStyle.Fill;
+            split.Size = ClientSize;
             split.SplitterDistance = 380;
+            split.Dock = DockStyle.Fill;
             split.Panel1.Controls.Add(m_tree);
             split.Panel2.Controls.Add(m_viewHost);
 

@@ -1,0 +1,67 @@
+using System.IO;
+using System.Linq;
+using DMSoft.ObjectRepository.Interf;
+using DvrDesign.Core.Domain;
+using DvrDesign.Core.Domain.Allegati;
+using DvrDesign.Core.Domain.FoglioPrescr;
+using mivatix.ActDoc.Core;
+using Xunit;
+
+namespace DvrDesign.Tests.App
+{
+    public class MendTests
+    {
+        [Fact]
+        public void CAzienda_LocalitaAndRiferimenti_OfEmptyCompanyAreEmpty()
+        {
+            CAzienda az = new CAzienda();
+            Assert.Equal("", az.Localita);
+            Assert.Equal("", az.Riferimenti);
+            az.Comune = "Roma";
+            az.Fax = "06 1234";
+            Assert.Equal("Roma", az.Localita);
+            Assert.Equal("fax: 06 1234", az.Riferimenti);
+        }
+
+        [Fact]
+        public void CDvrAttivita_Deserialized_ChildrenHaveItAsParent()
+        {
+            CDvrAttivita att = new CDvrAttivita("Saldatura", 3, 1);
+            att.AddNode(new CDvrParRtf("Descrizione"));
+            CDvrAttivita copia = (CDvrAttivita)SerializationReader.BytesToObject(SerializationWriter.ObjectToBytes(att));
+            Assert.Equal("Saldatura", copia.Titolo);
+            Assert.Same(copia, copia.Nodi.Single().Parent);
+        }
+
+        [Fact]
+        public void CAllegatoContainer_FromAttachment_UnzipsThroughStoreManager()
+        {
+            string src = Path.GetTempFileName(), dst = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(src, "dati");
+                CBinItemStoreManager bism = new CBinItemStoreManager();
+                CDvrAllegato a = new CDvrAllegato();
+                a.SetByFile(bism, src, true);
+                new CAllegatoContainer(a).UnzipToFile(dst, bism);
+                Assert.Equal("dati", File.ReadAllText(dst));
+            }
+            finally
+            {
+                File.Delete(src);
+                File.Delete(dst);
+            }
+        }
+
+        [Fact]
+        public void CDvrSezioneFoglioPrescr_LogoSetters_WorkBeforeAnyGetter()
+        {
+            CDvrSezioneFoglioPrescr fp = new CDvrSezioneFoglioPrescr();
+            CImgData sx = new CImgData(), dx = new CImgData();
+            fp.UpperLeftLogo = sx;
+            fp.UpperRightLogo = dx;
+            Assert.Same(sx, fp.UpperLeftLogo);
+            Assert.Same(dx, fp.UpperRightLogo);
+        }
+    }
+}
