@@ -43,7 +43,9 @@ namespace DvrDesign
         {
             PropertyInfo pi = tipo.GetProperty("ClassDescr", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy);
             string descr = pi == null ? null : pi.GetValue(null, null) as string;
-            return string.IsNullOrEmpty(descr) ? tipo.Name : descr;
+            if (string.IsNullOrEmpty(descr))
+                descr = tipo.Name.StartsWith("CDvr") ? tipo.Name.Substring(4) : tipo.Name;
+            return descr;
         }
 
         private static string PrimaMaiuscola(string s)

@@ -199,7 +199,8 @@ namespace DvrDesign
 
         public void OnRemoveNode(int idNodo)
         {
-            TreeNode tn = TrovaTreeNode(m_tree.Nodes, n => n.ID == idNodo);
+            // La radice (il documento) non si rimuove.
+            TreeNode tn = m_tree.Nodes.Count == 0 ? null : TrovaTreeNode(m_tree.Nodes[0].Nodes, n => n.ID == idNodo);
             if (tn != null)
                 RimuoviTreeNode(tn);
         }
