@@ -104,8 +104,8 @@ namespace UIWindowsControls
         }
 
         /// <summary>
-        /// Buttons appear in the order MessageBox uses; the first is the default button, and Cancel
-        /// (or a lone OK) answers the Esc key.
+        /// Buttons appear in the order MessageBox uses; the first is the default button and has the
+        /// focus, and Cancel (or a lone OK) answers the Esc key.
         /// </summary>
         public void SetButtons(MessageBoxButtons buttons)
         {
@@ -146,6 +146,7 @@ namespace UIWindowsControls
                     this.CancelButton = button;
             }
             this.AcceptButton = (IButtonControl)pnlButtons.Controls[results.Length - 1];
+            this.ActiveControl = pnlButtons.Controls[results.Length - 1];
         }
     }
 }
