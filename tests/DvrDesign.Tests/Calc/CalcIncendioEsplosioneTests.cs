@@ -12,7 +12,7 @@ namespace DvrDesign.Tests.Calc
         static CValRischioIncendio NuovaVRI(params string[] ambienti)
         {
             CDvrSezioneVRI sez = new CDvrSezioneVRI();
-            sez.CreateDefaultSubTree(null, new EmptyBinManager());
+            sez.CreateDefaultSubTree(null, new CBinManager());
             foreach (string a in ambienti)
                 sez.AggiundiAmbiente(a);
             return sez.RischioIncendio;
@@ -91,7 +91,7 @@ namespace DvrDesign.Tests.Calc
         public void Vre_ProbabilitaDannoERischioDiUnCaso()
         {
             CDvrSezioneVRE sez = new CDvrSezioneVRE();
-            sez.CreateDefaultSubTree(null, new EmptyBinManager());
+            sez.CreateDefaultSubTree(null, new CBinManager());
             CElementoEsplosione el = new CElementoEsplosione("Serbatoio metano");
             sez.AggiungiElemento(el);
             Assert.Same(el, sez.RischioEsplosione.Elementi.Single());

@@ -214,7 +214,7 @@ namespace DvrDesign.Tests.Calc
         public void Vrslc_GruppoOmogeneoValutatoDalleChecklist()
         {
             CDvrSezioneVRSLC sez = new CDvrSezioneVRSLC();
-            sez.CreateDefaultSubTree(null, new EmptyBinManager());
+            sez.CreateDefaultSubTree(null, new CBinManager());
             CDvrValGruppiOmogeneiSLC gruppi = sez.Nodi.OfType<CDvrValGruppiOmogeneiSLC>().Single();
             CDvrValGruppoOmogeneoSLC gruppo = gruppi.AddGruppoOmogeneo("Magazzino");
             Assert.Equal(new[] { typeof(CDvrGruppoOmogeneoCheckList), typeof(CDvrGruppoOmogeneoConsiderazioni), typeof(CDvrGruppoOmogeneoMPP) },
@@ -308,7 +308,7 @@ namespace DvrDesign.Tests.Calc
         public void VrslcIspesl_GruppoConCasiParticolari()
         {
             CDvrSezioneVRSLCIspesl sez = new CDvrSezioneVRSLCIspesl();
-            sez.CreateDefaultSubTree(null, new EmptyBinManager());
+            sez.CreateDefaultSubTree(null, new CBinManager());
             CDvrValGruppiOmogeneiISPESL_SLC gruppi = sez.Nodi.OfType<CDvrValGruppiOmogeneiISPESL_SLC>().Single();
             gruppi.Fino10Lavoratori = true;
             CDvrValGruppoOmogeneoSLCIspesl gruppo = Assert.IsType<CDvrValGruppoOmogeneoSLCIspesl>(gruppi.AddGruppoOmogeneo("Uffici"));

@@ -1,26 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
-using System.Text;
-using DvrDesign.Core;
 using DvrDesign.Core.Domain.Stress;
 
 namespace DvrDesign.Tests.Calc
 {
-    /// <summary>In-memory IBinManager: stores nothing, so predefined texts come back empty.</summary>
-    internal class EmptyBinManager : IBinManager
-    {
-        public bool SetImage(ETipoBinData tipoBinData, int id, string fieldName, Image img) { return false; }
-        public Image GetImage(ETipoBinData tipoBinData, int id, string fieldName) { return null; }
-        public T GetSerializedObject<T>(ETipoBinData tipoBinData, int id, string fieldName) where T : class { return null; }
-        public bool SetBinData(ETipoBinData tipoBinData, int id, string fieldName, byte[] data) { return false; }
-        public byte[] GetBinData(ETipoBinData tipoBinData, int id, string fieldName) { return null; }
-        public bool SetStringData(ETipoBinData tipoBinData, int id, string fieldName, StringBuilder data) { return false; }
-        public StringBuilder GetStringData(ETipoBinData tipoBinData, int id, string fieldName) { return new StringBuilder(); }
-        public bool ExistsData(ETipoBinData tipoBinData, int id, string fieldName) { return false; }
-        public List<int> GetIdsByForeognKey(ETipoBinData tipoBinData, int fk, string fkFieldName) { return new List<int>(); }
-    }
-
     internal static class Checklist
     {
         /// <summary>

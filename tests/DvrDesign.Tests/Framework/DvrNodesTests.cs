@@ -54,25 +54,12 @@ namespace DvrDesign.Tests.Framework
             Assert.False(vecchia.RevisioneCorrente.IsDifferent(sez.RevisioneCorrente));
         }
 
-        class BinManager : IBinManager
-        {
-            public bool SetImage(ETipoBinData t, int id, string f, System.Drawing.Image img) { return true; }
-            public System.Drawing.Image GetImage(ETipoBinData t, int id, string f) { return null; }
-            public T GetSerializedObject<T>(ETipoBinData t, int id, string f) where T : class { return null; }
-            public bool SetBinData(ETipoBinData t, int id, string f, byte[] d) { return true; }
-            public byte[] GetBinData(ETipoBinData t, int id, string f) { return null; }
-            public bool SetStringData(ETipoBinData t, int id, string f, StringBuilder d) { return true; }
-            public StringBuilder GetStringData(ETipoBinData t, int id, string f) { return new StringBuilder(); }
-            public bool ExistsData(ETipoBinData t, int id, string f) { return false; }
-            public List<int> GetIdsByForeognKey(ETipoBinData t, int fk, string n) { return new List<int>(); }
-        }
-
         [Fact]
         public void DefaultSubtree_IsBuiltAndInspectedNodeByNode()
         {
             DvrDesign.Core.Domain.Globals.Initialize();
             CDvrSezioneVRI sez = new CDvrSezioneVRI();
-            sez.CreateDefaultSubTree(null, new BinManager());
+            sez.CreateDefaultSubTree(null, new CBinManager());
             Assert.True(sez.TipoNodoAmmesso(typeof(CDvrParRtf)));
             Assert.All(sez.Nodi, n => Assert.Same(sez, n.Parent));
 
