@@ -1,3 +1,6 @@
+using System;
+using DvrDesign.Core.Dao;
+using DvrDesign.Core.DataInterfaces;
 using mivatix.ActDoc.Core.Components;
 
 namespace DvrDesign
@@ -11,9 +14,32 @@ namespace DvrDesign
     }
 
     /// <summary>
-    /// Accesso ai dati per le viste: VwGeneric non ne usa.
+    /// Accesso ai dati per le viste: la fabbrica dei DAO del catalogo, sulla stringa di connessione
+    /// "DvrDesign" della configurazione; al primo uso si crea e aggiorna lo schema del database.
     /// </summary>
-    public class CDaoManProvider : IDaoManProvider
+    public class CDaoManProvider : IDaoManProvider, IDisposable
     {
+        private NHibernateDaoFactory m_daoFactory;
+
+        public IDaoFactory DaoFactory
+        {
+            get
+            {
+                if (m_daoFactory == null)
+                {
+                    NHibernateDaoFactory daoFactory = new NHibernateDaoFactory();
+                    daoFactory.UpdateSchema();
+                    m_daoFactory = daoFactory;
+                }
+                return m_daoFactory;
+            }
+        }
+
+        public void Dispose()
+        {
+            if (m_daoFactory != null)
+                m_daoFactory.Dispose();
+            m_daoFactory = null;
+        }
     }
 }

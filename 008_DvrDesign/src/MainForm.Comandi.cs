@@ -5,6 +5,7 @@ using System.Runtime.Serialization;
 using System.Windows.Forms;
 using DvrDesign.Core.Domain;
 using DvrDesign.Core.Domain.Allegati;
+using DvrDesign.Core.DomainDB;
 using mivatix.ActDoc.Core;
 using DMSoft.ObjectRepository.Interf;
 
@@ -28,7 +29,13 @@ namespace DvrDesign
                 throw new ExcActDocInvalidData("Il nodo \"" + parent.Titolo + "\" non ammette figli di tipo " + DescrizioneTipo(tipo) + ".");
 
             CActiveDocNode nodo;
-            if (tipo.GetConstructor(new Type[] { typeof(string) }) != null)
+            // Le cartelle dei fattori di rischio prendono categoria e tipo (attività o reparto) dal
+            // nodo che le riceve: sono ciò che AcceptFromDb confronta con il fattore del catalogo.
+            if (typeof(CDvrFattoriRischio).IsAssignableFrom(tipo))
+                nodo = (CActiveDocNode)Activator.CreateInstance(tipo, parent is CDvrAttivita,
+                    tipo == typeof(CDvrFattoriRischioSicurezza) ? ECategoriaFattoreRischio.sicurezza : ECategoriaFattoreRischio.salute,
+                    PrimaMaiuscola(DescrizioneTipo(tipo)));
+            else if (tipo.GetConstructor(new Type[] { typeof(string) }) != null)
                 nodo = (CActiveDocNode)Activator.CreateInstance(tipo, PrimaMaiuscola(DescrizioneTipo(tipo)));
             else
                 nodo = (CActiveDocNode)Activator.CreateInstance(tipo);

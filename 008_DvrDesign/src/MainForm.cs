@@ -45,7 +45,13 @@ namespace DvrDesign
             m_tree.Dock = DockStyle.Fill;
             m_tree.BeforeSelect += Tree_BeforeSelect;
             m_tree.AfterSelect += Tree_AfterSelect;
-            m_tree.NodeMouseClick += (s, e) => { if (e.Button == MouseButtons.Right) m_tree.SelectedNode = e.Node; };
+            m_tree.NodeMouseClick += (s, e) =>
+            {
+                if (e.Button == MouseButtons.Right)
+                    m_tree.SelectedNode = e.Node;
+                else if (e.Node == m_tree.SelectedNode && !m_nav.OnUnselectNode())
+                    ApriNodo(NodoSelezionato);
+            };
             m_tree.ContextMenuStrip = CreaMenuContestuale();
 
             m_viewHost.Dock = DockStyle.Fill;
@@ -64,7 +70,7 @@ namespace DvrDesign
             split.Size = ClientSize;
             split.SplitterDistance = 380;
             split.Dock = DockStyle.Fill;
-            split.Panel1.Controls.Add(m_tree);
+            split.Panel1.Controls.Add(CreaPannelloAlberi());
             split.Panel2.Controls.Add(m_viewHost);
 
             MenuStrip menu = CreaMenuPrincipale();
@@ -75,6 +81,8 @@ namespace DvrDesign
 
             m_nav.Initialize(this, m_viewHost, null);
             ApriDocumento(dvr);
+            Shown += (s, e) => MostraCatalogo();
+            Disposed += (s, e) => m_daoManProv.Dispose();
         }
 
         public CDvr Documento
