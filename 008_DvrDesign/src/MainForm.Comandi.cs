@@ -27,10 +27,10 @@ namespace DvrDesign
             if (!parent.TipiNodiFiglioAmissibili.Contains(tipo))
                 throw new ExcActDocInvalidData("Il nodo \"" + parent.Titolo + "\" non ammette figli di tipo " + DescrizioneTipo(tipo) + ".");
 
-            CActiveDocNode nodo;
-            if (tipo.GetConstructor(new Type[] { typeof(string) }) != null)
+            CActiveDocNode nodo = NuovoNodo(parent, tipo);
+            if (nodo == null && tipo.GetConstructor(new Type[] { typeof(string) }) != null)
                 nodo = (CActiveDocNode)Activator.CreateInstance(tipo, PrimaMaiuscola(DescrizioneTipo(tipo)));
-            else
+            else if (nodo == null)
                 nodo = (CActiveDocNode)Activator.CreateInstance(tipo);
             parent.AddNode(nodo);
             if (nodo is CDvrSezione)

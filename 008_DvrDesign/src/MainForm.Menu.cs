@@ -82,6 +82,7 @@ namespace DvrDesign
                         Type t = tipo;
                         aggiungi.DropDownItems.Add(Voce(DescrizioneTipo(t), () => AggiungiNodo(parent, t)));
                     }
+                    AggiungiVociValutazioni(aggiungi.DropDownItems, parent);
                 }
                 if (aggiungi.DropDownItems.Count == 0)
                     aggiungi.DropDownItems.Add(new ToolStripMenuItem("(nessun tipo ammesso)") { Enabled = false });

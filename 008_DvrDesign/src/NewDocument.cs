@@ -29,13 +29,15 @@ namespace DvrDesign
             // La sezione non ha un sottoalbero proprio: il titolo di default viene sostituito.
             AddSezione(dvr, new CDvrSezMansioneSito() { MajorNum = 2 }, binMan).Titolo = "Mansioni";
             AddSezione(dvr, new CDvrSezReparti("Valutazione per reparti", 3), binMan);
-            AddSezione(dvr, new CDvrSezioneVRI("Valutazione del rischio incendio", 4, null), binMan);
-            AddSezione(dvr, new CDvrSezioneVRE("Valutazione del rischio esplosione", 5, null), binMan);
-            AddSezione(dvr, new CDvrSezioneVRSLC("Valutazione rischio stress lavoro correlato", 6, 0), binMan);
-            AddSezione(dvr, new CDvrSezioneVRSLCIspesl("Valutazione rischio stress lavoro correlato", 7), binMan);
-            AddSezione(dvr, new CDvrSezioneProgMisure("Programmazione delle misure", 8), binMan);
-            AddSezione(dvr, new CDvrSezioneFoglioPrescr("Foglio prescrizioni", 9), binMan);
-            AddSezione(dvr, new CDvrSezAllegati("Allegati", 10), binMan);
+            // Le cartelle dei fattori di rischio per attività stanno in un'attività lavorativa.
+            AddSezione(dvr, new CDvrAttivita("Attività lavorativa", 4, 0), binMan).Titolo = "Attività lavorativa";
+            AddSezione(dvr, new CDvrSezioneVRI("Valutazione del rischio incendio", 5, null), binMan);
+            AddSezione(dvr, new CDvrSezioneVRE("Valutazione del rischio esplosione", 6, null), binMan);
+            AddSezione(dvr, new CDvrSezioneVRSLC("Valutazione rischio stress lavoro correlato", 7, 0), binMan);
+            AddSezione(dvr, new CDvrSezioneVRSLCIspesl("Valutazione rischio stress lavoro correlato", 8), binMan);
+            AddSezione(dvr, new CDvrSezioneProgMisure("Programmazione delle misure", 9), binMan);
+            AddSezione(dvr, new CDvrSezioneFoglioPrescr("Foglio prescrizioni", 10), binMan);
+            AddSezione(dvr, new CDvrSezAllegati("Allegati", 11), binMan);
             return dvr;
         }
 

@@ -60,7 +60,7 @@ namespace mivatix.ActDoc.Core.Components
             foreach (PropertyInfo p in t.GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
                 Type pt = p.PropertyType;
-                if (!pt.IsClass || pt == typeof(string) || typeof(IEnumerable).IsAssignableFrom(pt)
+                if (!pt.IsClass || pt == typeof(string) || pt == typeof(object) || typeof(IEnumerable).IsAssignableFrom(pt)
                     || typeof(Type).IsAssignableFrom(pt) || typeof(Delegate).IsAssignableFrom(pt))
                     continue;
                 if (!s_tipiVisti.Add(pt)) continue;

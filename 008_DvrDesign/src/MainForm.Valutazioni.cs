@@ -1,0 +1,260 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Design;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using DvrDesign.Core.Domain;
+using DvrDesign.Core.Domain.Stress;
+using DvrDesign.Core.Domain.VRE;
+using DvrDesign.Core.Domain.VRI;
+using DvrDesign.Core.Domain.VRSLC;
+using DvrDesign.Core.DomainDB;
+using mivatix.ActDoc.Core;
+using UIWindowsControls;
+
+namespace DvrDesign
+{
+    /// <summary>
+    /// Valutazioni dei rischi: i comandi che aggiungono ai nodi gli elementi che la griglia non sa
+    /// creare (compiti, gruppi omogenei, ambienti, casi, agenti) attraverso i metodi del dominio.
+    /// I dati degli elementi si impostano poi nella griglia, con l'editor degli elenchi.
+    /// </summary>
+    public partial class MainForm
+    {
+        private const string EDITOR_ELENCHI = "System.ComponentModel.Design.CollectionEditor, System.Design, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a";
+
+        /// <summary>
+        /// Nella griglia gli elenchi del dominio si aprono nell'editor degli elenchi e gli oggetti
+        /// si espandono nelle loro proprietà.
+        /// </summary>
+        static MainForm()
+        {
+            foreach (Type t in typeof(CDvr).Assembly.GetExportedTypes())
+            {
+                foreach (PropertyInfo p in t.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                {
+                    Type pt = p.PropertyType;
+                    if (pt.IsGenericType && (pt.GetGenericTypeDefinition() == typeof(List<>) || pt.GetGenericTypeDefinition() == typeof(IList<>)))
+                        TypeDescriptor.AddAttributes(pt, new EditorAttribute(EDITOR_ELENCHI, typeof(UITypeEditor).AssemblyQualifiedName));
+                    else if (pt.IsClass && pt.Assembly == t.Assembly && !typeof(CActiveDocNode).IsAssignableFrom(pt)
+                        && TypeDescriptor.GetConverter(pt).GetType() == typeof(TypeConverter))
+                        TypeDescriptor.AddAttributes(pt, new TypeConverterAttribute(typeof(ExpandableObjectConverter)));
+                }
+            }
+        }
+
+        /// <summary>
+        /// I fattori di rischio per attività che il dominio crea con il proprio CreateInstance
+        /// (carico fisico con i suoi tre nodi, VDT, stress, agenti chimici, biologici, cancerogeni).
+        /// </summary>
+        public static List<MethodInfo> FattoriCreabili
+        {
+            get
+            {
+                List<MethodInfo> lst = new List<MethodInfo>();
+                foreach (Type t in typeof(CDvrFattoriRischio).Assembly.GetExportedTypes())
+                {
+                    MethodInfo mi = t.GetMethod("CreateInstance", BindingFlags.Public | BindingFlags.Static, null, new Type[] { typeof(CDvrFattoriRischio) }, null);
+                    if (mi != null)
+                        lst.Add(mi);
+                }
+                return lst;
+            }
+        }
+
+        /// <summary>
+        /// Il nodo dei tipi che il dominio crea da sé: con Create() o, per le cartelle dei fattori,
+        /// con categoria e ambito (attività o reparto) del genitore. Null per gli altri tipi.
+        /// </summary>
+        private CActiveDocNode NuovoNodo(CActiveDocNode parent, Type tipo)
+        {
+            MethodInfo create = tipo.GetMethod("Create", BindingFlags.Public | BindingFlags.Static, null, Type.EmptyTypes, null);
+            if (create != null && tipo.IsAssignableFrom(create.ReturnType))
+                return (CActiveDocNode)create.Invoke(null, null);
+            if (typeof(CDvrFattoriRischio).IsAssignableFrom(tipo))
+                return (CActiveDocNode)Activator.CreateInstance(tipo, parent is CDvrAttivita,
+                    tipo == typeof(CDvrFattoriRischioSicurezza) ? ECategoriaFattoreRischio.sicurezza : ECategoriaFattoreRischio.salute,
+                    PrimaMaiuscola(DescrizioneTipo(tipo)));
+            return null;
+        }
+
+        public CActiveDocNode CreaFattore(CDvrFattoriRischio cartella, MethodInfo createInstance)
+        {
+            CActiveDocNode nodo = (CActiveDocNode)createInstance.Invoke(null, new object[] { cartella });
+            OnAddNode(nodo);
+            return nodo;
+        }
+
+        public CDvrValGruppoOmogeneoSLC AggiungiGruppoOmogeneo(CDvrValGruppiOmogeneiSLC gruppi, string nome)
+        {
+            CDvrValGruppoOmogeneoSLC gruppo = gruppi.AddGruppoOmogeneo(nome);
+            OnAddNode(gruppo);
+            return gruppo;
+        }
+
+        public CQuestionarioSpisal AggiungiChecklist(CDvrGruppoOmogeneoCheckList cl)
+        {
+            CQuestionarioSpisal q = cl is CDvrGruppoOmogeneoCheckListIspesl ? new CQuestionarioISPESL() : new CQuestionarioSpisal();
+            cl.Questionari.Add(q);
+            AggiornaVista(cl);
+            return q;
+        }
+
+        /// <summary>
+        /// Valuta il gruppo omogeneo dalle sue checklist: livello di rischio, considerazioni
+        /// automatiche e indice di opportunità delle misure.
+        /// </summary>
+        public string ValutaGruppoOmogeneo(CDvrValGruppoOmogeneoSLC gruppo)
+        {
+            CDvrGruppoOmogeneoCheckList cl = gruppo.GetNodoCheckList();
+            CDvrValGruppiOmogeneiISPESL_SLC gruppiIspesl = gruppo.Parent as CDvrValGruppiOmogeneiISPESL_SLC;
+            bool finoA10 = gruppiIspesl != null && gruppiIspesl.Fino10Lavoratori;
+            List<CQuestionarioSpisal> lista = new List<CQuestionarioSpisal>(cl.Questionari);
+            StringBuilder testo = new StringBuilder("Livello di rischio: " + cl.LivelloRischio(finoA10) + Environment.NewLine + Environment.NewLine);
+            foreach (CActiveDocNode n in gruppo.Nodi)
+            {
+                if (n is CDvrGruppoOmogeneoConsiderazioni)
+                    testo.Append((n as CDvrGruppoOmogeneoConsiderazioni).ConsiderazioniAutomatiche(lista, null, gruppo as CDvrValGruppoOmogeneoSLCIspesl, finoA10));
+                else if (n is CDvrGruppoOmogeneoMPP)
+                    new CalcolaOpportunitaMPP(cl.Questionari, gruppiIspesl != null).ImpostaIndiceOpportunita((n as CDvrGruppoOmogeneoMPP).Misure);
+            }
+            return testo.ToString();
+        }
+
+        public CAmbienteIncendio AggiungiAmbiente(CDvrSezioneVRI sez, string nome)
+        {
+            sez.AggiundiAmbiente(nome);
+            AggiornaVista(sez);
+            return sez.RischioIncendio.Ambienti[sez.RischioIncendio.Ambienti.Count - 1];
+        }
+
+        public CElementoEsplosione AggiungiElemento(CDvrSezioneVRE sez, string nome)
+        {
+            CElementoEsplosione el = new CElementoEsplosione(nome);
+            sez.AggiungiElemento(el);
+            AggiornaVista(sez);
+            return el;
+        }
+
+        public CCasoEsplosioneVRE AggiungiCaso(CDvrSezioneVRE sez, CElementoEsplosione el, string nome)
+        {
+            CCasoEsplosioneVRE caso = new CCasoEsplosioneVRE { Nome = nome, ElementoEsplosione = el };
+            caso.GetSorgenti();
+            el.Casi.Add(caso);
+            AggiornaVista(sez);
+            return caso;
+        }
+
+        public CCompitoOcra AggiungiCompitoOcra(CDvrRischioCaricoFisicoOcraCheckList nodo, string nome)
+        {
+            CCompitoOcra compito = new CCompitoOcra(nodo.RischioMovimRipetitivo) { Denominazione = nome };
+            nodo.RischioMovimRipetitivo.AddCompito(compito);
+            AggiornaVista(nodo);
+            return compito;
+        }
+
+        public CValSnookCiriello AggiungiAzioneSnook(CDvrRischioCaricoFisicoSnookCiriello nodo, CValSnookCiriello.ETipoAzione tipo, string nome)
+        {
+            CValSnookCiriello azione = new CValSnookCiriello(tipo) { Descrizione = nome };
+            nodo.RischiTiroSpintaTrasporto.Add(azione);
+            AggiornaVista(nodo);
+            return azione;
+        }
+
+        public CRischioChimico AggiungiAgenteChimico(CDvrEsposizAgentiChimici nodo, Type tipo, string sostanza)
+        {
+            CRischioChimico agente = (CRischioChimico)Activator.CreateInstance(tipo);
+            agente.Sostanza = new CSostanza { Nome = sostanza };
+            agente.Titolo = sostanza;
+            agente.FattoreRischio = nodo.Fattore;
+            nodo.Fattore.Rischi.Add(agente);
+            AggiornaVista(nodo);
+            return agente;
+        }
+
+        private void AggiornaVista(CActiveDocNode nodo)
+        {
+            if (NodoSelezionato == nodo)
+                m_nav.SelezionaNodo(nodo, m_factory, m_daoManProv);
+        }
+
+        /// <summary>
+        /// Voci del sottomenu Aggiungi per il nodo: i fattori creati dal dominio e gli elementi
+        /// delle valutazioni; quelli con un nome lo chiedono all'utente.
+        /// </summary>
+        private void AggiungiVociValutazioni(ToolStripItemCollection voci, CActiveDocNode nodo)
+        {
+            CDvrFattoriRischio cartella = nodo as CDvrFattoriRischio;
+            if (cartella != null && cartella.IsAttivitaLav)
+                foreach (MethodInfo mi in FattoriCreabili)
+                {
+                    MethodInfo m = mi;
+                    voci.Add(Voce((string)m.DeclaringType.GetField("NOME_FATTORE").GetValue(null), () => CreaFattore(cartella, m)));
+                }
+            if (nodo is CDvrValGruppiOmogeneiSLC)
+                voci.Add(VoceConNome("Gruppo omogeneo...", nome => AggiungiGruppoOmogeneo((CDvrValGruppiOmogeneiSLC)nodo, nome)));
+            if (nodo is CDvrGruppoOmogeneoCheckList)
+                voci.Add(Voce("Checklist", () => AggiungiChecklist((CDvrGruppoOmogeneoCheckList)nodo)));
+            if (nodo is CDvrValGruppoOmogeneoSLC)
+                voci.Add(Voce("Valutazione del gruppo omogeneo", () =>
+                    DialogBox.DisplayInformation(this, ValutaGruppoOmogeneo((CDvrValGruppoOmogeneoSLC)nodo), null, nodo.Titolo)));
+            if (nodo is CDvrSezioneVRI)
+                voci.Add(VoceConNome("Ambiente (rischio incendio)...", nome => AggiungiAmbiente((CDvrSezioneVRI)nodo, nome)));
+            if (nodo is CDvrSezioneVRE)
+            {
+                CDvrSezioneVRE vre = (CDvrSezioneVRE)nodo;
+                voci.Add(VoceConNome("Elemento (rischio esplosione)...", nome => AggiungiElemento(vre, nome)));
+                foreach (CElementoEsplosione el in vre.RischioEsplosione.Elementi)
+                {
+                    CElementoEsplosione e = el;
+                    voci.Add(VoceConNome("Caso di esplosione in \"" + e.Nome + "\"...", nome => AggiungiCaso(vre, e, nome)));
+                }
+            }
+            if (nodo is CDvrRischioCaricoFisicoOcraCheckList)
+                voci.Add(VoceConNome("Compito (OCRA)...", nome => AggiungiCompitoOcra((CDvrRischioCaricoFisicoOcraCheckList)nodo, nome)));
+            if (nodo is CDvrRischioCaricoFisicoSnookCiriello)
+                foreach (CValSnookCiriello.ETipoAzione tipo in Enum.GetValues(typeof(CValSnookCiriello.ETipoAzione)))
+                {
+                    CValSnookCiriello.ETipoAzione t = tipo;
+                    if (t != CValSnookCiriello.ETipoAzione.undef)
+                        voci.Add(VoceConNome("Azione di " + t + "...", nome => AggiungiAzioneSnook((CDvrRischioCaricoFisicoSnookCiriello)nodo, t, nome)));
+                }
+            if (nodo is CDvrEsposizAgentiChimici)
+                foreach (Type t in new Type[] { typeof(CRischioChimicoInalazione), typeof(CRischioChimicoCutaneo), typeof(CRischioChimicoCumulativo), typeof(CRischioChimicoAttivita) })
+                {
+                    Type tipo = t;
+                    voci.Add(VoceConNome("Agente chimico (" + tipo.Name.Substring("CRischioChimico".Length) + ")...", nome => AggiungiAgenteChimico((CDvrEsposizAgentiChimici)nodo, tipo, nome)));
+                }
+        }
+
+        private ToolStripMenuItem VoceConNome(string testo, Action<string> comando)
+        {
+            return Voce(testo, () =>
+            {
+                string nome = ChiediNome(testo.TrimEnd('.'));
+                if (!string.IsNullOrEmpty(nome))
+                    comando(nome);
+            });
+        }
+
+        private string ChiediNome(string titolo)
+        {
+            using (Form dlg = new Form())
+            {
+                TextBox txt = new TextBox() { Dock = DockStyle.Top };
+                Button ok = new Button() { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+                dlg.Text = titolo;
+                dlg.ClientSize = new Size(360, 60);
+                dlg.FormBorderStyle = FormBorderStyle.FixedDialog;
+                dlg.StartPosition = FormStartPosition.CenterParent;
+                dlg.Controls.Add(txt);
+                dlg.Controls.Add(ok);
+                dlg.AcceptButton = ok;
+                return dlg.ShowDialog(this) == DialogResult.OK ? txt.Text.Trim() : null;
+            }
+        }
+    }
+}
