@@ -30,7 +30,7 @@ namespace DvrDesign
             AddSezione(dvr, new CDvrSezMansioneSito() { MajorNum = 2 }, binMan).Titolo = "Mansioni";
             AddSezione(dvr, new CDvrSezReparti("Valutazione per reparti", 3), binMan);
             // Le cartelle dei fattori di rischio per attività stanno in un'attività lavorativa.
-            AddSezione(dvr, new CDvrAttivita("Attività lavorativa", 4, 0), binMan).Titolo = "Attività lavorativa";
+            AddSezione(dvr, new CDvrAttivita() { MajorNum = 4 }, binMan).Titolo = "Attività lavorativa";
             AddSezione(dvr, new CDvrSezioneVRI("Valutazione del rischio incendio", 5, null), binMan);
             AddSezione(dvr, new CDvrSezioneVRE("Valutazione del rischio esplosione", 6, null), binMan);
             AddSezione(dvr, new CDvrSezioneVRSLC("Valutazione rischio stress lavoro correlato", 7, 0), binMan);

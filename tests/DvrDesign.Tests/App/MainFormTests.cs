@@ -40,7 +40,7 @@ namespace DvrDesign.Tests.App
             TreeNode root = f.Albero.Nodes[0];
             Assert.Same(Dvr, root.Tag);
             Assert.Equal(Dvr.Nodi.Select(n => n.Titolo), root.Nodes.Cast<TreeNode>().Select(tn => tn.Text));
-            Assert.Equal(new[] { "00", "00.1", "01", "02", "03", "04", "05", "06", "07", "08", "09", "10" },
+            Assert.Equal(new[] { "00", "00.1", "01", "02", "03", "04", "05", "06", "07", "08", "09", "10", "11" },
                 Dvr.Nodi.OfType<CDvrSezione>().Select(s => s.Number));
             Assert.Equal(Sez<CDvrAspettiGenSez>().Nodi.Count, f.TrovaTreeNode(Sez<CDvrAspettiGenSez>()).Nodes.Count);
 
