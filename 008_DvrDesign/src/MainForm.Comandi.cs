@@ -28,16 +28,10 @@ namespace DvrDesign
             if (!parent.TipiNodiFiglioAmissibili.Contains(tipo))
                 throw new ExcActDocInvalidData("Il nodo \"" + parent.Titolo + "\" non ammette figli di tipo " + DescrizioneTipo(tipo) + ".");
 
-            CActiveDocNode nodo;
-            // Le cartelle dei fattori di rischio prendono categoria e tipo (attività o reparto) dal
-            // nodo che le riceve: sono ciò che AcceptFromDb confronta con il fattore del catalogo.
-            if (typeof(CDvrFattoriRischio).IsAssignableFrom(tipo))
-                nodo = (CActiveDocNode)Activator.CreateInstance(tipo, parent is CDvrAttivita,
-                    tipo == typeof(CDvrFattoriRischioSicurezza) ? ECategoriaFattoreRischio.sicurezza : ECategoriaFattoreRischio.salute,
-                    PrimaMaiuscola(DescrizioneTipo(tipo)));
-            else if (tipo.GetConstructor(new Type[] { typeof(string) }) != null)
+            CActiveDocNode nodo = NuovoNodo(parent, tipo);
+            if (nodo == null && tipo.GetConstructor(new Type[] { typeof(string) }) != null)
                 nodo = (CActiveDocNode)Activator.CreateInstance(tipo, PrimaMaiuscola(DescrizioneTipo(tipo)));
-            else
+            else if (nodo == null)
                 nodo = (CActiveDocNode)Activator.CreateInstance(tipo);
             parent.AddNode(nodo);
             if (nodo is CDvrSezione)
