@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Design;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
@@ -24,28 +22,6 @@ namespace DvrDesign
     /// </summary>
     public partial class MainForm
     {
-        private const string EDITOR_ELENCHI = "System.ComponentModel.Design.CollectionEditor, System.Design, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a";
-
-        /// <summary>
-        /// Nella griglia gli elenchi del dominio si aprono nell'editor degli elenchi e gli oggetti
-        /// si espandono nelle loro proprietà.
-        /// </summary>
-        static MainForm()
-        {
-            foreach (Type t in typeof(CDvr).Assembly.GetExportedTypes())
-            {
-                foreach (PropertyInfo p in t.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-                {
-                    Type pt = p.PropertyType;
-                    if (pt.IsGenericType && (pt.GetGenericTypeDefinition() == typeof(List<>) || pt.GetGenericTypeDefinition() == typeof(IList<>)))
-                        TypeDescriptor.AddAttributes(pt, new EditorAttribute(EDITOR_ELENCHI, typeof(UITypeEditor).AssemblyQualifiedName));
-                    else if (pt.IsClass && pt.Assembly == t.Assembly && !typeof(CActiveDocNode).IsAssignableFrom(pt)
-                        && TypeDescriptor.GetConverter(pt).GetType() == typeof(TypeConverter))
-                        TypeDescriptor.AddAttributes(pt, new TypeConverterAttribute(typeof(ExpandableObjectConverter)));
-                }
-            }
-        }
-
         /// <summary>
         /// I fattori di rischio per attività che il dominio crea con il proprio CreateInstance
         /// (carico fisico con i suoi tre nodi, VDT, stress, agenti chimici, biologici, cancerogeni).

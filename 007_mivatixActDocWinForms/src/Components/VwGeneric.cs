@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing.Design;
 using System.Reflection;
 using System.Windows.Forms;
 using mivatix.ActDoc.Core;
@@ -14,6 +15,8 @@ namespace mivatix.ActDoc.Core.Components
     /// </summary>
     public class VwGeneric : VwBase
     {
+        private const string EDITOR_ELENCHI = "System.ComponentModel.Design.CollectionEditor, System.Design, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a";
+
         private static readonly HashSet<Type> s_tipiVisti = new HashSet<Type>();
 
         private readonly PropertyGrid m_grid;
@@ -53,13 +56,20 @@ namespace mivatix.ActDoc.Core.Components
 
         /// <summary>
         /// Gives an ExpandableObjectConverter to the class types of t's properties (and of theirs)
-        /// that have no converter of their own.
+        /// that have no converter of their own, and the collection editor to their List/IList types.
         /// </summary>
         private static void RendiEspandibili(Type t)
         {
             foreach (PropertyInfo p in t.GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
                 Type pt = p.PropertyType;
+                if (pt.IsGenericType && (pt.GetGenericTypeDefinition() == typeof(List<>) || pt.GetGenericTypeDefinition() == typeof(IList<>)))
+                {
+                    if (!s_tipiVisti.Add(pt)) continue;
+                    TypeDescriptor.AddAttributes(pt, new EditorAttribute(EDITOR_ELENCHI, typeof(UITypeEditor).AssemblyQualifiedName));
+                    RendiEspandibili(pt.GetGenericArguments()[0]);
+                    continue;
+                }
                 if (!pt.IsClass || pt == typeof(string) || pt == typeof(object) || typeof(IEnumerable).IsAssignableFrom(pt)
                     || typeof(Type).IsAssignableFrom(pt) || typeof(Delegate).IsAssignableFrom(pt))
                     continue;
