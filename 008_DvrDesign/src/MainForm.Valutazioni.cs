@@ -189,6 +189,11 @@ namespace DvrDesign
                 {
                     CElementoEsplosione e = el;
                     voci.Add(VoceConNome("Caso di esplosione in \"" + e.Nome + "\"...", nome => AggiungiCaso(vre, e, nome)));
+                    foreach (CCasoEsplosioneVRE caso in e.Casi)
+                    {
+                        CCasoEsplosioneVRE c = caso;
+                        voci.Add(Voce("Sorgenti di accensione di \"" + c.Nome + "\"...", () => ModificaElenco("Sorgenti di accensione di \"" + c.Nome + "\"", c.GetSorgenti(), vre)));
+                    }
                 }
             }
             if (nodo is CDvrRischioCaricoFisicoOcraCheckList)
@@ -206,6 +211,29 @@ namespace DvrDesign
                     Type tipo = t;
                     voci.Add(VoceConNome("Agente chimico (" + tipo.Name.Substring("CRischioChimico".Length) + ")...", nome => AggiungiAgenteChimico((CDvrEsposizAgentiChimici)nodo, tipo, nome)));
                 }
+        }
+
+        /// <summary>
+        /// Elenco che la griglia non mostra (le sorgenti di accensione di un caso): ogni elemento si
+        /// sceglie nella lista e si modifica nella griglia accanto.
+        /// </summary>
+        private void ModificaElenco(string titolo, System.Collections.IEnumerable elenco, CActiveDocNode nodo)
+        {
+            using (Form dlg = new Form())
+            {
+                ListBox lista = new ListBox() { Dock = DockStyle.Left, Width = 260, DisplayMember = "Nome" };
+                PropertyGrid griglia = new PropertyGrid() { Dock = DockStyle.Fill, ToolbarVisible = false };
+                foreach (object o in elenco)
+                    lista.Items.Add(o);
+                lista.SelectedIndexChanged += (s, e) => griglia.SelectedObject = lista.SelectedItem;
+                dlg.Text = titolo;
+                dlg.ClientSize = new Size(700, 400);
+                dlg.StartPosition = FormStartPosition.CenterParent;
+                dlg.Controls.Add(griglia);
+                dlg.Controls.Add(lista);
+                dlg.ShowDialog(this);
+            }
+            AggiornaVista(nodo);
         }
 
         private ToolStripMenuItem VoceConNome(string testo, Action<string> comando)
