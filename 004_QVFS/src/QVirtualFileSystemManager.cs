@@ -81,7 +81,10 @@ namespace QVFS
                 sourceFS.CloseQVFSFile();
                 Directory.Delete(tmpOut, true);
                 // The renames run in this order so the old pair is set aside before the new pair
-                // takes its names; File.Move fails if a ".old" file is already there.
+                // takes its names; File.Move fails on an existing file, so an earlier ".old" pair
+                // is deleted first.
+                File.Delete(FilePath + ".old");
+                File.Delete(FilePath + ".qfd.old");
                 File.Move(FilePath, FilePath + ".old");
                 File.Move(FilePath + ".qfd", FilePath + ".qfd.old");
                 File.Move(FilePath + ".tmp", FilePath);
@@ -578,7 +581,8 @@ namespace QVFS
         /// Writes the whole stream into clusters and links them through the allocation table.
         /// Returns the first cluster index, or -1 on any error. Errors are swallowed, so a partial
         /// write can leave table slots already linked. A forced start index makes the first cluster
-        /// reuse that index, which is how directory clusters are rewritten in place.
+        /// reuse that index, which is how directory clusters are rewritten in place; the old chain
+        /// from that index is freed first, so its other clusters can be taken again.
         /// </summary>
         protected int SaveFileToVDisk(Stream SourceStream, int ForcedClusterStartIndex = -1)
         {
@@ -593,6 +597,8 @@ namespace QVFS
             {
                 binSource = new BinaryReader(SourceStream);
                 SourceStream.Seek(0L, SeekOrigin.Begin);
+                if (ForcedClusterStartIndex != -1)
+                    ClearFATEntry(ForcedClusterStartIndex);
                 // Rounds up to whole clusters. A 4096-byte stream needs 1 cluster and a 4097-byte
                 // stream needs 2; an empty stream still takes 1, so no other file can share it.
                 if (SourceStream.Length % QVirtualFileSystemManager.EachClusterLength == 0 && SourceStream.Length > 0)
@@ -694,8 +700,8 @@ namespace QVFS
             tempWriter.Write(file.ClusterStartIndex);
             tempWriter.Write(file.Size);
             file = null;
-            // The directory keeps its start cluster, so entries pointing at it stay valid. If the
-            // listing now needs more clusters, they are taken from free space.
+            // The directory keeps its start cluster, so entries pointing at it stay valid. The rest
+            // of its old chain is freed and the listing's other clusters are taken from free space.
             SaveFileToVDisk(tempStream, parentDirStartIndex);
             tempStream.Close();
         }
@@ -875,9 +881,8 @@ namespace QVFS
                 binOut = new BinaryWriter(strmOut);
                 try
                 {
-                    // GetBuffer returns the stream's whole backing array. Its capacity was set to
-                    // the file size, so no padding is written.
-                    binOut.Write(GetVFileData(File).GetBuffer());
+                    // ToArray copies only the file's bytes, and an empty array for an empty file.
+                    binOut.Write(GetVFileData(File).ToArray());
                 }
                 finally
                 {
@@ -896,7 +901,7 @@ namespace QVFS
                 binOut = new BinaryWriter(strmOut);
                 try
                 {
-                    binOut.Write(GetVFileData(VFilePath).GetBuffer());
+                    binOut.Write(GetVFileData(VFilePath).ToArray());
                 }
                 finally
                 {
@@ -1058,7 +1063,8 @@ namespace QVFS
             if (FileLength != -1)
             {
                 funResult.SetLength((long)FileLength);
-                // Capacity is cut to the length so GetBuffer returns exactly the file's bytes.
+                // Capacity is cut to the length, so the stream holds no padding; for an empty file
+                // GetBuffer then returns null.
                 funResult.Capacity = FileLength;
             }
             funResult.Position = 0L;

@@ -183,6 +183,51 @@ namespace DvrDesign.Tests.QVFS
         }
 
         [Fact]
+        public void Defrag_RunsAgainOverTheOldPair()
+        {
+            fs.AddNewVFile(Text("keep"), @"\keep.txt");
+            fs.CloseQVFSFile();
+            Assert.Equal(0, QVirtualFileSystemManager.Defrag(container));
+            Assert.Equal(0, QVirtualFileSystemManager.Defrag(container));
+            File.Delete(container + ".old");
+            Assert.Equal(0, QVirtualFileSystemManager.Defrag(container));
+            Assert.False(File.Exists(container + ".tmp"));
+            fs.OpenQVFSFile(container);
+            Assert.Equal("keep", Read(@"\keep.txt"));
+        }
+
+        [Fact]
+        public void SaveVFileToDisk_WritesAnEmptyFileForAZeroByteFile()
+        {
+            fs.AddNewVFile(new MemoryStream(), @"\empty.txt");
+            fs.SaveVFileToDisk(@"\empty.txt", Path.Combine(dir, "a.txt"));
+            fs.SaveVFileToDisk(fs.GetVFileList(@"\")[0], Path.Combine(dir, "b.txt"));
+            Assert.Empty(File.ReadAllBytes(Path.Combine(dir, "a.txt")));
+            Assert.Empty(File.ReadAllBytes(Path.Combine(dir, "b.txt")));
+        }
+
+        [Fact]
+        public void FolderOfMoreThan64Entries_RewritingItFreesItsOldClusters()
+        {
+            for (int i = 0; i < 70; i++)
+                fs.AddNewVFile(Text("f"), @"\f" + i);
+            fs.AddNewVFile(Text("x"), @"\x.txt");
+            fs.DeleteVFile(@"\x.txt", true);
+            fs.CloseQVFSFile();
+            long size = new FileInfo(container + ".qfd").Length;
+            fs.OpenQVFSFile(container);
+            for (int i = 0; i < 5; i++)
+            {
+                fs.AddNewVFile(Text("x"), @"\x.txt");
+                fs.DeleteVFile(@"\x.txt", true);
+            }
+            fs.CloseQVFSFile();
+            Assert.Equal(size, new FileInfo(container + ".qfd").Length);
+            fs.OpenQVFSFile(container);
+            Assert.Equal(70, fs.GetVFileList(@"\").Count);
+        }
+
+        [Fact]
         public void Backup_CopiesBothFiles()
         {
             fs.AddNewVFile(Text("b"), @"\b.txt");
