@@ -187,9 +187,9 @@ namespace UIWindowsControls
 
         #region Private Properties
         /// <summary>
-        /// These getters reach private members of ErrorProvider by name. If a name is not found,
-        /// GetField returns null and the first use throws NullReferenceException. Each FieldInfo is
-        /// looked up once per instance and then cached.
+        /// These getters reach private members of ErrorProvider by name. Each FieldInfo is looked
+        /// up once per instance and then cached; where a field is not there (Mono), the plain path
+        /// is taken.
         /// </summary>
         private BindingFlags NonPublicInstanceFlags
         {
@@ -204,6 +204,9 @@ namespace UIWindowsControls
                 if (m_fieldErrorManager == null)
                     m_fieldErrorManager = typeof(ErrorProvider).GetField("errorManager", NonPublicInstanceFlags);
 
+                // Mono's ErrorProvider has no such field: the container's manager for the data source is used.
+                if (m_fieldErrorManager == null)
+                    return ContainerControl != null && DataSource != null ? ContainerControl.BindingContext[DataSource, DataMember] : null;
                 return (m_fieldErrorManager.GetValue(this) as BindingManagerBase);
             }
         }
@@ -232,6 +235,8 @@ namespace UIWindowsControls
                 if (m_fieldInitializing == null)
                     m_fieldInitializing = typeof(ErrorProvider).GetField("initializing", NonPublicInstanceFlags);
 
+                if (m_fieldInitializing == null)
+                    return false;
                 return ((bool)m_fieldInitializing.GetValue(this));
             }
         }

@@ -287,7 +287,8 @@ namespace UIWindowsControls
 
         /// <summary>
         /// Invoke needs the toolbar's window handle, so nothing runs until Owner is created. The
-        /// loop stops early if the toolbar is disposed.
+        /// loop stops early if the toolbar is disposed; once no error is left, each step shows the
+        /// plain button.
         /// </summary>
         private void FlashThread()
         {
@@ -303,7 +304,7 @@ namespace UIWindowsControls
                         {
                             // Invoke blocks until the delegate has run, so the delegate always
                             // reads the current i.
-                            if (i % 2 == 0)
+                            if (i % 2 == 0 && this.ErrorCount > 0)
                             {
                                 // A blank bitmap the same size as the icon hides it without
                                 // changing the button's layout.
@@ -313,7 +314,7 @@ namespace UIWindowsControls
                             }
                             else
                             {
-                                this.SetImage(this.ErrorProvider.Icon.ToBitmap());
+                                this.RefreshText();
                                 this.BackColor = SystemColors.Control;
                                 this.ForeColor = SystemColors.ControlText;
                             }
