@@ -1,16 +1,29 @@
 using System;
+using DvrDesign.Core;
 using DvrDesign.Core.Dao;
 using DvrDesign.Core.DataInterfaces;
+using DvrDesign.Core.Domain;
 using mivatix.ActDoc.Core.Components;
 
 namespace DvrDesign
 {
     /// <summary>
-    /// Fabbrica delle viste del programma: non registra viste proprie, quindi ogni nodo si apre
-    /// in VwGeneric.
+    /// Fabbrica delle viste del programma: i paragrafi si aprono in VwParRtf, ogni altro nodo in
+    /// VwGeneric.
     /// </summary>
     public class CViewFactory : CFactoryBase<CViewFactory>
     {
+        private readonly IBinManager m_binMan;
+
+        public CViewFactory(IBinManager binMan)
+        {
+            m_binMan = binMan;
+        }
+
+        public override INodeManager GetNodeManager(Type nodeType)
+        {
+            return typeof(CDvrParRtf).IsAssignableFrom(nodeType) ? new VwParRtf(m_binMan) : null;
+        }
     }
 
     /// <summary>

@@ -19,7 +19,7 @@ namespace DvrDesign
     {
         private readonly IBinManager m_binMan;
         private readonly IBinItemStoreManager m_bism;
-        private readonly CViewFactory m_factory = new CViewFactory();
+        private readonly CViewFactory m_factory;
         private readonly CDaoManProvider m_daoManProv = new CDaoManProvider();
         private readonly NavigationManager m_nav = new NavigationManager();
 
@@ -34,6 +34,7 @@ namespace DvrDesign
         {
             m_binMan = binMan;
             m_bism = bism;
+            m_factory = new CViewFactory(binMan);
 
             Text = "DvrDesign";
             Size = new Size(1100, 750);

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using DvrDesign.Core.Domain;
 using DvrDesign.Core.Domain.Allegati;
 using DvrDesign.Core.Domain.VRI;
+using DvrDesign.Core.Domain.VRSLC;
 using mivatix.ActDoc.Core;
 using mivatix.ActDoc.Core.Components;
 using Xunit;
@@ -161,6 +162,29 @@ namespace DvrDesign.Tests.App
             int i = alerts.FindIndex(a => a.Nodo is CDvrElencoSezioniRev);
             f.SelezionaAvviso(i);
             Assert.Same(Sez<CDvrElencoSezioniRev>(), f.NodoSelezionato);
+        }
+
+        [Fact]
+        public void VistaParagrafo_ScriveIlTesto_ELoCompletaDalMenu()
+        {
+            CDvrParRtf premessa = (CDvrParRtf)Sez<CDvrSezioneVRSLC>().Nodi[0];
+            f.SelectNode(premessa);
+            RichTextBox testo = f.Navigazione.CurrentNodeView.Controls.OfType<RichTextBox>().Single();
+            ToolStripItemCollection barra = f.Navigazione.CurrentNodeView.Controls.OfType<ToolStrip>().Single().Items;
+            testo.Text = "Premessa dello studio";
+            Assert.DoesNotContain(f.Ispeziona(), a => a.Nodo == premessa);
+
+            ((ToolStripDropDownButton)barra[1]).DropDownItems[0].PerformClick();   // salva "Premessa predefinita"
+            testo.Text = "";
+            Assert.Contains(f.Ispeziona(), a => a.Nodo == premessa);
+            ((ToolStripDropDownButton)barra[0]).DropDownItems[0].PerformClick();   // "Premessa predefinita"
+            Assert.Contains("Premessa dello studio", premessa.RtfDataAsString);
+
+            CDvrAttivitaVVFF vvff = Sez<CDvrSezioneVRI>().Nodi.SelectMany(n => n.Nodi).OfType<CDvrAttivitaVVFF>().Single();
+            f.SelectNode(vvff);
+            ((ToolStripDropDownButton)f.Navigazione.CurrentNodeView.Controls.OfType<ToolStrip>().Single().Items[0])
+                .DropDownItems[1].PerformClick();   // "Introduzione in presenza di CPI"
+            Assert.Contains("soggetta al certificazione", vvff.RtfDataAsString);
         }
 
         [Fact]
