@@ -186,6 +186,8 @@ namespace DvrDesign
                 composto.NomeElementi = ((CFattoreRischioAttivita)fattore).NomeElementi;
                 nodo = composto;
             }
+            else if (fattore is CFattoreRischioChimico)
+                nodo = new CDvrEsposizAgentiChimici(fattore.Titolo) { Fattore = fattore };
             else if (fattore is CFattoreRischioReparto)
                 nodo = new CDvrRepartoFattoreRischio((CFattoreRischioReparto)fattore);
             else

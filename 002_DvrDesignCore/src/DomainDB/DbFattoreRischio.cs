@@ -54,7 +54,7 @@ namespace DvrDesign.Core.DomainDB
         }
         public bool IsPerAttivita
         {
-            get { return Fattore is CFattoreRischioAttivita; }
+            get { return Fattore is CFattoreRischioAttivita || Fattore is CFattoreRischioChimico; }
         }
         
         public CSettore Settore

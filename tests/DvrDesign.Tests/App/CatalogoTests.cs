@@ -37,7 +37,12 @@ namespace DvrDesign.Tests.App
                 CFattoreRischioAttivita saldatura = new CFattoreRischioAttivita("A01", "Saldatura", ECategoriaFattoreRischio.salute, "Fumi");
                 CFattoreRischioAttivitaAttrezzatura saldatrice = new CFattoreRischioAttivitaAttrezzatura(saldatura, "Saldatrice");
                 saldatura.ListaSubFattori.Add(saldatrice);
-                foreach (CFattoreRischio fr in new CFattoreRischio[] { scale, saldatura, saldatrice })
+                CFattoreRischioChimico solventi = new CFattoreRischioChimico("C01", "Solventi", ECategoriaFattoreRischio.salute);
+                solventi.Rischi.Add(new CRischio { Titolo = "Rischio chimico", FattoreRischio = solventi });
+                solventi.Rischi.Add(new CRischioChimicoInalazione { Titolo = "Toluene", FattoreRischio = solventi, Sostanza = new CSostanza { Nome = "Toluene", IndicePericolo = 4.5 },
+                    PropChimicoFisiche = CRischioChimicoInalazione.EPropsChimicoFisiche.gassoso, QtaUso = CRischioChimicoInalazione.EQtaUso.tra_10kg_100kg, TipoUso = CRischioChimico.ETipiUso.controllato,
+                    TipoControllo = CRischioChimicoInalazione.ETipiControllo.aspirazione, TempoEsposizione = CRischioChimico.ETempiEsposizione.tra_2ore_4ore, Distanza = CRischioChimico.EDistanza.tra_1m_3m });
+                foreach (CFattoreRischio fr in new CFattoreRischio[] { scale, saldatura, saldatrice, solventi })
                     fr.LinkToSettore(s);
                 caduta.AddSettoreLink(s);
                 saldatura.Rischi[0].AddSettoreLink(s);
@@ -101,6 +106,21 @@ namespace DvrDesign.Tests.App
             Assert.Throws<ExcActDocInvalidData>(() => f.PrendiNelDocumento(saldatura, sicurezza));
             Assert.Throws<ExcActDocInvalidData>(() => f.PrendiNelDocumento(scale, rep));
             Assert.Single(sicurezza.Nodi);
+        }
+
+        [Fact]
+        public void PrendiNelDocumento_FattoreChimico_NellAttivitaComeEsposizioneAgliAgenti()
+        {
+            DbFattoreRischio solventi = (DbFattoreRischio)Catalogo("Settore: Edilizia", "Fattori per attività", "Salute", "Solventi").Tag;
+            CDvrReparto rep = (CDvrReparto)f.AggiungiNodo(f.Documento.Nodi.OfType<CDvrSezReparti>().Single(), typeof(CDvrReparto));
+            Assert.Throws<ExcActDocInvalidData>(() => f.PrendiNelDocumento(solventi, f.AggiungiNodo(rep, typeof(CDvrFattoriRischioSalute))));
+
+            CActiveDocNode salute = f.AggiungiNodo(f.Documento.Nodi.OfType<CDvrAttivita>().Single(), typeof(CDvrFattoriRischioSalute));
+            CDvrEsposizAgentiChimici preso = Assert.IsType<CDvrEsposizAgentiChimici>(f.PrendiNelDocumento(solventi, salute));
+            Assert.Same(preso, f.TrovaTreeNode(salute).Nodes[0].Tag);
+            Assert.Equal(23.625M, ((CFattoreRischioChimico)preso.Fattore).AgentiChimici.Single().ValutazioneRischio);
+            // the domain's own inspection of an exposure node judges the taken agents
+            Assert.Contains(f.Ispeziona(), a => a.Nodo == preso && a.Titolo == "Rischio NON irrilevante senza sorveglianza sanitaria.");
         }
     }
 }
