@@ -109,6 +109,8 @@ namespace DvrDesign
             m_catalogo = null;
 
             IDaoFactory daoFactory = m_daoManProv.DaoFactory;
+            // Una sessione nuova: si rilegge il database e le modifiche non salvate si perdono.
+            ((NHibernateDaoFactory)daoFactory).CloseSession();
             IFattoriGenericiProvider generici = new FattoriGenericiProvider(daoFactory);
             DbRoot root = new DbRoot("Catalogo dei fattori di rischio");
             foreach (CSettore settore in daoFactory.GetSettoreDao().GetAll())
@@ -119,6 +121,9 @@ namespace DvrDesign
             m_catalogTree.Nodes.Add(CreaTreeNode(root));
             m_catalogTree.Nodes[0].Expand();
             m_catalogTree.EndUpdate();
+            // La vista che mostrava un nodo del catalogo letto prima passa alla radice del nuovo.
+            if (m_nav.CurrentNodeView != null && m_nav.CurrentNodeView.Nodo is DbNodoBase)
+                m_catalogTree.SelectedNode = m_catalogTree.Nodes[0];
         }
 
         private static DbSettore CreaDbSettore(CSettore settore, IFattoriGenericiProvider generici)
