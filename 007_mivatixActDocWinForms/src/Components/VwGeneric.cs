@@ -16,6 +16,7 @@ namespace mivatix.ActDoc.Core.Components
     public class VwGeneric : VwBase
     {
         private const string EDITOR_ELENCHI = "System.ComponentModel.Design.CollectionEditor, System.Design, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a";
+        private const string EDITOR_STRINGHE = "System.Windows.Forms.Design.StringCollectionEditor, System.Design, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a";
 
         private static readonly HashSet<Type> s_tipiVisti = new HashSet<Type>();
 
@@ -66,7 +67,7 @@ namespace mivatix.ActDoc.Core.Components
                 if (pt.IsGenericType && (pt.GetGenericTypeDefinition() == typeof(List<>) || pt.GetGenericTypeDefinition() == typeof(IList<>)))
                 {
                     if (!s_tipiVisti.Add(pt)) continue;
-                    TypeDescriptor.AddAttributes(pt, new EditorAttribute(EDITOR_ELENCHI, typeof(UITypeEditor).AssemblyQualifiedName));
+                    TypeDescriptor.AddAttributes(pt, new EditorAttribute(pt == typeof(List<string>) ? EDITOR_STRINGHE : EDITOR_ELENCHI, typeof(UITypeEditor).AssemblyQualifiedName));
                     RendiEspandibili(pt.GetGenericArguments()[0]);
                     continue;
                 }

@@ -121,6 +121,48 @@ namespace DvrDesign.Tests.App
             Assert.Equal(9.5M, nodo.RischioMovimRipetitivo.ValutazioneDx); // (4 + 6) × 0.95
         }
 
+        /// <summary>The grid's side of an editor: the editor's dialog is shown, the text typed, OK clicked.</summary>
+        private class Digita : ITypeDescriptorContext, System.Windows.Forms.Design.IWindowsFormsEditorService
+        {
+            private readonly string m_testo;
+            public Digita(string testo) { m_testo = testo; }
+            public object GetService(Type t) { return t == typeof(System.Windows.Forms.Design.IWindowsFormsEditorService) ? this : null; }
+            public System.Windows.Forms.DialogResult ShowDialog(System.Windows.Forms.Form dlg)
+            {
+                dlg.Shown += (s, e) =>
+                {
+                    dlg.Controls.OfType<System.Windows.Forms.TextBox>().Single().Text = m_testo;
+                    dlg.Controls.OfType<System.Windows.Forms.Button>().Single(b => b.Text == "OK").PerformClick();
+                };
+                return dlg.ShowDialog();
+            }
+            public void DropDownControl(System.Windows.Forms.Control c) { }
+            public void CloseDropDown() { }
+            public IContainer Container { get { return null; } }
+            public object Instance { get { return null; } }
+            public PropertyDescriptor PropertyDescriptor { get { return null; } }
+            public bool OnComponentChanging() { return true; }
+            public void OnComponentChanged() { }
+        }
+
+        [Fact]
+        public void Stress_CodiciQuesitiDellaMisuraNellEditorDellaGriglia()
+        {
+            CDvrValGruppoOmogeneoSLC gruppo = f.AggiungiGruppoOmogeneo(Sez<CDvrSezioneVRSLC>().Nodi.OfType<CDvrValGruppiOmogeneiSLC>().Single(), "Magazzino");
+            Checklist.Compila(f.AggiungiChecklist(gruppo.GetNodoCheckList()), Checklist.Aree("c"));
+            CDvrGruppoOmogeneoMPP mpp = InGriglia<CDvrGruppoOmogeneoMPP>(gruppo.Nodi.OfType<CDvrGruppoOmogeneoMPP>().Single());
+            CMisuraStress misura = new CMisuraStress();
+            mpp.Misure.Add(misura);
+
+            PropertyDescriptor pd = TypeDescriptor.GetProperties(misura)["CodiciQuesiti"];
+            UITypeEditor editor = (UITypeEditor)pd.GetEditor(typeof(UITypeEditor));
+            Digita utente = new Digita("c.3.1\r\nb.2.1");
+            pd.SetValue(misura, editor.EditValue(utente, utente, pd.GetValue(misura)));
+            Assert.Equal(new[] { "c.3.1", "b.2.1" }, misura.CodiciQuesiti);
+            f.ValutaGruppoOmogeneo(gruppo);
+            Assert.Equal(100, misura.IndiceOpportunita);
+        }
+
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
