@@ -11,7 +11,6 @@ using DvrDesign.Core.Domain.VRI;
 using DvrDesign.Core.Domain.VRSLC;
 using DvrDesign.Core.DomainDB;
 using mivatix.ActDoc.Core;
-using UIWindowsControls;
 
 namespace DvrDesign
 {
@@ -178,7 +177,7 @@ namespace DvrDesign
                 voci.Add(Voce("Checklist", () => AggiungiChecklist((CDvrGruppoOmogeneoCheckList)nodo)));
             if (nodo is CDvrValGruppoOmogeneoSLC)
                 voci.Add(Voce("Valutazione del gruppo omogeneo", () =>
-                    DialogBox.DisplayInformation(this, ValutaGruppoOmogeneo((CDvrValGruppoOmogeneoSLC)nodo), null, nodo.Titolo)));
+                    MessageBox.Show(this, ValutaGruppoOmogeneo((CDvrValGruppoOmogeneoSLC)nodo), nodo.Titolo, MessageBoxButtons.OK, MessageBoxIcon.Information)));
             if (nodo is CDvrSezioneVRI)
                 voci.Add(VoceConNome("Ambiente (rischio incendio)...", nome => AggiungiAmbiente((CDvrSezioneVRI)nodo, nome)));
             if (nodo is CDvrSezioneVRE)
