@@ -133,6 +133,24 @@ namespace DvrDesign
             return compito;
         }
 
+        /// <summary>
+        /// Ciò che di un compito OCRA la griglia non sa impostare, per braccio: i punti di forza di
+        /// ogni grado di sforzo e le opzioni scelte tra i fattori complementari e i ritmi macchina.
+        /// </summary>
+        public static List<VoceOcra> VociOcra(CCompitoOcra c)
+        {
+            List<VoceOcra> voci = new List<VoceOcra>();
+            foreach (CForzaOcra.EGradoSforzo g in Enum.GetValues(typeof(CForzaOcra.EGradoSforzo)))
+                if (g != CForzaOcra.EGradoSforzo.none)
+                    voci.Add(new VoceOcra("Forza " + g, null, dx => dx ? c.ForzaOcra.GetSforzoDx(g) : c.ForzaOcra.GetSforzoSx(g),
+                        (dx, punti) => { if (dx) c.ForzaOcra.SetSforzoDx(g, punti); else c.ForzaOcra.SetSforzoSx(g, punti); }));
+            voci.Add(new VoceOcra("Fattori complementari", c.ComplementariOcra.ValoriRischio,
+                dx => dx ? c.ComplementariOcra.NumOpzioneDx : c.ComplementariOcra.NumOpzioneSx, (dx, n) => c.ComplementariOcra.SetRischioNumOption(n, dx)));
+            voci.Add(new VoceOcra("Ritmo macchina", c.ComplementariOcra.ValoriRitmoMacchina,
+                dx => dx ? c.ComplementariOcra.NumRitmoMacchinaDx : c.ComplementariOcra.NumRitmoMacchinaSx, (dx, n) => c.ComplementariOcra.SetRitmoMacchina(n, dx)));
+            return voci;
+        }
+
         public CValSnookCiriello AggiungiAzioneSnook(CDvrRischioCaricoFisicoSnookCiriello nodo, CValSnookCiriello.ETipoAzione tipo, string nome)
         {
             CValSnookCiriello azione = new CValSnookCiriello(tipo) { Descrizione = nome };
@@ -196,7 +214,14 @@ namespace DvrDesign
                 }
             }
             if (nodo is CDvrRischioCaricoFisicoOcraCheckList)
+            {
                 voci.Add(VoceConNome("Compito (OCRA)...", nome => AggiungiCompitoOcra((CDvrRischioCaricoFisicoOcraCheckList)nodo, nome)));
+                foreach (CCompitoOcra compito in ((CDvrRischioCaricoFisicoOcraCheckList)nodo).Compiti)
+                {
+                    CCompitoOcra c = compito;
+                    voci.Add(Voce("Forza e fattori complementari di \"" + c.Denominazione + "\"...", () => ModificaElenco("Forza e fattori complementari di \"" + c.Denominazione + "\"", VociOcra(c), nodo)));
+                }
+            }
             if (nodo is CDvrRischioCaricoFisicoSnookCiriello)
                 foreach (CValSnookCiriello.ETipoAzione tipo in Enum.GetValues(typeof(CValSnookCiriello.ETipoAzione)))
                 {
@@ -261,5 +286,30 @@ namespace DvrDesign
                 return dlg.ShowDialog(this) == DialogResult.OK ? txt.Text.Trim() : null;
             }
         }
+    }
+
+    /// <summary>
+    /// Una riga dei fattori OCRA di un compito: i valori dei bracci destro e sinistro, letti e
+    /// impostati con i metodi del dominio; per le opzioni, il numero della scelta tra le Opzioni.
+    /// </summary>
+    public class VoceOcra
+    {
+        private readonly string m_nome;
+        private readonly string[] m_opzioni;
+        private readonly Func<bool, int> m_leggi;
+        private readonly Action<bool, int> m_imposta;
+
+        public VoceOcra(string nome, List<CDescrValoreOcra> opzioni, Func<bool, int> leggi, Action<bool, int> imposta)
+        {
+            m_nome = nome;
+            m_opzioni = opzioni == null ? null : opzioni.ConvertAll(o => o.ToString()).ToArray();
+            m_leggi = leggi;
+            m_imposta = imposta;
+        }
+
+        public string Nome { get { return m_nome; } }
+        public string[] Opzioni { get { return m_opzioni; } }
+        public int Dx { get { return m_leggi(true); } set { m_imposta(true, value); } }
+        public int Sx { get { return m_leggi(false); } set { m_imposta(false, value); } }
     }
 }

@@ -25,6 +25,8 @@ namespace DvrDesign.Core.Domain
         internal string Descrizione { get { return m_descrizione; } set { m_descrizione = value; } }
         internal decimal Valore { get { return m_valore; } set { m_valore = value; } }
 
+        public override string ToString() { return m_descrizione; }
+
         // Validate
         internal static void Validate(string nomeSezione, string nomeCategoria, List<CDescrValoreOcra> valoriAmmissibili, decimal v)
         {

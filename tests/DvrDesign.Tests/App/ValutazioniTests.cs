@@ -121,6 +121,25 @@ namespace DvrDesign.Tests.App
             Assert.Equal(9.5M, nodo.RischioMovimRipetitivo.ValutazioneDx); // (4 + 6) × 0.95
         }
 
+        [Fact]
+        public void Ocra_ForzaEComplementariImpostatiNelDialogoDelCompito()
+        {
+            CDvrRischioCaricoFisicoOcraCheckList nodo = InGriglia<CDvrRischioCaricoFisicoOcraCheckList>(Fattore<CDvrAttivitaFattoreRischioCaricoFisico>().GetNodeMovimentiRipetitivi()[0]);
+            CCompitoOcra c = f.AggiungiCompitoOcra(nodo, "Assemblaggio");
+            Imposta(c, "Durata", "420");
+            Imposta(c.ForzaOcra, "UsoForza", "True");
+            List<VoceOcra> voci = MainForm.VociOcra(c);
+            Imposta(voci.Single(v => v.Nome == "Forza moderata34"), "Dx", "4");
+            VoceOcra complementari = voci.Single(v => v.Nome == "Fattori complementari");
+            Assert.StartsWith("sono presenti uno o più fattori", complementari.Opzioni[9]);
+            Imposta(complementari, "Dx", "9");
+            Imposta(complementari, "Sx", "1");
+            Imposta(voci.Single(v => v.Nome == "Ritmo macchina"), "Dx", "2");
+            Assert.Equal(8.55M, nodo.RischioMovimRipetitivo.ValutazioneDx); // (4 + 3 + 2) × 0.95
+            Assert.Equal(1.9M, nodo.RischioMovimRipetitivo.ValutazioneSx);
+            Assert.Equal(8.55M, nodo.RischioMovimRipetitivo.ValutazioneGlobale);
+        }
+
         /// <summary>The grid's side of an editor: the editor's dialog is shown, the text typed, OK clicked.</summary>
         private class Digita : ITypeDescriptorContext, System.Windows.Forms.Design.IWindowsFormsEditorService
         {
