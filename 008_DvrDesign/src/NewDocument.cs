@@ -34,7 +34,8 @@ namespace DvrDesign
             AddSezione(dvr, new CDvrSezioneVRI("Valutazione del rischio incendio", 5, null), binMan);
             AddSezione(dvr, new CDvrSezioneVRE("Valutazione del rischio esplosione", 6, null), binMan);
             AddSezione(dvr, new CDvrSezioneVRSLC("Valutazione rischio stress lavoro correlato", 7, 0), binMan);
-            AddSezione(dvr, new CDvrSezioneVRSLCIspesl("Valutazione rischio stress lavoro correlato", 8), binMan);
+            // Il sottoalbero le dà il titolo della sezione 07: il titolo è sostituito.
+            AddSezione(dvr, new CDvrSezioneVRSLCIspesl("Valutazione rischio stress lavoro correlato", 8), binMan).Titolo = "Valutazione rischio stress lavoro correlato (ISPESL)";
             AddSezione(dvr, new CDvrSezioneProgMisure("Programmazione delle misure", 9), binMan);
             AddSezione(dvr, new CDvrSezioneFoglioPrescr("Foglio prescrizioni", 10), binMan);
             AddSezione(dvr, new CDvrSezAllegati("Allegati", 11), binMan);
