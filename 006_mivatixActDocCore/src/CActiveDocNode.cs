@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 
 namespace mivatix.ActDoc.Core
 {
@@ -208,15 +209,45 @@ namespace mivatix.ActDoc.Core
         #region figli
         /// <summary>
         /// Appends n to the children. The type is not checked against TipiNodiFiglioAmissibili,
-        /// which is what the user is offered: the default subtrees add other types too.
+        /// which is what the user is offered: the default subtrees add other types too. In a
+        /// document, n and its subtree get IDs not used elsewhere in it; a free ID stays.
         /// </summary>
         public void AddNode(CActiveDocNode n)
         {
             if (n == null) throw new ArgumentNullException("n");
             n.Parent = this;
             Nodi.Add(n);
+            if (Root is CActiveDocument)
+                n.AssegnaID(Root.IdUsati(n));
             n.OnAddedToNode(this);
             OnNewNodeAdded(n);
+        }
+
+        /// <summary>
+        /// The IDs of this subtree, except those of the subtree escluso, and 0 (no ID).
+        /// </summary>
+        private HashSet<int> IdUsati(CActiveDocNode escluso)
+        {
+            HashSet<int> ids = new HashSet<int>() { 0 };
+            if (this == escluso) return ids;
+            ids.Add(m_id);
+            foreach (CActiveDocNode n in Nodi)
+                ids.UnionWith(n.IdUsati(escluso));
+            return ids;
+        }
+
+        /// <summary>
+        /// Gives each node of this subtree whose ID is 0 or in usati an ID above those in usati.
+        /// </summary>
+        private void AssegnaID(HashSet<int> usati)
+        {
+            if (!usati.Add(m_id))
+            {
+                m_id = usati.Max() + 1;
+                usati.Add(m_id);
+            }
+            foreach (CActiveDocNode n in Nodi)
+                n.AssegnaID(usati);
         }
 
         /// <summary>
