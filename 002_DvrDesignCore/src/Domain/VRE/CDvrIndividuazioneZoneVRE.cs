@@ -8,6 +8,7 @@ namespace DvrDesign.Core.Domain.VRE
   /// Fixed node of the explosion section that checks every hazardous case for missing descriptions
   /// and for zone type or duration.
   /// </summary>
+  [Serializable]
   public class CDvrIndividuazioneZoneVRE : CActiveDocNode
   {
     #region constructors ---------------------------------

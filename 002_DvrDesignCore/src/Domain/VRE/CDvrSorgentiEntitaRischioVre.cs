@@ -9,6 +9,7 @@ namespace DvrDesign.Core.Domain.VRE
     /// Node that checks the explosion-risk cases of its section; it cannot be deleted or moved by
     /// the user.
     /// </summary>
+    [Serializable]
     public class CDvrSorgentiEntitaRischioVRE: CActiveDocNode
     {
         public CDvrSorgentiEntitaRischioVRE()

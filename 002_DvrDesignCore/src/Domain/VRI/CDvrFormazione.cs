@@ -1,6 +1,7 @@
 namespace DvrDesign.Core.Domain.VRI {
 	using mivatix.ActDoc.Core;
 	
+	[System.Serializable]
 	public class CDvrFormazione : CActiveDocNode {
 		public CDvrFormazione() : base() {}
 		public CDvrFormazione(string titolo) : base(titolo) { }
