@@ -11,7 +11,7 @@ namespace mivatix.ActDoc.Core.Components
 {
     /// <summary>
     /// Shows the node's public properties in a PropertyGrid; properties holding an object (an
-    /// evaluation, for example) open into their own properties.
+    /// evaluation, for example) open into their own properties. A locked node is shown read-only.
     /// </summary>
     public class VwGeneric : VwBase
     {
@@ -46,6 +46,7 @@ namespace mivatix.ActDoc.Core.Components
                 }
             }
             m_grid.SelectedObject = nodo;
+            m_grid.Enabled = nodo == null || !nodo.IsLocked;
         }
 
         private void OnPropertyValueChanged(object sender, PropertyValueChangedEventArgs e)

@@ -52,5 +52,17 @@ namespace DvrDesign.Tests.App
             f.PasteNodo(conId, sezRep, false);
             Assert.Equal(1000, conId.ID);
         }
+
+        [Fact]
+        public void SezioneConRevisioneChiusa_MostrataInSolaLettura()
+        {
+            CDvrSezReparti sez = Sez<CDvrSezReparti>();
+            f.SelectNode(sez);
+            f.ChiudiRevisione(sez);
+            Assert.False(((VwGeneric)f.Navigazione.CurrentNodeView).Grid.Enabled);
+
+            f.RiapriRevisione(sez);
+            Assert.True(((VwGeneric)f.Navigazione.CurrentNodeView).Grid.Enabled);
+        }
     }
 }
