@@ -135,10 +135,12 @@ namespace DvrDesign
         }
 
         /// <summary>
-        /// Archivia la revisione corrente (se chiusa) e apre la successiva.
+        /// Archivia la revisione corrente, che deve essere chiusa, e apre la successiva.
         /// </summary>
         public void NuovaRevisione(CDvrSezione sez)
         {
+            if (!sez.RevisioneChiusa)
+                throw new ExcActDocInvalidData("La revisione della sezione \"" + sez.Titolo + "\" non è chiusa.");
             CRevisioneSezStoriche archiviata;
             sez.ArchiveRevisione(out archiviata);
             sez.NuovaRevisione(sez.RevisioneSuccessiva());

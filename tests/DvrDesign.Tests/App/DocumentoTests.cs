@@ -64,5 +64,14 @@ namespace DvrDesign.Tests.App
             f.RiapriRevisione(sez);
             Assert.True(((VwGeneric)f.Navigazione.CurrentNodeView).Grid.Enabled);
         }
+
+        [Fact]
+        public void NuovaRevisione_SuRevisioneAperta_Rifiutata()
+        {
+            CDvrSezReparti sez = Sez<CDvrSezReparti>();
+            Assert.Throws<ExcActDocInvalidData>(() => f.NuovaRevisione(sez));
+            Assert.Equal(0, sez.RevisioneCorrente.RevNumber);
+            Assert.Empty(sez.RevisioniPrecedenti);
+        }
     }
 }
