@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
+using DvrDesign.Core;
 using DvrDesign.Core.Domain;
 using DvrDesign.Core.Domain.Stress;
 using DvrDesign.Core.Domain.VRE;
@@ -185,6 +186,7 @@ namespace DvrDesign
             {
                 CDvrSezioneVRE vre = (CDvrSezioneVRE)nodo;
                 voci.Add(VoceConNome("Elemento (rischio esplosione)...", nome => AggiungiElemento(vre, nome)));
+                voci.Add(Voce("Immagini delle zone dei casi...", () => ModificaElenco("Immagini delle zone dei casi", ImmaginiZone(vre), vre)));
                 foreach (CElementoEsplosione el in vre.RischioEsplosione.Elementi)
                 {
                     CElementoEsplosione e = el;
@@ -234,6 +236,55 @@ namespace DvrDesign
                 dlg.ShowDialog(this);
             }
             AggiornaVista(nodo);
+        }
+
+        /// <summary>
+        /// L'immagine della zona di un caso di esplosione, che il banco binario tiene per ID del caso,
+        /// come proprietà che la griglia mostra e imposta.
+        /// </summary>
+        public class CImmagineZona
+        {
+            private readonly CCasoEsplosioneVRE m_caso;
+            private readonly IBinManager m_binMan;
+
+            public CImmagineZona(CCasoEsplosioneVRE caso, IBinManager binMan)
+            {
+                m_caso = caso;
+                m_binMan = binMan;
+            }
+
+            public string Nome
+            {
+                get { return m_caso.Nome; }
+            }
+
+            public Image Immagine
+            {
+                get { return m_caso.GetImage(m_binMan); }
+                set { m_caso.SetImage(m_binMan, value); }
+            }
+        }
+
+        /// <summary>
+        /// Le immagini delle zone dei casi della sezione; un caso ancora senza ID ne prende uno che
+        /// nessun altro caso della sezione ha, così ciascuno tiene la propria immagine.
+        /// </summary>
+        public List<CImmagineZona> ImmaginiZone(CDvrSezioneVRE sez)
+        {
+            List<CCasoEsplosioneVRE> casi = new List<CCasoEsplosioneVRE>();
+            foreach (CElementoEsplosione el in sez.RischioEsplosione.Elementi)
+                casi.AddRange(el.Casi);
+            int id = 0;
+            foreach (CCasoEsplosioneVRE c in casi)
+                id = Math.Max(id, c.ID);
+            List<CImmagineZona> zone = new List<CImmagineZona>();
+            foreach (CCasoEsplosioneVRE c in casi)
+            {
+                if (c.ID == 0)
+                    c.ID = ++id;
+                zone.Add(new CImmagineZona(c, m_binMan));
+            }
+            return zone;
         }
 
         private ToolStripMenuItem VoceConNome(string testo, Action<string> comando)
