@@ -44,7 +44,8 @@ namespace DvrDesign
                 if (v.Tag is ETestiPredefiniti)
                     m_salva.DropDownItems.Add(v.VoceMenu, null, (s, e) => CDvrParRtf.SetTestoPredefinito(m_binMan, (ETestiPredefiniti)v.Tag, par.RtfData));
             }
-            m_completa.Enabled = m_completa.DropDownItems.Count > 0;
+            m_completa.Enabled = m_completa.DropDownItems.Count > 0 && !nodo.IsLocked;
+            m_testo.ReadOnly = nodo.IsLocked;
             m_salva.Visible = m_salva.DropDownItems.Count > 0;
             // Il getter di RtfData restituisce una copia: il testo si salva riassegnandolo.
             m_testo.TextChanged += (s, e) => par.RtfData = new StringBuilder(m_testo.Rtf);
