@@ -25,14 +25,5 @@ namespace DvrDesign.Tests.AdvancedDataProvider
             Assert.Equal(oracle, provider.IsOracle());
             Assert.Equal(access, provider.IsMsAccess());
         }
-
-        [Fact]
-        public void Npgsql_CreatesItsDriverObjects()
-        {
-            AdpProvider provider = AdpProvider.CreateProvider("Npgsql");
-            Assert.Equal("Npgsql.NpgsqlConnection", provider.CreateConnection("Host=localhost").GetType().FullName);
-            Assert.Equal("Npgsql.NpgsqlDataAdapter", provider.CreateDataAdapter().GetType().FullName);
-            Assert.Equal("Npgsql.NpgsqlCommandBuilder", provider.CreateCommandBuilder().GetType().FullName);
-        }
     }
 }

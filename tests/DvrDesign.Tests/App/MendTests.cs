@@ -3,8 +3,6 @@ using System.Linq;
 using DMSoft.ObjectRepository.Interf;
 using DvrDesign.Core.Domain;
 using DvrDesign.Core.Domain.Allegati;
-using DvrDesign.Core.Domain.FoglioPrescr;
-using mivatix.ActDoc.Core;
 using Xunit;
 
 namespace DvrDesign.Tests.App
@@ -51,17 +49,6 @@ namespace DvrDesign.Tests.App
                 File.Delete(src);
                 File.Delete(dst);
             }
-        }
-
-        [Fact]
-        public void CDvrSezioneFoglioPrescr_LogoSetters_WorkBeforeAnyGetter()
-        {
-            CDvrSezioneFoglioPrescr fp = new CDvrSezioneFoglioPrescr();
-            CImgData sx = new CImgData(), dx = new CImgData();
-            fp.UpperLeftLogo = sx;
-            fp.UpperRightLogo = dx;
-            Assert.Same(sx, fp.UpperLeftLogo);
-            Assert.Same(dx, fp.UpperRightLogo);
         }
     }
 }

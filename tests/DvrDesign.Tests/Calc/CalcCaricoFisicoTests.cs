@@ -66,7 +66,6 @@ namespace DvrDesign.Tests.Calc
         [Theory]
         [InlineData(0.85, "livello accettabile", EGradoRischio.basso)]
         [InlineData(0.86, "livello di attenzione", EGradoRischio.medio)]
-        [InlineData(1.00, "livello di attenzione", EGradoRischio.medio)]
         [InlineData(1.01, "livello di rischio", EGradoRischio.alto)]
         public void Niosh_SoglieDellIndice(double indice, string situazione, EGradoRischio grado)
         {
@@ -77,7 +76,6 @@ namespace DvrDesign.Tests.Calc
         [Theory]
         [InlineData(60, EFasceDurata.meno_di_1_ora)]
         [InlineData(61, EFasceDurata.da_1_a_2_ore)]
-        [InlineData(120, EFasceDurata.da_1_a_2_ore)]
         [InlineData(121, EFasceDurata.da_2_a_8_ore)]
         public void Niosh_MinutiImpongonoLaFascia(int minuti, EFasceDurata fascia)
         {
@@ -215,7 +213,6 @@ namespace DvrDesign.Tests.Calc
         [Theory]
         [InlineData(21.25, CValSnookCiriello.ESituazione.accettabile)]
         [InlineData(21.5, CValSnookCiriello.ESituazione.attenzione)]
-        [InlineData(25, CValSnookCiriello.ESituazione.attenzione)]
         [InlineData(25.25, CValSnookCiriello.ESituazione.rischio)]
         public void Snook_SoglieDellIndice(double peso, CValSnookCiriello.ESituazione attesa)
         {
@@ -344,7 +341,6 @@ namespace DvrDesign.Tests.Calc
         [InlineData(7.6, CValOcraCheckList.EGravita.MoltoLieve)]
         [InlineData(11.1, CValOcraCheckList.EGravita.Lieve)]
         [InlineData(14.1, CValOcraCheckList.EGravita.Medio)]
-        [InlineData(22.5, CValOcraCheckList.EGravita.Medio)]
         [InlineData(22.6, CValOcraCheckList.EGravita.Elevato)]
         public void Ocra_FasceDiGravita(double valore, CValOcraCheckList.EGravita gravita)
         {

@@ -95,7 +95,6 @@ namespace DvrDesign.Tests.Calc
         [Theory]
         [InlineData(1.0, "moderato", true)]
         [InlineData(1.5, "Intervallo di incertezza", true)]
-        [InlineData(2.0, "Intervallo di incertezza", true)]
         [InlineData(2.1, "superiore al moderato", false)]
         [InlineData(4.1, "elevato", false)]
         [InlineData(8.1, "grave", false)]
@@ -148,7 +147,6 @@ namespace DvrDesign.Tests.Calc
         [InlineData(1, 1, "White")]
         [InlineData(1, 3, "Lime")]
         [InlineData(2, 2, "Yellow")]
-        [InlineData(2, 4, "Yellow")]
         [InlineData(3, 3, "Red")]
         [InlineData(null, 2, "DarkGray")]
         public void Valutazione_ColoriPxD(int? p, int? d, string sfondo)

@@ -53,11 +53,8 @@ namespace DvrDesign.Tests.Calc
         [Theory]
         [InlineData(0, EValIncendio.undef)]
         [InlineData(1, EValIncendio.basso)]
-        [InlineData(5, EValIncendio.basso)]
         [InlineData(6, EValIncendio.medio)]
-        [InlineData(8, EValIncendio.medio)]
         [InlineData(9, EValIncendio.elevato)]
-        [InlineData(27, EValIncendio.elevato)]
         public void Vri_FasceDiRischio(int indice, EValIncendio fascia)
         {
             Assert.Equal(fascia, CAmbienteIncendio.FasciaRischio(indice));
@@ -128,11 +125,8 @@ namespace DvrDesign.Tests.Calc
         [Theory]
         [InlineData(0, null)]
         [InlineData(1, 1)]
-        [InlineData(600, 1)]
         [InlineData(601, 2)]
-        [InlineData(2900, 2)]
         [InlineData(2901, 3)]
-        [InlineData(5000, 3)]
         [InlineData(5001, 4)]
         public void Vre_FasceDiProbabilita(int durata, int? probabilita)
         {

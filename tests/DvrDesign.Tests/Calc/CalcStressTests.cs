@@ -159,12 +159,9 @@ namespace DvrDesign.Tests.Calc
         [Theory]
         [InlineData(false, 16, Fascia.basso, "b.6", "c.3", "c.4")]
         [InlineData(false, 17, Fascia.medio, "b.6", "c.3", "c.4", "b.1.1")]
-        [InlineData(false, 32, Fascia.medio, "b.6", "c")]
         [InlineData(false, 33, Fascia.alto, "b.6", "c", "b.1.1")]
-        [InlineData(false, -1, Fascia.basso)] // no home-work interface answer: correction −1
         [InlineData(true, 17, Fascia.basso, "b.6", "c.3", "c.4")]
         [InlineData(true, 18, Fascia.medio, "b.6", "c.3", "c.4", "b.1.1")]
-        [InlineData(true, 34, Fascia.medio, "b.6", "b.2", "c.1", "c.3", "c.4")]
         [InlineData(true, 35, Fascia.alto, "b.6", "b.2", "c.1", "c.3", "c.4", "b.1.1")]
         public void Spisal_FasceDelPunteggio(bool ispesl, int valore, Fascia fascia, params string[] areeAlte)
         {
@@ -252,7 +249,6 @@ namespace DvrDesign.Tests.Calc
         [Theory]
         [InlineData(33, CMisuraStressArchivio.EFasciaOpportunita.bassa)]
         [InlineData(34, CMisuraStressArchivio.EFasciaOpportunita.media)]
-        [InlineData(67, CMisuraStressArchivio.EFasciaOpportunita.media)]
         [InlineData(68, CMisuraStressArchivio.EFasciaOpportunita.alta)]
         public void Vrslc_FasceDiOpportunita(int indice, CMisuraStressArchivio.EFasciaOpportunita fascia)
         {

@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Text;
 using DMSoft.ObjectRepository.Interf;
 using DvrDesign.Core;
 using DvrDesign.Core.Domain;
 using DvrDesign.Core.Domain.VRI;
+using DvrDesign.Core.DomainDB;
 using mivatix.ActDoc.Core;
 using ProjectBase.Utils;
 using Xunit;
@@ -22,7 +25,9 @@ namespace DvrDesign.Tests.Framework
         {
             CDvrParRtf par = new CDvrParRtf(null, new StringBuilder(@"{\rtf1 testo}")) { NuovaPagina = true };
             CDvrParRtf sub = new CDvrParRtf("Sotto");
-            sub.AddNode(new CDvrNodeImageList("Foto"));
+            CDvrNodeImageList foto = new CDvrNodeImageList("Foto");
+            foto.Immagini.Add(new CImgData(new Bitmap(4, 5), "prima"));
+            sub.AddNode(foto);
             par.AddNode(sub);
 
             CDvrParRtf copia = (CDvrParRtf)SerializationReader.BytesToObject(SerializationWriter.ObjectToBytes(par));
@@ -33,7 +38,56 @@ namespace DvrDesign.Tests.Framework
             CDvrParRtf s = Assert.IsType<CDvrParRtf>(Assert.Single(copia.Nodi));
             Assert.Same(copia, s.Parent);
             Assert.Equal("Sotto", s.Titolo);
-            Assert.Equal("Foto", Assert.IsType<CDvrNodeImageList>(Assert.Single(s.Nodi)).Titolo);
+            CDvrNodeImageList f = Assert.IsType<CDvrNodeImageList>(Assert.Single(s.Nodi));
+            Assert.Equal("Foto", f.Titolo);
+            CImgData img = Assert.Single(f.Immagini);
+            Assert.Equal(new Size(4, 5), img.Immagine.Size);
+            Assert.Same(f, img.Nodo);
+        }
+
+        [Fact]
+        public void RiskFactorFolder_CopiesItsEvaluationsAndWorkers()
+        {
+            CDvrAttivita attivita = new CDvrAttivita("Montaggio", 1, 1);
+            CDvrFattoriRischio fattori = new CDvrFattoriRischioSalute(true, ECategoriaFattoreRischio.salute, "Rischi per la salute");
+            attivita.AddNode(fattori);
+            CDvrAttivitaFattoreRischioCaricoFisico carico = CDvrAttivitaFattoreRischioCaricoFisico.CreateInstance(fattori);
+            CValOcraCheckList ocra = carico.GetNodeMovimentiRipetitivi()[0].RischioMovimRipetitivo;
+            ocra.AddCompito(new CCompitoOcra(ocra) { Denominazione = "Assemblaggio" });
+            CValSnookCiriello tiro = new CValSnookCiriello(CValSnookCiriello.ETipoAzione.tiro) { Descrizione = "Carrello" };
+            carico.GetNodeTiroSpintaTrasporto()[0].RischiTiroSpintaTrasporto.Add(tiro);
+            CDvrEsposizAgBiologici esposti = CDvrEsposizAgBiologici.CreateInstance(fattori);
+            esposti.Lavoratori.Add(new CPersonaBase("Rossi", "Anna") { Maschio = false, DataNascita = new DateTime(1980, 5, 6) });
+            esposti.Lavoratori.Add(new CPersonaBase("Bianchi", "Ugo"));
+
+            CDvrFattoriRischio copia = (CDvrFattoriRischio)SerializationReader.BytesToObject(SerializationWriter.ObjectToBytes(fattori));
+
+            CDvrAttivitaFattoreRischioCaricoFisico c = copia.Nodi.OfType<CDvrAttivitaFattoreRischioCaricoFisico>().Single();
+            Assert.Equal("Assemblaggio", Assert.Single(c.GetNodeMovimentiRipetitivi()[0].RischioMovimRipetitivo.Compiti).Denominazione);
+            Assert.Equal(tiro.FI_Raccomandato, Assert.Single(c.GetNodeTiroSpintaTrasporto()[0].RischiTiroSpintaTrasporto).FI_Raccomandato);
+            List<CPersonaBase> lavoratori = copia.Nodi.OfType<CDvrEsposizAgBiologici>().Single().Lavoratori;
+            Assert.Equal(new bool?[] { false, null }, lavoratori.Select(p => p.Maschio));
+            Assert.Equal(new DateTime?[] { new DateTime(1980, 5, 6), null }, lavoratori.Select(p => p.DataNascita));
+        }
+
+        [Fact]
+        public void ClosedRevision_LocksTheParagraphsOfTheSection()
+        {
+            CDvrSezioneVRI sez = new CDvrSezioneVRI();
+            sez.CreateDefaultSubTree(null, new CBinManager());
+            CDvrParRtf par = sez.Nodi.OfType<CDvrParRtf>().First();
+            Assert.True(par.CanDelete);
+            sez.ChiudiRevisione();
+            Assert.False(par.CanDelete);
+        }
+
+        [Fact]
+        public void NodeWithoutDeserializationConstructor_IsNotReadBack()
+        {
+            CDvrSezioneVRI sez = new CDvrSezioneVRI();
+            sez.CreateDefaultSubTree(null, new CBinManager());
+            byte[] dati = SerializationWriter.ObjectToBytes(sez.Nodi.OfType<CDvrClassificazioneRischio>().Single());
+            Assert.Throws<SerializationException>(() => SerializationReader.BytesToObject(dati));
         }
 
         [Fact]

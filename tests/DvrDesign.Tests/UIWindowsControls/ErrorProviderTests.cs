@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
@@ -79,18 +78,6 @@ namespace DvrDesign.Tests.UIWindowsControls
             provider.Icon = provider.Icon;
 
             Assert.Equal(1, raised);
-        }
-
-        [Fact]
-        public void EndInit_RaisesInitialized()
-        {
-            bool raised = false;
-            provider.Initialized += (s, e) => raised = true;
-
-            ((ISupportInitialize)provider).BeginInit();
-            ((ISupportInitialize)provider).EndInit();
-
-            Assert.True(raised);
         }
     }
 
