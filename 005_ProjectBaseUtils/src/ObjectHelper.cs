@@ -12,9 +12,6 @@ namespace ProjectBase.Utils
         /// </summary>
         public static void ShallowCopy(object source, object target)
         {
-            if (source == null) throw new ArgumentNullException("source");
-            if (target == null) throw new ArgumentNullException("target");
-
             for (Type t = source.GetType(); t != null && t != typeof(object); t = t.BaseType)
             {
                 if (!t.IsInstanceOfType(target)) continue;

@@ -11,7 +11,7 @@ namespace mivatix.ActDoc.Core
     [Serializable]
     public class CActiveDocNode
     {
-        private static IImageProvider s_imageProvider;
+        private static IImageProvider m_imageProvider;
 
         private int m_id;
         private string m_titolo = "";
@@ -212,7 +212,6 @@ namespace mivatix.ActDoc.Core
         /// </summary>
         public void AddNode(CActiveDocNode n)
         {
-            if (n == null) throw new ArgumentNullException("n");
             n.Parent = this;
             Nodi.Add(n);
             n.OnAddedToNode(this);
@@ -241,8 +240,8 @@ namespace mivatix.ActDoc.Core
         /// </summary>
         public static IImageProvider ImageProvider
         {
-            get { return s_imageProvider; }
-            set { s_imageProvider = value; }
+            get { return m_imageProvider; }
+            set { m_imageProvider = value; }
         }
 
         /// <summary>
@@ -251,10 +250,10 @@ namespace mivatix.ActDoc.Core
         /// </summary>
         public static Image GetImage(Type nodeType, EImageFormat imgFormat)
         {
-            if (s_imageProvider == null) return null;
+            if (m_imageProvider == null) return null;
             for (Type t = nodeType; t != null && t != typeof(object); t = t.BaseType)
             {
-                Image img = s_imageProvider.GetImage(t.Name, imgFormat);
+                Image img = m_imageProvider.GetImage(t.Name, imgFormat);
                 if (img != null) return img;
             }
             return null;

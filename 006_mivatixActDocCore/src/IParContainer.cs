@@ -15,15 +15,12 @@ namespace mivatix.ActDoc.Core
     /// </summary>
     public static class NodiParagrafiBase
     {
-        private static readonly List<Type> s_tipi = new List<Type>();
+        private static readonly List<Type> m_tipi = new List<Type>();
 
         public static void Register(Type tipoNodo)
         {
-            lock (s_tipi)
-            {
-                if (!s_tipi.Contains(tipoNodo))
-                    s_tipi.Add(tipoNodo);
-            }
+            if (!m_tipi.Contains(tipoNodo))
+                m_tipi.Add(tipoNodo);
         }
 
         /// <summary>
@@ -33,10 +30,7 @@ namespace mivatix.ActDoc.Core
         {
             get
             {
-                lock (s_tipi)
-                {
-                    return new List<Type>(s_tipi);
-                }
+                return new List<Type>(m_tipi);
             }
         }
     }

@@ -88,11 +88,6 @@ namespace DvrDesign
             m_clipboard = SerializationWriter.ObjectToBytes(nodo);
         }
 
-        public bool ClipboardPiena
-        {
-            get { return m_clipboard != null; }
-        }
-
         /// <summary>
         /// Incolla sotto il nodo di destinazione una nuova copia del nodo copiato, se la
         /// destinazione la accetta.

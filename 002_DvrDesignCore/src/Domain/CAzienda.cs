@@ -62,12 +62,12 @@ namespace DvrDesign.Core.Domain
                 // Cap, Comune and Provincia may be null (unset); example: "00100",
                 // "Roma", "rm" gives "00100 Roma (RM)".
                 string loc = (Cap ?? "").Trim();
-                if (!String.IsNullOrEmpty(Comune?.Trim()))
+                if (!String.IsNullOrEmpty((Comune ?? "").Trim()))
                 {
                     if (!String.IsNullOrEmpty(loc)) loc += " ";
                     loc += Comune.Trim();
                 }
-                if (!String.IsNullOrEmpty(Provincia?.Trim()))
+                if (!String.IsNullOrEmpty((Provincia ?? "").Trim()))
                 {
                     if (!String.IsNullOrEmpty(loc)) loc += " ";
                     loc += "(" + Provincia.Trim().ToUpper() + ")";
@@ -84,17 +84,17 @@ namespace DvrDesign.Core.Domain
             {
                 string riferimenti = "";
                 // Empty or null parts are skipped and the rest are joined with " - ".
-                if (!String.IsNullOrEmpty(Telefono?.Trim()))
+                if (!String.IsNullOrEmpty((Telefono ?? "").Trim()))
                 {
                     if (!String.IsNullOrEmpty(riferimenti)) riferimenti += " - ";
                     riferimenti += "tel.: " + Telefono.Trim();
                 }
-                if (!String.IsNullOrEmpty(Fax?.Trim()))
+                if (!String.IsNullOrEmpty((Fax ?? "").Trim()))
                 {
                     if (!String.IsNullOrEmpty(riferimenti)) riferimenti += " - ";
                     riferimenti += "fax: " + Fax.Trim();
                 }
-                if (!String.IsNullOrEmpty(Email?.Trim()))
+                if (!String.IsNullOrEmpty((Email ?? "").Trim()))
                 {
                     if (!String.IsNullOrEmpty(riferimenti)) riferimenti += " - ";
                     riferimenti += "e-mail: " + Email.Trim();

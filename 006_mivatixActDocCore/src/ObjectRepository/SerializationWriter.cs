@@ -20,7 +20,7 @@ namespace DMSoft.ObjectRepository.Interf
         // Objects whose WriteObject is running on this thread: a reference back to one of them
         // is written as null (back references are restored by the owners when read).
         [ThreadStatic]
-        private static HashSet<object> s_inCorso;
+        private static HashSet<object> m_inCorso;
 
         private readonly MemoryStream m_stream;
         private readonly int m_version;
@@ -34,7 +34,6 @@ namespace DMSoft.ObjectRepository.Interf
 
         public static SerializationWriter GetWriter(IStoreableObject owner)
         {
-            if (owner == null) throw new ArgumentNullException("owner");
             return new SerializationWriter(new MemoryStream(), owner.Version);
         }
 
@@ -160,20 +159,20 @@ namespace DMSoft.ObjectRepository.Interf
             }
             else
             {
-                if (s_inCorso == null) s_inCorso = new HashSet<object>(new ReferenceComparer());
-                if (!t.IsValueType && s_inCorso.Contains(obj))
+                if (m_inCorso == null) m_inCorso = new HashSet<object>(new ReferenceComparer());
+                if (!t.IsValueType && m_inCorso.Contains(obj))
                 {
                     WriteTag(SerializationTag.Null);
                     return;
                 }
-                s_inCorso.Add(obj);
+                m_inCorso.Add(obj);
                 try
                 {
                     WriteComposite(obj, t);
                 }
                 finally
                 {
-                    s_inCorso.Remove(obj);
+                    m_inCorso.Remove(obj);
                 }
             }
         }

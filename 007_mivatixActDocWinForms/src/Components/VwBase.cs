@@ -12,7 +12,6 @@ namespace mivatix.ActDoc.Core.Components
     {
         private IMainForm m_parentMainForm;
         private CActiveDocNode m_nodo;
-        private IDaoManProvider m_daoManProv;
 
         public IMainForm ParentMainForm
         {
@@ -25,15 +24,9 @@ namespace mivatix.ActDoc.Core.Components
             get { return m_nodo; }
         }
 
-        public IDaoManProvider DaoManProvider
-        {
-            get { return m_daoManProv; }
-        }
-
         public virtual void Initialize(CActiveDocNode nodo, IDaoManProvider daoManProv)
         {
             m_nodo = nodo;
-            m_daoManProv = daoManProv;
         }
 
         /// <summary>

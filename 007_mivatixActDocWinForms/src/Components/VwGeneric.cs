@@ -17,7 +17,7 @@ namespace mivatix.ActDoc.Core.Components
     {
         private const string EDITOR_ELENCHI = "System.ComponentModel.Design.CollectionEditor, System.Design, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a";
 
-        private static readonly HashSet<Type> s_tipiVisti = new HashSet<Type>();
+        private static readonly HashSet<Type> m_tipiVisti = new HashSet<Type>();
 
         private readonly PropertyGrid m_grid;
 
@@ -40,10 +40,7 @@ namespace mivatix.ActDoc.Core.Components
             base.Initialize(nodo, daoManProv);
             if (nodo != null)
             {
-                lock (s_tipiVisti)
-                {
-                    RendiEspandibili(nodo.GetType());
-                }
+                RendiEspandibili(nodo.GetType());
             }
             m_grid.SelectedObject = nodo;
         }
@@ -65,7 +62,7 @@ namespace mivatix.ActDoc.Core.Components
                 Type pt = p.PropertyType;
                 if (pt.IsGenericType && (pt.GetGenericTypeDefinition() == typeof(List<>) || pt.GetGenericTypeDefinition() == typeof(IList<>)))
                 {
-                    if (!s_tipiVisti.Add(pt)) continue;
+                    if (!m_tipiVisti.Add(pt)) continue;
                     TypeDescriptor.AddAttributes(pt, new EditorAttribute(EDITOR_ELENCHI, typeof(UITypeEditor).AssemblyQualifiedName));
                     RendiEspandibili(pt.GetGenericArguments()[0]);
                     continue;
@@ -73,7 +70,7 @@ namespace mivatix.ActDoc.Core.Components
                 if (!pt.IsClass || pt == typeof(string) || pt == typeof(object) || typeof(IEnumerable).IsAssignableFrom(pt)
                     || typeof(Type).IsAssignableFrom(pt) || typeof(Delegate).IsAssignableFrom(pt))
                     continue;
-                if (!s_tipiVisti.Add(pt)) continue;
+                if (!m_tipiVisti.Add(pt)) continue;
                 if (TypeDescriptor.GetConverter(pt).GetType() == typeof(TypeConverter))
                     TypeDescriptor.AddAttributes(pt, new TypeConverterAttribute(typeof(ExpandableObjectConverter)));
                 RendiEspandibili(pt);
