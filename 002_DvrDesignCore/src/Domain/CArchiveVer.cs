@@ -49,17 +49,18 @@ namespace DvrDesign.Core.Domain
 		}
 
 		/// <summary>
-		/// Equality compares the version numbers and not the ID, and dereferences both operands, so
-		/// comparing with null throws.
+		/// Equality compares the version numbers and not the ID; a null operand is equal only to
+		/// null.
 		/// </summary>
 		public static Boolean operator==(CArchiveVer v1, CArchiveVer v2)
 		{
+			if (Object.ReferenceEquals(v1, null) || Object.ReferenceEquals(v2, null)) return Object.ReferenceEquals(v1, v2);
 			return (v1.Sign.CompareTo(v2.Sign) == 0);
 		}
 
 		public static Boolean operator !=(CArchiveVer v1, CArchiveVer v2)
 		{
-			return (v1.Sign.CompareTo(v2.Sign) != 0);
+			return !(v1 == v2);
 		}
 
 		public Int32 MajorNum
