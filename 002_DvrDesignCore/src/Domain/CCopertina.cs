@@ -251,13 +251,12 @@ namespace DvrDesign.Core.Domain
                     break;                
                 }
             }
-            // Assumes both image slots hold an object; a null logo or photo throws here instead of
-            // raising an alert.
-            if (UpperLeftLogo.Immagine == null)
+            // A null logo or photo, or one without an image, raises an alert.
+            if (UpperLeftLogo == null || UpperLeftLogo.Immagine == null)
             {
                 alerts.Add(new CAlert(EAlertCodes.attenzione, "Logo mancante", this, "Il logo della copertina, posto in alto a sinistra, risulta non definito."));
             }
-            if (Foto.Immagine == null)
+            if (Foto == null || Foto.Immagine == null)
             {
                 alerts.Add(new CAlert(EAlertCodes.attenzione, "Foto mancante", this, "La foto della copertina, posta nella parte centrale, risulta non definita."));
             }
