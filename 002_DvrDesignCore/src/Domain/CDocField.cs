@@ -161,14 +161,13 @@ namespace DvrDesign.Core.Domain
         }
 
         /// <summary>
-        /// Same code ignoring case and equal value; Valore must not be null on this side or Equals
-        /// throws.
+        /// Same code ignoring case and equal value; two null values count as equal.
         /// </summary>
         private bool EquivalentTo(CDocField field)
         {
             if (String.Compare(Codname, field.Codname, true) != 0)
                 return false;
-            return Valore.Equals(field.Valore);
+            return Object.Equals(Valore, field.Valore);
         }
 
         public static CDocField FindCampo(List<CDocField> listaCampi, string codname)
