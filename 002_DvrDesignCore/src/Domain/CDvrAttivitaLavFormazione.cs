@@ -121,7 +121,7 @@ namespace DvrDesign.Core.Domain
             {
                 alerts.Add(new CAlert(EAlertCodes.ErroreContenuti, "Manca testo introduttivo in [" + Titolo + "]", this, "Il paragrafo [" + Titolo + "] risulta non inserito."));
             }
-            if (Formazioni.Count == 0)
+            if (GetElencoFormazione().Count == 0)
             {
                 alerts.Add(new CAlert(EAlertCodes.AttenzioneMancaDaNormativa, "Nessuna attività di formazione prevista", this, "Si segnala che non risulta prescritta alcuna attività di formazione, informazione o addestramento."));
             }
