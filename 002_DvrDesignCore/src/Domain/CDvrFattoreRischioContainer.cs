@@ -32,6 +32,7 @@ namespace DvrDesign.Core.Domain
 		public CDvrFattoreRischioContainer(CFattoreRischio fattore)
 			: base(fattore.Titolo)
 		{
+			Fattore = fattore;
 		}
 
 		/// <summary>
