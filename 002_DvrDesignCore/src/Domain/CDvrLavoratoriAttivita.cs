@@ -114,8 +114,8 @@ namespace DvrDesign.Core.Domain
             /// </summary>
             public override bool SamePerson(CLavoratore lavoratore)
             {
-                return Convert.ToString(Cognome).Equals(lavoratore.Cognome, StringComparison.InvariantCultureIgnoreCase)
-                        && Convert.ToString(Nome).Equals(lavoratore.Nome, StringComparison.InvariantCultureIgnoreCase);
+                return (Cognome ?? "").Equals(lavoratore.Cognome, StringComparison.InvariantCultureIgnoreCase)
+                        && (Nome ?? "").Equals(lavoratore.Nome, StringComparison.InvariantCultureIgnoreCase);
             }
 
             /// <summary>
