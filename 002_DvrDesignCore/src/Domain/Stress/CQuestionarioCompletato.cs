@@ -364,7 +364,7 @@ namespace DvrDesign.Core.Domain.Stress
                     string nom = c.Nominativo;
 					string str;
 					if (string.IsNullOrEmpty(c.Incarico)) // se vuoto
-						str = nom.Trim();
+						str = (nom ?? "").Trim();
 					else
 					{
 						str = c.Incarico;
