@@ -148,9 +148,9 @@ protected virtual void InizializzaModello()
 	quesito.Testo = "E' presente un piano di sviluppo professionale solo per i dirigenti";
 	quesito.Dimensione = EQuesTipoDimensione.evoluzione_carriera;
 	quesito.AggiungiElementoRange("indefinito", 0);
-	// Scored like the other questions in this dimension: "no" is worth 1.
-	quesito.AggiungiElementoRange("sì", 0);
-	quesito.AggiungiElementoRange("no", 1);
+	// The wording describes a risk factor, so the scores flip: "sì" is worth 1 and "no" 0.
+	quesito.AggiungiElementoRange("sì", 1);
+	quesito.AggiungiElementoRange("no", 0);
 	this.Quesiti.Add(quesito); quesito.Modello = this;
 	quesito = new CQuesito("b.3.3");
 	quesito.Posizione = posiz++;
