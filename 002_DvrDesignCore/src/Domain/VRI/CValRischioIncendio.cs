@@ -194,7 +194,7 @@ namespace DvrDesign.Core.Domain.VRI
 
         /// <summary>
         /// In auto mode, reading returns the default RTF for the band of the overall index and
-        /// ignores the stored value.
+        /// ignores the stored value, except in band nn, where the stored value is returned.
         /// </summary>
         public string FormazioneInfoFormaz
         {
@@ -203,7 +203,7 @@ namespace DvrDesign.Core.Domain.VRI
                 if (AutoCompilaInformazioneFormazione)
                 {
                     EValIncendio indice = CAmbienteIncendio.FasciaRischio(LivelloRischioTotaleIndice);
-					return GetDefaultTestoInfFormaz(indice).ToString();
+					return indice == EValIncendio.undef ? FormazioneInfoFormazImpl : GetDefaultTestoInfFormaz(indice).ToString();
                 }
                 else
                 {
