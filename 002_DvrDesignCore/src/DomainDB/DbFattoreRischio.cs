@@ -24,10 +24,10 @@ namespace DvrDesign.Core.DomainDB
         {
             get 
             {
-                // Activity factors get the department-factor icon, with a separate icon for
-                // factors kept only on the database side (OnDbOnlyMPP); all other factors get the
+                // Non-activity factors get the department-factor icon, with a separate icon for
+                // factors kept only on the database side (OnDbOnlyMPP); activity factors get the
                 // activity-factor icon.
-                if (Fattore is CFattoreRischioAttivita)
+                if (!IsPerAttivita)
                 {
                     if (Fattore.OnDbOnlyMPP) return new CDvrRepartoFattoreRischio().ImgSoloMPP16;
 
