@@ -20,7 +20,7 @@ namespace ProjectBase.Utils
         public string ZipPath(string sPath)
         {
             //压缩后的文件名
-            string filename = Path.ChangeExtension(sPath, ".zip");
+            string filename = Path.ChangeExtension(sPath.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar), ".zip");
             //创建压缩文件
             ZipOutputStream output = new ZipOutputStream(File.Create(filename));
             //遍历压缩生产的文件
