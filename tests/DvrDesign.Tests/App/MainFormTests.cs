@@ -155,8 +155,12 @@ namespace DvrDesign.Tests.App
         [Fact]
         public void Ispeziona_ListsAlerts_AndChoosingOneSelectsItsNode()
         {
+            Sez<CDvrCopertina>().Foto = null;   // no photo on the cover
+            CActiveDocNode formazione = f.AggiungiNodo(Sez<CDvrAttivita>(), typeof(CDvrAttivitaLavFormazione));
             CAlertCollection alerts = f.Ispeziona();
             Assert.Contains(alerts, a => a.Titolo == "Località azienda mancante" && a.Nodo == Dvr);
+            Assert.Contains(alerts, a => a.Titolo == "Foto mancante");
+            Assert.Contains(alerts, a => a.Titolo == "Nessuna attività di formazione prevista" && a.Nodo == formazione);
             Assert.Equal(alerts.Count, f.Avvisi.Items.Count);
 
             int i = alerts.FindIndex(a => a.Nodo is CDvrElencoSezioniRev);

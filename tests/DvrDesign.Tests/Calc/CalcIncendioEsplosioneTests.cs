@@ -65,8 +65,9 @@ namespace DvrDesign.Tests.Calc
         {
             CValRischioIncendio vri = NuovaVRI("Magazzino");
             Assert.True(vri.AutoCompilaInformazioneFormazione);
-            // band still undefined: the typed text is kept for when the automatic mode is off
+            // band still undefined: the typed text is kept and shown
             vri.FormazioneInfoFormaz = "testo 1";
+            Assert.Equal("testo 1", vri.FormazioneInfoFormaz);
             Probabilita(vri.Ambienti[0], EProbabilita.media, EProbabilita.media, EProbabilita.media);
             // a defined band: the automatic text wins and a typed text is dropped
             Assert.Equal(CValRischioIncendio.GetDefaultTestoInfFormaz(EValIncendio.medio).ToString(), vri.FormazioneInfoFormaz);

@@ -154,6 +154,10 @@ namespace DvrDesign.Tests.Calc
             Assert.Equal(67, ri.Valore);
             Assert.Equal(67, ri.MaxVal);
             Assert.Equal(Fascia.alto, ri.Fascia);
+
+            CQuestionarioSpisal soloDirigenti = Spisal();
+            soloDirigenti.GetRispostaByCodice("b.3.2").SetIndice(1); // development plan only for managers: "sì"
+            Assert.Equal(1, CQuestionarioModelloSpisal.EvoluzioneCarriera(soloDirigenti).Valore);
         }
 
         [Theory]

@@ -42,6 +42,7 @@ namespace DvrDesign.Tests.ProjectBaseUtils
 
             Assert.Equal(Path.Combine(dir, "src.zip"), zipPath);
             Assert.Equal(new Dictionary<string, string> { { "a.txt", "A" }, { "b.txt", "B" } }, Entries(zipPath));
+            Assert.Equal(zipPath, zipper.ZipPath(Path.Combine(dir, "src") + Path.DirectorySeparatorChar));
         }
 
         [Fact]
