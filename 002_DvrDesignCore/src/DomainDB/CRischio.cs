@@ -269,13 +269,13 @@ namespace DvrDesign.Core.DomainDB
         }
                 
         /// <summary>
-        /// Write order in SetBaseDataFromReader must match read order in GetBaseDataFromReader
+        /// Write order in SetBaseDataToWriter must match read order in GetBaseDataFromReader
         /// exactly; add new fields at the end together with a version bump.
         /// </summary>
         public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             SerializationWriter sw = SerializationWriter.GetWriter(this);
-            SetBaseDataFromReader(sw);
+            SetBaseDataToWriter(sw);
             sw.AddToInfo(info);
         }
        
@@ -330,7 +330,7 @@ namespace DvrDesign.Core.DomainDB
             
         }
 
-        protected void SetBaseDataFromReader(SerializationWriter sw)
+        protected void SetBaseDataToWriter(SerializationWriter sw)
         {
             sw.Write(Titolo);
             sw.Write(Descrizione);

@@ -379,7 +379,7 @@ namespace DvrDesign.Core.DomainDB
 			// Version and handling the old order in the deserialization constructor.
 			SerializationWriter writer = SerializationWriter.GetWriter(this);
 
-			this.SetBaseDataFromReader(writer);
+			this.SetBaseDataToWriter(writer);
 			writer.Write(this.ModalitaUso);
 			writer.WriteObject(this.Sostanza);
 			writer.Write((int)this.m_qtaUso);

@@ -304,7 +304,7 @@ namespace DvrDesign.Core.DomainDB
 		public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
 		{
 			SerializationWriter data = SerializationWriter.GetWriter(this);
-			SetBaseDataFromReader(data);
+			SetBaseDataToWriter(data);
 			data.Write(ModalitaUso);
 			data.WriteObject(Sostanza);
 			data.WriteObject(m_rischioCutaneo);

@@ -232,7 +232,7 @@ namespace DvrDesign.Core.DomainDB
 		{
 			SerializationWriter writer = SerializationWriter.GetWriter(this);
 
-			this.SetBaseDataFromReader(writer);
+			this.SetBaseDataToWriter(writer);
 			writer.Write(this.ModalitaUso);
 			writer.WriteObject(this.Sostanza);
 			// Enums are stored as int, so renumbering ETipiUso or ELivelliContatto changes the

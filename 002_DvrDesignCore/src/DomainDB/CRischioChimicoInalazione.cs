@@ -482,7 +482,7 @@ namespace DvrDesign.Core.DomainDB
         {                      
             SerializationWriter sw = SerializationWriter.GetWriter(this);
             
-            SetBaseDataFromReader(sw);
+            SetBaseDataToWriter(sw);
             sw.Write(ModalitaUso);
             sw.WriteObject(Sostanza);
             // The enums are written as their int values. Renumbering any enum member changes the
