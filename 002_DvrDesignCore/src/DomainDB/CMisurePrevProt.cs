@@ -139,12 +139,12 @@ namespace DvrDesign.Core.DomainDB
 				const int MAX_LEN = 400;
 				if (desc.Length <= MAX_LEN)
 					return desc;
-				string isTruncated = desc.Substring(0, MAX_LEN) + "...[CONTINUA]";
+				string truncated = desc.Substring(0, MAX_LEN) + "...[CONTINUA]";
 				// This guard never triggers, because it is only reached when the description is
 				// longer than 400 characters.
-				if (isTruncated.Length > desc.Length)
-					isTruncated = desc;
-				return isTruncated;
+				if (truncated.Length > desc.Length)
+					truncated = desc;
+				return truncated;
 			} // get
 		} // DescrizioneTruncated
 		public CRischio Rischio

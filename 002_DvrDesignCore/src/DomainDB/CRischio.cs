@@ -401,8 +401,8 @@ namespace DvrDesign.Core.DomainDB
             // refresh them.
             List<CSettore> retVal = new List<CSettore>();
             //devo duplicare lista per togliere elementi mentre itero
-            List<CRischioLink> pericLinkClone = new List<CRischioLink>(SettoriLink); 
-            foreach (CRischioLink link in pericLinkClone)
+            List<CRischioLink> settoriLinkClone = new List<CRischioLink>(SettoriLink); 
+            foreach (CRischioLink link in settoriLinkClone)
             {
                 retVal.Add(link.Settore);
                 RemoveSettoreLink(link.Settore);

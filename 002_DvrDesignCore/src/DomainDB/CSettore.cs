@@ -59,9 +59,9 @@ namespace DvrDesign.Core.DomainDB
             set { m_isBuiltIn = value; }
         }
 
-        public void SortFattori(List<CFattoreRischio> sicurezza)
+        public void SortFattori(List<CFattoreRischio> fattori)
         {
-            sicurezza.Sort(new Comparison<CFattoreRischio>(FattoriComparison));
+            fattori.Sort(new Comparison<CFattoreRischio>(FattoriComparison));
         }
 
         public void SortFattori(List<CFattoreRischioAttivitaAttrezzatura> subFattori)
@@ -88,7 +88,7 @@ namespace DvrDesign.Core.DomainDB
         }
 
         // Usato per il confronto temporaneo durante il caricamento
-        private int FattoriComparison2(CFattoreRischio f1, CFattoreRischio f2)
+        private int FattoriComparisonTemp(CFattoreRischio f1, CFattoreRischio f2)
         {
             int posizione1 = f1.PosizioneTemp;
             int posizione2 = f2.PosizioneTemp;
@@ -163,7 +163,7 @@ namespace DvrDesign.Core.DomainDB
                 if (f is CFattoreRischioAttivita || f is CFattoreRischioChimico)
                     if (f.Categoria == cat) 
                         result.Add(f);
-            result.Sort(new Comparison<CFattoreRischio>(FattoriComparison2));
+            result.Sort(new Comparison<CFattoreRischio>(FattoriComparisonTemp));
             return result;
         }
 
@@ -181,7 +181,7 @@ namespace DvrDesign.Core.DomainDB
                         result.Add(f);
             // Attaches only equipment factors whose owner has the same ID as the given activity; a
             // null owner throws.
-            result.Sort(new Comparison<CFattoreRischio>(FattoriComparison2));
+            result.Sort(new Comparison<CFattoreRischio>(FattoriComparisonTemp));
             return result;
         }
 
@@ -197,13 +197,13 @@ namespace DvrDesign.Core.DomainDB
                 if (f is CFattoreRischioReparto)
                     if (f.Categoria == cat)
                         result.Add(f);
-            result.Sort(new Comparison<CFattoreRischio>(FattoriComparison2));
+            result.Sort(new Comparison<CFattoreRischio>(FattoriComparisonTemp));
             return result;
         }
 
         /// <summary>
         /// Ottiene tutti i fattori di rischio Reparto definiti 
-        /// nel settore a partire da un fattoreProvider.
+        /// nel settore a partire da un fattoriGenericiProvider.
         /// Destinato alla costruzione di tutele applicative
         /// </summary>
         /// <param name="cat"></param>
@@ -217,7 +217,7 @@ namespace DvrDesign.Core.DomainDB
             foreach (CFattoreRischioLink flink in this.FattoriRischioLink)
                 if (flink.Fattore is CFattoreRischioReparto)
                     if (flink.Fattore.Categoria == cat)
-                        result.Add(flink.Fattore as CFattoreRischioReparto);
+                        result.Add(flink.Fattore);
 
             // Elenco dei fattori di rischio NON definiti nel settore predefiniti dalla classe provider
             List<CFattoreRischioReparto> reparti = fattoriGenericiProvider.GetFattoriReparto();
@@ -236,7 +236,7 @@ namespace DvrDesign.Core.DomainDB
 
         /// <summary>
         /// Ottiene tutti i fattori di rischio attività definiti 
-        /// nel settore a partire da un fattoreProvider.
+        /// nel settore a partire da un fattoriGenericiProvider.
         /// Destinato alla costruzione di tutele applicative
         /// </summary>
         /// <param name="cat"></param>

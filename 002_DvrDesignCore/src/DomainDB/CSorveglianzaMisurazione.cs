@@ -88,10 +88,10 @@ namespace DvrDesign.Core.DomainDB
         {
             // Matches on description ignoring case, not on ID; the first match wins, and null if
             // there is none.
-            foreach (CSorveglianzaMisurazione mForniture in listSM)
-                if (string.Compare(mForniture.Descrizione
+            foreach (CSorveglianzaMisurazione sm in listSM)
+                if (string.Compare(sm.Descrizione
                     , this.Descrizione, true) == 0)
-                    return mForniture;
+                    return sm;
             return null;
         }
 

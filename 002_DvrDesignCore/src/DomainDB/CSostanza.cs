@@ -57,18 +57,18 @@ namespace DvrDesign.Core.DomainDB
         }
 
         /// <summary>
-        /// Despite the variable name, this keeps the largest score: each score is taken when it is
+        /// Keeps the largest score: each score is taken when it is
         /// greater than the current value. Scores of null are skipped, and it returns null when no
         /// phrase has a score. For example, scores 0.5, null and 2 give 2.
         /// </summary>
         public Decimal? CalcIndicePericoloDaFrasiRischio()
         {
-            Decimal? min = null;
+            Decimal? max = null;
             foreach (CFraseRischio frase in m_frasiRischio)
-                if (frase.Score.HasValue && (min == null || min < (decimal)frase.Score.GetValueOrDefault()))
-                    min = (decimal)frase.Score;
+                if (frase.Score.HasValue && (max == null || max < (decimal)frase.Score.GetValueOrDefault()))
+                    max = (decimal)frase.Score;
 
-            return min;
+            return max;
         }
 
         public override int GetHashCode()
@@ -84,23 +84,23 @@ namespace DvrDesign.Core.DomainDB
         /// </summary>
         public static Decimal? CalcolaIndicePericolo(List<CFraseRischio> frasi)
         {
-            Decimal? min = null;
+            Decimal? max = null;
             foreach (CFraseRischio frase in frasi)
             {
                 if (!frase.Score.HasValue)
                     continue;
 
-                if (!min.HasValue)
+                if (!max.HasValue)
                 {
-                    min = (decimal?)(double?)frase.Score;
+                    max = (decimal?)frase.Score;
                     continue;
                 }
 
-                if (min < (decimal)frase.Score.GetValueOrDefault())
-                    min = (decimal)frase.Score;
+                if (max < (decimal)frase.Score.GetValueOrDefault())
+                    max = (decimal)frase.Score;
             }
 
-            return min;
+            return max;
         }
 
         public CSostanza(SerializationInfo info, StreamingContext ctxt)
