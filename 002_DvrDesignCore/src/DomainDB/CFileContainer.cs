@@ -35,10 +35,7 @@ namespace DvrDesign.Core.DomainDB
 			{
 				// Bytes are shown in kilobytes with two decimals, e.g. 1536 gives "1.50 Kb" (the
 				// decimal separator follows the current culture).
-				int sz = this.FileSize;
-				decimal x = sz;
-				decimal div = 1024;
-				return (x / div).ToString("#0.00") + " Kb";
+				return ((decimal)this.FileSize / 1024).ToString("#0.00") + " Kb";
 			}
 		} // FileSizeAsString
 		//

@@ -69,8 +69,7 @@ namespace DvrDesign.Core.DomainDB
             // names[1] holds the number.
             EPeriodicitaUM um = (EPeriodicitaUM)Convert.ToInt32(rs[names[0]]);
             int iNum = Convert.ToInt32(rs[names[1]]);
-            CPeriodicita periodicita = new CPeriodicita(um, iNum);
-            return periodicita;
+            return new CPeriodicita(um, iNum);
         }
 
         /// <summary>

@@ -132,8 +132,7 @@ namespace DvrDesign.Core.DomainDB
             {
                 // Decimal lifted multiplication: null if either factor is null. Example: 2.5 × 8 =
                 // 20.00.
-                decimal? vr = FattoreEsposizione * IndicePericolosita;
-                return vr;
+                return FattoreEsposizione * IndicePericolosita;
             }
         }
 

@@ -198,9 +198,8 @@ namespace DvrDesign.Core.DomainDB
 				if (rcute == null || rinal == null)
 					return null;
 				double Rc = Convert.ToDouble(rcute);
-				double Ri1 = Convert.ToDouble(rinal);
-				decimal Rc1 = Convert.ToDecimal(Math.Sqrt(Math.Pow(Rc, 2) + Math.Pow(Ri1, 2)));
-				return Rc1;
+				double Ri = Convert.ToDouble(rinal);
+				return Convert.ToDecimal(Math.Sqrt(Math.Pow(Rc, 2) + Math.Pow(Ri, 2)));
 			} // get
 		} // ValutazioneRischio
 		// ================================================================= methods

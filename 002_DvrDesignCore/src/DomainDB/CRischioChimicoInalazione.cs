@@ -220,8 +220,7 @@ namespace DvrDesign.Core.DomainDB
                 ValoriRisultatiMatrici valIndDisp = GetValoreMatriceUno();
                 ValoriRisultatiMatrici valIndUso = GetValoreMatriceDue(valIndDisp);
                 ValoriRisultatiMatrici valIndComp = GetValoreMatriceTre(valIndUso);
-                decimal? valRiscio = GetValoreMatriceQuattro(valIndComp);
-                return valRiscio;
+                return GetValoreMatriceQuattro(valIndComp);
             }
         }
 

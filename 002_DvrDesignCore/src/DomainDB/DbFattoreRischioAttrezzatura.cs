@@ -16,7 +16,7 @@ namespace DvrDesign.Core.DomainDB {
         public override Image Image16 {
             get {
                 // Borrows the standard risk-factor icon from a new node.
-                return ((CActiveDocNode)new CDvrAttivitaFattoreRischio()).Image16;
+                return new CDvrAttivitaFattoreRischio().Image16;
             }
         }
         public override  int GetHashCode() {
