@@ -224,7 +224,7 @@ namespace DvrDesign.Core.DomainDB
 		private void CostruisciMatriceDue()
 		{
 			// The rows are the first matrix's result cast to int, and the columns follow
-			// ETipiEsposizione (5 values). Both enums' integer values must stay inside these
+			// ETempiEsposizione (5 values). Both enums' integer values must stay inside these
 			// bounds.
 			this.matriceDueBis = new EGravitaRischio[3,5];
 
