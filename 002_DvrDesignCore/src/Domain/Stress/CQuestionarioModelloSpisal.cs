@@ -136,17 +136,7 @@ namespace DvrDesign.Core.Domain.Stress
             var r9 = quest.GetRispostaByCodice("a.1.9").Valore;
             var r10 = quest.GetRispostaByCodice("a.1.10").Valore;
 
-            int? t1 = r1 + r2;
-            int? t2 = t1 + r3;
-            int? t3 = t2 + r4;
-            int? t4 = t3 + r5;
-            int? t5 = t4 + r6;
-            int? t6 = t5 + r7;
-            int? t7 = t6 + r8;
-            int? t8 = t7 + r9;
-            int? t9 = t8 + r10;
-
-            tot = t9;
+            tot = r1 + r2 + r3 + r4 + r5 + r6 + r7 + r8 + r9 + r10;
 
             if (!tot.HasValue) return null;
             CRisultatoIndicatoreSpisal at = new CRisultatoIndicatoreSpisal();
@@ -290,15 +280,7 @@ namespace DvrDesign.Core.Domain.Stress
                 var r8 = quest.GetRispostaByCodice("b.1.8").Valore;
                 var r9 = quest.GetRispostaByCodice("b.1.9").Valore;
 
-                int? t1 = r1 + r2;
-                int? t2 = t1 + r3;
-                int? t3 = t2 + r4;
-                int? t4 = t3 + r5;
-                int? t5 = t4 + r6;
-                int? t6 = t5 + r7;
-                int? t7 = t6 + r8;
-                int? t8 = t7 + r9;
-                tot = t8;
+                tot = r1 + r2 + r3 + r4 + r5 + r6 + r7 + r8 + r9;
             }
             if (!tot.HasValue) return null;
             CRisultatoIndicatoreSpisal at = new CRisultatoIndicatoreSpisal();
@@ -359,10 +341,7 @@ namespace DvrDesign.Core.Domain.Stress
             var r3 = quest.GetRispostaByCodice("b.2.3").Valore;
             var r4 = quest.GetRispostaByCodice("b.2.4").Valore;
 
-            int? t1 = r1 + r2;
-            int? t2 = t1 + r3;
-            int? t3 = t2 + r4;
-            tot = t3;
+            tot = r1 + r2 + r3 + r4;
 
             if (!tot.HasValue) return null;
             CRisultatoIndicatoreSpisal at = new CRisultatoIndicatoreSpisal();
@@ -400,10 +379,7 @@ namespace DvrDesign.Core.Domain.Stress
                 var r2 = quest.GetRispostaByCodice("b.3.2").Valore;
                 var r3 = quest.GetRispostaByCodice("b.3.3").Valore;
 
-                int? t1 = r1 + r2;
-                int? t2 = t1 + r3;
-
-                tot = t2;
+                tot = r1 + r2 + r3;
             }
             else
             {
@@ -415,12 +391,7 @@ namespace DvrDesign.Core.Domain.Stress
                 var r5 = quest.GetRispostaByCodice("b.3.5").Valore;
                 var r6 = quest.GetRispostaByCodice("b.3.6").Valore;
 
-                int? t1 = r1 + r2;
-                int? t2 = t1 + r3;
-                int? t3 = t2 + r4;
-                int? t4 = t3 + r5;
-                int? t5 = t4 + r6;
-                tot = t5;
+                tot = r1 + r2 + r3 + r4 + r5 + r6;
             }
 
             if (!tot.HasValue) return null;
@@ -484,11 +455,7 @@ namespace DvrDesign.Core.Domain.Stress
             var r4 = quest.GetRispostaByCodice("b.4.4").Valore;
             var r5 = quest.GetRispostaByCodice("b.4.5").Valore;
 
-            int? t1 = r1 + r2;
-            int? t2 = t1 + r3;
-            int? t3 = t2 + r4;
-            int? t4 = t3 + r5;
-            tot = t4;
+            tot = r1 + r2 + r3 + r4 + r5;
 
             if (!tot.HasValue) return null;
             CRisultatoIndicatoreSpisal at = new CRisultatoIndicatoreSpisal();
@@ -524,9 +491,7 @@ namespace DvrDesign.Core.Domain.Stress
             var r2 = quest.GetRispostaByCodice("b.5.2").Valore;
             var r3 = quest.GetRispostaByCodice("b.5.3").Valore;
 
-            int? t1 = r1 + r2;
-            int? t2 = t1 + r3;
-            tot = t2;
+            tot = r1 + r2 + r3;
 
             if (!tot.HasValue) return null;
             CRisultatoIndicatoreSpisal at = new CRisultatoIndicatoreSpisal();
@@ -567,10 +532,7 @@ namespace DvrDesign.Core.Domain.Stress
                 var r3 = quest.GetRispostaByCodice("b.6.3").Valore;
                 var r4 = quest.GetRispostaByCodice("b.6.4").Valore;
 
-                int? t1 = r1 + r2;
-                int? t2 = t1 + r3;
-                int? t3 = t2 + r4;
-                tot = t3;
+                tot = r1 + r2 + r3 + r4;
             }
             else
             {
@@ -579,9 +541,7 @@ namespace DvrDesign.Core.Domain.Stress
                 var r2 = quest.GetRispostaByCodice("b.6.2").Valore;
                 var r3 = quest.GetRispostaByCodice("b.6.3").Valore;
 
-                int? t1 = r1 + r2;
-                int? t2 = t1 + r3;
-                tot = t2;
+                tot = r1 + r2 + r3;
             }
 
             if (!tot.HasValue) return null;
@@ -683,19 +643,7 @@ namespace DvrDesign.Core.Domain.Stress
                 var r12 = quest.GetRispostaByCodice("c.1.12").Valore;
                 var r13 = quest.GetRispostaByCodice("c.1.13").Valore;
 
-                int? t01 = r01 + r02;
-                int? t02 = t01 + r03;
-                int? t03 = t02 + r04;
-                int? t04 = t03 + r05;
-                int? t05 = t04 + r06;
-                int? t06 = t05 + r07;
-                int? t07 = t06 + r08;
-                int? t08 = t07 + r09;
-                int? t09 = t08 + r10;
-                int? t10 = t09 + r11;
-                int? t11 = t10 + r12;
-                int? t12 = t11 + r13;
-                tot = t12;
+                tot = r01 + r02 + r03 + r04 + r05 + r06 + r07 + r08 + r09 + r10 + r11 + r12 + r13;
             }
             else
             {
@@ -712,17 +660,7 @@ namespace DvrDesign.Core.Domain.Stress
                 var r10 = quest.GetRispostaByCodice("c.1.10").Valore;
                 var r11 = quest.GetRispostaByCodice("c.1.11").Valore;
 
-                int? t01 = r01 + r02;
-                int? t02 = t01 + r03;
-                int? t03 = t02 + r04;
-                int? t04 = t03 + r05;
-                int? t05 = t04 + r06;
-                int? t06 = t05 + r07;
-                int? t07 = t06 + r08;
-                int? t08 = t07 + r09;
-                int? t09 = t08 + r10;
-                int? t10 = t09 + r11;
-                tot = t10;
+                tot = r01 + r02 + r03 + r04 + r05 + r06 + r07 + r08 + r09 + r10 + r11;
             }
 
             if (!tot.HasValue) return null;
@@ -789,12 +727,7 @@ namespace DvrDesign.Core.Domain.Stress
                 var r4 = quest.GetRispostaByCodice("c.2.4").Valore;
                 var r5 = quest.GetRispostaByCodice("c.2.5").Valore;
                 var r6 = quest.GetRispostaByCodice("c.2.6").Valore;
-                int? t1 = r1 + r2;
-                int? t2 = t1 + r3;
-                int? t3 = t2 + r4;
-                int? t4 = t3 + r5;
-                int? t5 = t4 + r6;
-                tot = t5;
+                tot = r1 + r2 + r3 + r4 + r5 + r6;
             }
             else
             {
@@ -805,11 +738,7 @@ namespace DvrDesign.Core.Domain.Stress
                 var r4 = quest.GetRispostaByCodice("c.2.4").Valore;
                 var r5 = quest.GetRispostaByCodice("c.2.5").Valore;
 
-                int? t1 = r1 + r2;
-                int? t2 = t1 + r3;
-                int? t3 = t2 + r4;
-                int? t4 = t3 + r5;
-                tot = t4;
+                tot = r1 + r2 + r3 + r4 + r5;
             }
 
             if (!tot.HasValue) return null;
@@ -863,15 +792,7 @@ namespace DvrDesign.Core.Domain.Stress
                 var r8 = quest.GetRispostaByCodice("c.3.8").Valore;
                 var r9 = quest.GetRispostaByCodice("c.3.9").Valore;
 
-                int? t1 = r1 + r2;
-                int? t2 = t1 + r3;
-                int? t3 = t2 + r4;
-                int? t4 = t3 + r5;
-                int? t5 = t4 + r6;
-                int? t6 = t5 + r7;
-                int? t7 = t6 + r8;
-                int? t8 = t7 + r9;
-                tot = t8;
+                tot = r1 + r2 + r3 + r4 + r5 + r6 + r7 + r8 + r9;
             }
             else
             {
@@ -885,14 +806,7 @@ namespace DvrDesign.Core.Domain.Stress
                 var r7 = quest.GetRispostaByCodice("c.3.7").Valore;
                 var r8 = quest.GetRispostaByCodice("c.3.8").Valore;
 
-                int? t1 = r1 + r2;
-                int? t2 = t1 + r3;
-                int? t3 = t2 + r4;
-                int? t4 = t3 + r5;
-                int? t5 = t4 + r6;
-                int? t6 = t5 + r7;
-                int? t7 = t6 + r8;
-                tot = t7;
+                tot = r1 + r2 + r3 + r4 + r5 + r6 + r7 + r8;
             }
             if (!tot.HasValue) return null;
             CRisultatoIndicatoreSpisal at = new CRisultatoIndicatoreSpisal();
@@ -957,14 +871,7 @@ namespace DvrDesign.Core.Domain.Stress
             var r7 = quest.GetRispostaByCodice("c.4.7").Valore;
             var r8 = quest.GetRispostaByCodice("c.4.8").Valore;
 
-            int? t1 = r1 + r2;
-            int? t2 = t1 + r3;
-            int? t3 = t2 + r4;
-            int? t4 = t3 + r5;
-            int? t5 = t4 + r6;
-            int? t6 = t5 + r7;
-            int? t7 = t6 + r8;
-            tot = t7;
+            tot = r1 + r2 + r3 + r4 + r5 + r6 + r7 + r8;
 
             if (!tot.HasValue) return null;
             CRisultatoIndicatoreSpisal at = new CRisultatoIndicatoreSpisal();
