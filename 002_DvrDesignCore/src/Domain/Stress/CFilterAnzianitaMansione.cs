@@ -11,16 +11,16 @@ namespace DvrDesign.Core.Domain.Stress
       List<InsiemeQuestionari> ret = new List<InsiemeQuestionari>(Enum.GetValues(typeof(EQuesTipoAnzianitaMansione)).Length);
 
       // preparo la struttura
-      for(int eta = 0; eta < Enum.GetValues(typeof(EQuesTipoAnzianitaMansione)).Length; eta++)
+      for(int anz = 0; anz < Enum.GetValues(typeof(EQuesTipoAnzianitaMansione)).Length; anz++)
       {
-        InsiemeQuestionari insEta = new InsiemeQuestionari();
+        InsiemeQuestionari ins = new InsiemeQuestionari();
 
-        insEta.Value = (EQuesTipoAnzianitaMansione)eta;
-        insEta.Titolo = CQuestionario.AnzianitaMansioneToDescrizione((EQuesTipoAnzianitaMansione)eta);
-        ret.Add(insEta);
+        ins.Value = (EQuesTipoAnzianitaMansione)anz;
+        ins.Titolo = CQuestionario.AnzianitaMansioneToDescrizione((EQuesTipoAnzianitaMansione)anz);
+        ret.Add(ins);
       }
       // Bucket 0 is treated as the unstated-seniority bucket.
-      ret[0].UndefSet = true;;
+      ret[(int)EQuesTipoAnzianitaMansione.indefinita].UndefSet = true;;
 
       // distribuisco i questionari nella struttura
       foreach(CQuestionario ques in dominio)

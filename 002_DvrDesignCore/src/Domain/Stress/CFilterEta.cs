@@ -20,7 +20,7 @@ namespace DvrDesign.Core.Domain.Stress
         ret.Add(insEta);
       }
       // Bucket 0 is treated as the unstated-age bucket.
-      ret[0].UndefSet = true;;
+      ret[(int)EQuesTipoEta.indefinito].UndefSet = true;;
 
       // distribuisco i questionari nella struttura
       foreach(CQuestionario ques in dominio)

@@ -11,16 +11,16 @@ namespace DvrDesign.Core.Domain.Stress
       List<InsiemeQuestionari> ret = new List<InsiemeQuestionari>(Enum.GetValues(typeof(EQuesTipoScolarita)).Length);
 
       // preparo la struttura
-      for(int eta = 0; eta < Enum.GetValues(typeof(EQuesTipoScolarita)).Length; eta++)
+      for(int scol = 0; scol < Enum.GetValues(typeof(EQuesTipoScolarita)).Length; scol++)
       {
-        InsiemeQuestionari insEta = new InsiemeQuestionari();
+        InsiemeQuestionari ins = new InsiemeQuestionari();
 
-        insEta.Value = (EQuesTipoScolarita)eta;
-        insEta.Titolo = CQuestionario.ScolaritaToDescrizione((EQuesTipoScolarita)eta);
-        ret.Add(insEta);
+        ins.Value = (EQuesTipoScolarita)scol;
+        ins.Titolo = CQuestionario.ScolaritaToDescrizione((EQuesTipoScolarita)scol);
+        ret.Add(ins);
       }
       // Bucket 0 is treated as the unstated-schooling bucket.
-      ret[0].UndefSet = true;;
+      ret[(int)EQuesTipoScolarita.indefinito].UndefSet = true;;
 
       // distribuisco i questionari nella struttura
       foreach(CQuestionario ques in dominio)

@@ -42,14 +42,14 @@ namespace DvrDesign.Core.Domain.Stress
       }
 
       // Population variance divides by the valid count, not by count minus one.
-      int nchecklist = questionari.Count - numeroNonValidi;
-      Trace.Assert(nchecklist > 0);
-      double varianza = sommaVarianze / nchecklist;
+      int numeroValidi = questionari.Count - numeroNonValidi;
+      Trace.Assert(numeroValidi > 0);
+      double varianza = sommaVarianze / numeroValidi;
       
       double radice = Math.Sqrt(varianza);
       // Standard error is deviation over root of n, e.g. values 2 and 4: mean 3, variance 1,
       // deviation 1, error about 0.71.
-      m_erroreStandard = Convert.ToDecimal(radice / Math.Sqrt(nchecklist));
+      m_erroreStandard = Convert.ToDecimal(radice / Math.Sqrt(numeroValidi));
       return Convert.ToDecimal(radice);
     }
     #endregion

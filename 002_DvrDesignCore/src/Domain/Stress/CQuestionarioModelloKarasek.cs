@@ -628,11 +628,11 @@ namespace DvrDesign.Core.Domain.Stress
         /// </summary>
         public decimal? DecisionLatitude(CQuestionario quest)
         {
-            decimal? dl = DecisionAuthority(quest);
-            decimal? ss = SkillDiscretion(quest);
-            if (dl == null || ss == null)
+            decimal? da = DecisionAuthority(quest);
+            decimal? sd = SkillDiscretion(quest);
+            if (da == null || sd == null)
                 return null;
-            return dl + ss;
+            return da + sd;
         }
 
         /// <summary>
@@ -1056,8 +1056,7 @@ namespace DvrDesign.Core.Domain.Stress
                     jd = jd | EJDRanges.mediumJD;
                 if (dl == EDLRanges.lowDL)
                     dl = dl | EDLRanges.mediumDL;
-                int res = CalcNumOf(jd, dl);
-                return res;
+                return CalcNumOf(jd, dl);
             }
             public int NumOf(EJDRanges jd, EDLRanges dl, ESSRanges ss)
             {

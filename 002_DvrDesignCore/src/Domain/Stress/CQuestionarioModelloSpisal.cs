@@ -1049,8 +1049,7 @@ namespace DvrDesign.Core.Domain.Stress
                 decimal valInt = Convert.ToDecimal(ris.Valore);
                 decimal maxInt = Convert.ToDecimal(ris.MaxVal);
                 decimal rapp = valInt / maxInt * 100;
-                decimal percDec = decimal.Round(rapp);
-                return percDec;
+                return decimal.Round(rapp);
             }
             return null;
         }
@@ -1191,10 +1190,9 @@ namespace DvrDesign.Core.Domain.Stress
 
 
         /// <summary>
-        /// Maps an indicator to its area (a, b or c question group), not to a risk band, despite
-        /// the method name.
+        /// Maps an indicator to its area (a, b or c question group), not to a risk band.
         /// </summary>
-        public static CQuestionarioModelloSpisal.ETipoArea GetFasciaIndicatore(EQuesTipoDimensione indicatore)
+        public static CQuestionarioModelloSpisal.ETipoArea GetAreaIndicatore(EQuesTipoDimensione indicatore)
         {
             switch (indicatore)
             {
@@ -1218,8 +1216,8 @@ namespace DvrDesign.Core.Domain.Stress
         /// </summary>
         public static Color GetColoreIndicatore(EQuesTipoDimensione indicatore)
         {
-            ETipoArea fasciaInd = GetFasciaIndicatore(indicatore);
-            switch (fasciaInd)
+            ETipoArea areaInd = GetAreaIndicatore(indicatore);
+            switch (areaInd)
             {
                 case ETipoArea.indicatoriaziendali: return BACKCOLOR_INDIAZIENDALI;
                 case ETipoArea.contestolavoro: return BACKCOLOR_CONTESTOLAVORO;

@@ -314,12 +314,10 @@ namespace DvrDesign.Core.Domain.Stress
         public IList<CIncarico> GetIncarichi()
         {
             IList<CIncarico> res = new List<CIncarico>();
-            CIncarico in_;
             // Throws when Incarico is null; an empty string returns one CIncarico built from "".
             foreach (string incarico in Incarico.Split(','))
             {
-                in_ = new CIncarico(incarico);
-                res.Add(in_);
+                res.Add(new CIncarico(incarico));
             }
             return res;
         }

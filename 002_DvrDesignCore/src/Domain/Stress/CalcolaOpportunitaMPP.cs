@@ -95,7 +95,7 @@ namespace DvrDesign.Core.Domain.Stress
                 // computed again the next time.
                 return null;
             }
-            int?[] test = new int?[m_dominio.Count];
+            int?[] valori = new int?[m_dominio.Count];
             int i = 0;
             //ricava il valore massimo del quesito
             CQuesito quesito = m_modello.GetQuesitoByCodice(codice);
@@ -113,13 +113,13 @@ namespace DvrDesign.Core.Domain.Stress
                     // without an index are left out of the average.
                     if (risp.Valore.HasValue && (risp.Indice > 0))
                     {
-                        test[i] = risp.Valore.Value;
+                        valori[i] = risp.Valore.Value;
                     }
                 }
                 i++;
             }
             // i è l'ultimo indice inserito più 1
-            int val = Convert.ToInt32(GetAverageArray(test) / maxval * 100);
+            int val = Convert.ToInt32(GetAverageArray(valori) / maxval * 100);
             // percentualizzazione
             if (i >= 0)
             {
@@ -157,22 +157,22 @@ namespace DvrDesign.Core.Domain.Stress
         /// </summary>
         private decimal? GetWorstArray(int?[] vett)
         {
-            decimal? sum = null;
+            decimal? peggiore = null;
             for (int i = 0; i < vett.Length; i++)
             {
                 if (vett[i].HasValue)
                 {
-                    if (!sum.HasValue)
+                    if (!peggiore.HasValue)
                     {
-                        sum = vett[i];
+                        peggiore = vett[i];
                     }
-                    else if (sum < Convert.ToDecimal(vett[i].Value))
+                    else if (peggiore < Convert.ToDecimal(vett[i].Value))
                     {
-                        sum = vett[i].Value;
+                        peggiore = vett[i].Value;
                     }
                 }
             }
-            return sum;
+            return peggiore;
         }
         #endregion
     }
