@@ -40,8 +40,7 @@ namespace DvrDesign.Core.Domain.VRE
 			
 			// The hash depends only on the type name and the ID, so objects of the same type with
 			// the same ID give the same hash.
-			string hashCodeString = this.GetType().FullName + "|" + ID;
-			return hashCodeString.GetHashCode();
+			return (this.GetType().FullName + "|" + ID).GetHashCode();
 		}
 	}
 }

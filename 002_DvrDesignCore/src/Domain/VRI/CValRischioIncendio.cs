@@ -79,7 +79,7 @@ namespace DvrDesign.Core.Domain.VRI
             {
                 foreach (CAmbienteIncendio amb in Ambienti)
                 {
-                    // True as soon as any single environment's index maps to the nn band.
+                    // True as soon as any single environment's index maps to the undef band.
                     if (CAmbienteIncendio.FasciaRischio(amb.LivelloRischioIndice) == EValIncendio.undef)
                     {
                         return true;
@@ -194,7 +194,7 @@ namespace DvrDesign.Core.Domain.VRI
 
         /// <summary>
         /// In auto mode, reading returns the default RTF for the band of the overall index and
-        /// ignores the stored value, except in band nn, where the stored value is returned.
+        /// ignores the stored value, except in band undef, where the stored value is returned.
         /// </summary>
         public string FormazioneInfoFormaz
         {
@@ -213,7 +213,7 @@ namespace DvrDesign.Core.Domain.VRI
             set
             {
                 EValIncendio indice = CAmbienteIncendio.FasciaRischio(LivelloRischioTotaleIndice);
-                // In auto mode a write is kept only while the band is nn, the case where the
+                // In auto mode a write is kept only while the band is undef, the case where the
                 // default text is empty. Other writes are dropped.
                 if (!AutoCompilaInformazioneFormazione || indice == EValIncendio.undef)
                 {
@@ -223,7 +223,7 @@ namespace DvrDesign.Core.Domain.VRI
         }
 
 		/// <summary>
-		/// Returns the embedded RTF for each band and an empty text for nn. Any other value trips
+		/// Returns the embedded RTF for each band and an empty text for undef. Any other value trips
 		/// an assertion and still returns empty.
 		/// </summary>
 		public static StringBuilder GetDefaultTestoInfFormaz(EValIncendio fasciaRischio)
@@ -269,8 +269,7 @@ namespace DvrDesign.Core.Domain.VRI
             foreach (CAmbienteIncendio ambiente in m_ambienti)
             {
                 // An environment with HasCPI null is treated as having no CPI and is left out.
-                bool? hasCPI = ambiente.HasCPI;
-                if (hasCPI != null)
+                if (ambiente.HasCPI != null)
                 {
                     if (ambiente.HasCPI.Value)
                     {

@@ -21,12 +21,12 @@ namespace DvrDesign.Core.Domain.VRSLC
 		// ============================================================== constructors
 		public CDvrAllegatiRSLC()
 		{
-		} // CDvrAllegati
+		} // CDvrAllegatiRSLC
 		//
 		public CDvrAllegatiRSLC(string titolo)
 			: base(titolo)
 		{
-		} // CDvrAllegati
+		} // CDvrAllegatiRSLC
 		// ============================================================== properties
 		public override bool CanDelete
 		{
@@ -53,7 +53,7 @@ namespace DvrDesign.Core.Domain.VRSLC
 		// ============================================================== methods
 		public CDvrValGruppiOmogeneiSLC GetValGruppiOmogeneiSLC()
 		{
-			// This gets the GgOmogPage in the parent sector.
+			// This gets the CDvrValGruppiOmogeneiSLC node among the parent's children.
 			foreach (CActiveDocNode nd in Parent.Nodi)
 			{
 				if (nd is CDvrValGruppiOmogeneiSLC)
@@ -61,7 +61,7 @@ namespace DvrDesign.Core.Domain.VRSLC
 					return (nd as CDvrValGruppiOmogeneiSLC);
 				} // if
 			} // foreach
-			return null as CDvrValGruppiOmogeneiSLC;
+			return null;
 		} // GetValGruppiOmogeneiSLC
 		//
 		protected override void OnInspect(CInspector inspector, CAlertCollection alerts, out bool alertOnFolder)
@@ -69,5 +69,5 @@ namespace DvrDesign.Core.Domain.VRSLC
 			// This sector cannot yield alerts.
 			alertOnFolder = false;
 		} // OnInspect
-	} // CDvrAllegati
+	} // CDvrAllegatiRSLC
 } // namespace DvrDesign.Core.Domain

@@ -128,12 +128,11 @@ namespace DvrDesign.Core.Domain.VRSLC
     /// </summary>
     public CRisultatoFinaleStressSpisal GetRisultatoFinale(out bool presentiMolestie, bool isFinoA10)
     {
-      CQuestionarioSpisal bestQuestionario = CQuestionarioModelloSpisal.GetWorstCheckList(Questionari, out presentiMolestie, isFinoA10);
-      if(bestQuestionario == null)
+      CQuestionarioSpisal worstQuestionario = CQuestionarioModelloSpisal.GetWorstCheckList(Questionari, out presentiMolestie, isFinoA10);
+      if(worstQuestionario == null)
         return null;
 
-      CRisultatoFinaleStressSpisal risFinale = CQuestionarioModelloSpisal.CalcolaStressLavoroCorrelato(bestQuestionario, isFinoA10);
-      return risFinale;
+      return CQuestionarioModelloSpisal.CalcolaStressLavoroCorrelato(worstQuestionario, isFinoA10);
     }
 
 

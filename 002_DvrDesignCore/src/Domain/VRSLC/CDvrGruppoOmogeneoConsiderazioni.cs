@@ -75,11 +75,11 @@ namespace DvrDesign.Core.Domain.VRSLC
 			// A null answer counts as "no subjective questions required".
 			bool presenzaDomandeSoggettive = valSoggettivaRichiesta != null && (bool)valSoggettivaRichiesta;
 
-			bool checkListNonCompleta;
+			bool presentiMolestie;
 
-			// checkListNonCompleta is never read in this branch; special cases come from
+			// presentiMolestie is never read in this branch; special cases come from
 			// valGruppoOmogeneoISPESL instead.
-			CQuestionarioSpisal questionario = CQuestionarioModelloSpisal.GetWorstCheckList(dominio, out checkListNonCompleta, isFinoA10);
+			CQuestionarioSpisal questionario = CQuestionarioModelloSpisal.GetWorstCheckList(dominio, out presentiMolestie, isFinoA10);
 
 			// No worst checklist means there are no objective indicators at all, so the band is
 			// never computed.
@@ -99,7 +99,7 @@ namespace DvrDesign.Core.Domain.VRSLC
 				bool nonSonoPresentiCasiParticolari = !valGruppoOmogeneoISPESL.EsisteAlmenuUnCasoParticolare;
 
 				CRisultatoFinaleStressSpisal fascia = CQuestionarioModelloSpisal.CalcolaStressLavoroCorrelato(questionario, isFinoA10);
-				// A null result and the nondefinito band get the same treatment, as an incomplete
+				// A null result and the indefinito band get the same treatment, as an incomplete
 				// evaluation.
 				if ((fascia == null) || (fascia.Fascia == CRisultatoIndicatoreSpisal.ETipoFasciaSpisal.indefinito))
 				{
@@ -196,7 +196,7 @@ namespace DvrDesign.Core.Domain.VRSLC
 
 		/// <summary>
 		/// Entry point. When a special-cases record is given, the ISPESL wording is used. Otherwise
-		/// checkListNonCompleta stands for the special case, and every message in this path treats
+		/// presentiMolestie stands for the special case, and every message in this path treats
 		/// it as harassment lawsuits being present.
 		/// </summary>
 		public StringBuilder ConsiderazioniAutomatiche(List<CQuestionarioSpisal> dominio, bool? valSoggettivaRichiesta, CDvrValGruppoOmogeneoSLCIspesl valGruppoOmogeneoISPESL, bool isFinoA10)
@@ -208,8 +208,8 @@ namespace DvrDesign.Core.Domain.VRSLC
 
             bool presenzaDomandeSoggettive = valSoggettivaRichiesta != null && (bool)valSoggettivaRichiesta;
 
-            bool checkListNonCompleta;
-            CQuestionarioSpisal questionario = CQuestionarioModelloSpisal.GetWorstCheckList(dominio, out checkListNonCompleta, isFinoA10);
+            bool presentiMolestie;
+            CQuestionarioSpisal questionario = CQuestionarioModelloSpisal.GetWorstCheckList(dominio, out presentiMolestie, isFinoA10);
 
             if (questionario == null)
             {
@@ -227,7 +227,7 @@ namespace DvrDesign.Core.Domain.VRSLC
                 // An undefined band without the flag returns here. With the flag it falls to the
                 // next block, which always returns, so fascia is never dereferenced while null
                 // below.
-                if (!checkListNonCompleta)
+                if (!presentiMolestie)
                 {
                     StringBuilder temp = new StringBuilder("L'assenza di una valutazione completa degli indicatori oggettivi non consente di stabilire se vi sono condizioni organizzative che possono determinare la presenza di stress correlato al lavoro.");
                     if (presenzaDomandeSoggettive)
@@ -241,7 +241,7 @@ namespace DvrDesign.Core.Domain.VRSLC
 
             if ((fascia == null) || (fascia.Fascia == CRisultatoIndicatoreSpisal.ETipoFasciaSpisal.indefinito))
             {
-                if (checkListNonCompleta)
+                if (presentiMolestie)
                 {
                     // Undefined band together with the flag: only the lawsuit message is returned,
                     // with no subjective-question text.
@@ -253,7 +253,7 @@ namespace DvrDesign.Core.Domain.VRSLC
             {
                 StringBuilder temp = new StringBuilder(CQuestionarioModelloSpisal.GetNoteFascia(CRisultatoIndicatoreSpisal.ETipoFasciaSpisal.alto));
                 //condizioni particolari presenti
-                if (checkListNonCompleta) {
+                if (presentiMolestie) {
                     temp.Append(Environment.NewLine + "Considerando, inoltre, la presenza di istanze giudiziarie per molestie morali/sessuali, la valutazione all'approfondimento soggettivo dello stress lavoro correlato è più che mai obbligatoria.");
                 }
                 return temp;
@@ -262,7 +262,7 @@ namespace DvrDesign.Core.Domain.VRSLC
             {
                 StringBuilder temp;
                 //condizioni particolari presenti
-                if (checkListNonCompleta)
+                if (presentiMolestie)
                 {
                     temp = new StringBuilder("L'analisi degli indicatori evidenzia condizioni organizzative che possono determinare la presenza di stress correlato al lavoro." + Environment.NewLine + "Risulta, inoltre, l'aggravante della presenza di istanze giudiziarie per molestie morali/sessuali." + Environment.NewLine + "Tale situazione vincola la valutazione all'approfondimento soggettivo dello stress lavoro correlato coinvolgendo il medico competente o altre figure specializzate." + Environment.NewLine + "Monitoraggio delle condizioni di stress e dell’efficacia delle azioni di miglioramento.");
                 }
@@ -282,7 +282,7 @@ namespace DvrDesign.Core.Domain.VRSLC
                 StringBuilder temp;
 
                 //condizioni particolari presenti
-                if (checkListNonCompleta)
+                if (presentiMolestie)
                 {
                     // The two sentences are joined with no separator, so they run together in the
                     // output.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using ProjectBase.Utils;
-using Nhibernate = NHibernate;
 using mivatix.ActDoc.Core;
 using System.Drawing;
 using DvrDesign.Core.Domain.Stress;
