@@ -89,12 +89,12 @@ namespace DvrDesign.Core.Domain
             {
                 // The risk options are all whole numbers (0, 2 or 3), so converting to int loses
                 // nothing.
-                m_rischioDx = Convert.ToInt32((decimal)ValoriRischio[n].Valore);
+                m_rischioDx = Convert.ToInt32(ValoriRischio[n].Valore);
                 this.NumOpzioneDx = n;
             }
             else
             {
-                m_rischioSx = Convert.ToInt32((decimal)ValoriRischio[n].Valore);
+                m_rischioSx = Convert.ToInt32(ValoriRischio[n].Valore);
                 this.NumOpzioneSx = n;
             }
         }
@@ -163,12 +163,12 @@ namespace DvrDesign.Core.Domain
             if (destro)
             {
                 // The machine-pace options are 0, 1 or 2, so converting to int loses nothing.
-                m_ritmoMacchinaDx = Convert.ToInt32((decimal)ValoriRitmoMacchina[n].Valore);
+                m_ritmoMacchinaDx = Convert.ToInt32(ValoriRitmoMacchina[n].Valore);
                 this.m_numRitmoMacchinaDx = n;
             }
             else
             {
-                m_ritmoMacchinaSx = Convert.ToInt32((decimal)ValoriRitmoMacchina[n].Valore);
+                m_ritmoMacchinaSx = Convert.ToInt32(ValoriRitmoMacchina[n].Valore);
                 this.m_numRitmoMacchinaSx = n;
             }
         }

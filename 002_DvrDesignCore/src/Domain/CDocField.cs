@@ -120,8 +120,7 @@ namespace DvrDesign.Core.Domain
                 {
                     if (String.IsNullOrEmpty(Formato))
                     {
-                        DateTime dv = Convert.ToDateTime(Valore);
-                        return dv.ToString();
+                        return Convert.ToDateTime(Valore).ToString();
                     }
                     else
                         return Convert.ToDateTime(Valore).ToString(Formato);

@@ -454,8 +454,7 @@ namespace DvrDesign.Core.Domain
         protected string ElencoRepartiData {
             get { 
                 FastSimpleStringSerialization sz = new FastSimpleStringSerialization();
-                string s = sz.Serialize(m_elencoReparti);
-                return s;
+                return sz.Serialize(m_elencoReparti);
             }
 
             // Empty or null input leaves the current list unchanged. Text the fast format does not
@@ -476,8 +475,7 @@ namespace DvrDesign.Core.Domain
         protected string ElencoAttivitaLavorativeData {
             get {
                 FastSimpleStringSerialization sz = new FastSimpleStringSerialization();
-                string s = sz.Serialize(m_elencoAttivitaLavorative);
-                return s;
+                return sz.Serialize(m_elencoAttivitaLavorative);
             }
 
             // Same rule as ElencoRepartiData: empty input is ignored, and unsupported text goes to

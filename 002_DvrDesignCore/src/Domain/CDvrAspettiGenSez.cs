@@ -26,9 +26,9 @@ namespace DvrDesign.Core.Domain
 			Titolo = "Aspetti di carattere generale";
 			AddNode(new CDvrParRtf("Premessa"));
 			AddNode(new CDvrParRtf("Descrizione dell'attività aziendale"));
-			CDvrDescrStabilimento descr_art_rev = new CDvrDescrStabilimento("Descrizione dell'unità produttiva");
-			descr_art_rev.DescrIntroPlanimetrie = "Sono di seguito riportate le planimetrie dei reparti sopra citati.";
-			AddNode(descr_art_rev);
+			CDvrDescrStabilimento descrStabilimento = new CDvrDescrStabilimento("Descrizione dell'unità produttiva");
+			descrStabilimento.DescrIntroPlanimetrie = "Sono di seguito riportate le planimetrie dei reparti sopra citati.";
+			AddNode(descrStabilimento);
 			AddNode(new CDvrLavoratoriAttivita("Lavoratori subordinati ed attività lavorative"));
 			AddNode(new CDvrOrariTurni("Orari e turni di lavoro"));
 			AddNode(new CDvrParRtf("Riferimenti normativi"));
@@ -43,14 +43,14 @@ namespace DvrDesign.Core.Domain
 			AddNode(new CDvrParRtf("Metodologia di valutazione del rischio vibrazioni"));
 			// The prevention and protection service is numbered 1.1. Its roles are listed in the
 			// order given below, each with the same "......" person text.
-			CActiveDocNode servPP = new CDvrSezServPrevProt("Servizio di prevenzione e protezione", 1, 1);
-			((servPP as CDvrSezServPrevProt).Incaricati).Add(new CDvrSezServPrevProt.CIncarico("Datore di lavoro", "......"));
-			((servPP as CDvrSezServPrevProt).Incaricati).Add(new CDvrSezServPrevProt.CIncarico("Rappresentati per la sicurezza dei lavoratori", "......"));
-			((servPP as CDvrSezServPrevProt).Incaricati).Add(new CDvrSezServPrevProt.CIncarico("Responsabile esterno per S.P.P.", "......"));
-			((servPP as CDvrSezServPrevProt).Incaricati).Add(new CDvrSezServPrevProt.CIncarico("Consulenti esterni", "......"));
-			((servPP as CDvrSezServPrevProt).Incaricati).Add(new CDvrSezServPrevProt.CIncarico("Medico competente", "......"));
-			((servPP as CDvrSezServPrevProt).Incaricati).Add(new CDvrSezServPrevProt.CIncarico("Addetto 1° soccorso", "......"));
-			((servPP as CDvrSezServPrevProt).Incaricati).Add(new CDvrSezServPrevProt.CIncarico("Addetto antincendio", "......"));
+			CDvrSezServPrevProt servPP = new CDvrSezServPrevProt("Servizio di prevenzione e protezione", 1, 1);
+			servPP.Incaricati.Add(new CDvrSezServPrevProt.CIncarico("Datore di lavoro", "......"));
+			servPP.Incaricati.Add(new CDvrSezServPrevProt.CIncarico("Rappresentati per la sicurezza dei lavoratori", "......"));
+			servPP.Incaricati.Add(new CDvrSezServPrevProt.CIncarico("Responsabile esterno per S.P.P.", "......"));
+			servPP.Incaricati.Add(new CDvrSezServPrevProt.CIncarico("Consulenti esterni", "......"));
+			servPP.Incaricati.Add(new CDvrSezServPrevProt.CIncarico("Medico competente", "......"));
+			servPP.Incaricati.Add(new CDvrSezServPrevProt.CIncarico("Addetto 1° soccorso", "......"));
+			servPP.Incaricati.Add(new CDvrSezServPrevProt.CIncarico("Addetto antincendio", "......"));
 			// The service node is added here first. The organisation chart and emergency
 			// management nodes then become its children, not children of this section.
 			AddNode(servPP);

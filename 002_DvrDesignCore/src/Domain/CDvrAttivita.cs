@@ -101,7 +101,7 @@ namespace DvrDesign.Core.Domain
             SerializationReader rw = SerializationReader.GetReader(info, this, out objVersion);
             if (objVersion == 1)
             {
-                this.Titolo = ((BinaryReader)rw).ReadString();
+                this.Titolo = rw.ReadString();
                 this.Nodi = rw.ReadList<CActiveDocNode>();
                 foreach (CActiveDocNode n in this.Nodi) n.Parent = this;
             }
@@ -114,7 +114,7 @@ namespace DvrDesign.Core.Domain
         public void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             SerializationWriter rw = SerializationWriter.GetWriter(this);
-            ((BinaryWriter)rw).Write(this.Titolo);
+            rw.Write(this.Titolo);
             rw.Write<CActiveDocNode>(this.Nodi);
             rw.AddToInfo(info);
         }

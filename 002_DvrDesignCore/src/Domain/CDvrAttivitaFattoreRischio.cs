@@ -41,21 +41,21 @@ namespace DvrDesign.Core.Domain
         {
             base.OnAddedToNode(parentNode);
             if (parentNode is CDvrAttivita) {
-                this.Fattore.ItsOwnerNodeId = ((CDvrAttivita)parentNode).ID;
+                this.Fattore.ItsOwnerNodeId = parentNode.ID;
             } else if (parentNode is CDvrAttivitaFattoreRischioMansione) {
-                this.Fattore.ItsOwnerNodeId = ((CDvrAttivitaFattoreRischioMansione)parentNode).ID;
+                this.Fattore.ItsOwnerNodeId = parentNode.ID;
             }
             else if (parentNode is CDvrSezMansioneSito) {
-                this.Fattore.ItsOwnerNodeId = ((CDvrSezMansioneSito)parentNode).ID;
+                this.Fattore.ItsOwnerNodeId = parentNode.ID;
             }
             else if (parentNode.Parent is CDvrAttivita) {
-                this.Fattore.ItsOwnerNodeId = ((CDvrAttivita)parentNode.Parent).ID;
+                this.Fattore.ItsOwnerNodeId = parentNode.Parent.ID;
             }
             else if (parentNode.Parent is CDvrAttivitaFattoreRischioMansione) {
-                this.Fattore.ItsOwnerNodeId = ((CDvrAttivitaFattoreRischioMansione)parentNode.Parent).ID;
+                this.Fattore.ItsOwnerNodeId = parentNode.Parent.ID;
             }
             else if (parentNode.Parent.Parent is CDvrAttivita) {
-                this.Fattore.ItsOwnerNodeId = ((CDvrAttivita)parentNode.Parent.Parent).ID;
+                this.Fattore.ItsOwnerNodeId = parentNode.Parent.Parent.ID;
             }
             else
                 throw new Exception("nodo padre non previsto.");

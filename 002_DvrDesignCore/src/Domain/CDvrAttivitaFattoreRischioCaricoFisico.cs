@@ -252,8 +252,7 @@ namespace DvrDesign.Core.Domain {
         public static CDvrAttivitaFattoreRischioCaricoFisico CreateInstanceForMansione() {
             // Creates only the parent node, with no children and not attached to any tree.
             DvrDesign.Core.DomainDB.CFattoreRischioAttivita fattore = new DvrDesign.Core.DomainDB.CFattoreRischioAttivita("MIVATIX_ATT", NOME_FATTORE, DvrDesign.Core.DomainDB.ECategoriaFattoreRischio.salute);
-            CDvrAttivitaFattoreRischioCaricoFisico nodo = new CDvrAttivitaFattoreRischioCaricoFisico(fattore);
-            return nodo;
+            return new CDvrAttivitaFattoreRischioCaricoFisico(fattore);
         }
         /// <summary>
         /// Crea un nodo di carico fisico per l'inserimento nei dati dell'attività.

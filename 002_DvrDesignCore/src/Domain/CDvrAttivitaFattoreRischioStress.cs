@@ -27,7 +27,7 @@ namespace DvrDesign.Core.Domain
 		/// </summary>
 		public static CDvrAttivitaFattoreRischioStress CreateInstance(CDvrFattoriRischio nodoFattoriRischio) {
 			CFattoreRischioAttivita fattore_stress = new CFattoreRischioAttivita("MIVATIX_ATT", NOME_FATTORE, ECategoriaFattoreRischio.salute);
-			CDvrAttivitaFattoreRischioStress nodo_stress = new CDvrAttivitaFattoreRischioStress((CFattoreRischio) fattore_stress);
+			CDvrAttivitaFattoreRischioStress nodo_stress = new CDvrAttivitaFattoreRischioStress(fattore_stress);
 			nodo_stress.RischiAssenti = true;
 			nodo_stress.Fattore.Descrizione = "Relativamente alla valutazione dei rischi stress lavoro correlati, si faccia riferimento alla relazione specifica nella sezione 'ALLEGATI'.";
 			nodoFattoriRischio.AddNode(nodo_stress);

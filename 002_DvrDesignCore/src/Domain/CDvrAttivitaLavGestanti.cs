@@ -292,14 +292,12 @@ namespace DvrDesign.Core.Domain
         /// <param name="ctxt"></param>
         public CDvrAttivitaLavGestanti(SerializationInfo info, StreamingContext ctxt)
         {
-            BinaryReader reader;
             int classVersion;
             // Only version 1 is read. Any other version leaves every field unset.
             SerializationReader sreader = SerializationReader.GetReader(info, this, out classVersion);
             if (classVersion == 1)
             {
-                reader = (BinaryReader)sreader;
-                Titolo = reader.ReadString();
+                Titolo = sreader.ReadString();
                 RtfData = sreader.ReadObject() as StringBuilder;
                 Fattore = sreader.ReadObject() as CFattoreRischio;
                 // The read factor must point back to this node. A null factor throws here.

@@ -52,8 +52,7 @@ namespace DvrDesign.Core.Domain {
             get
             {
                 FastSimpleStringSerialization mySer = new FastSimpleStringSerialization();
-                string serialized = mySer.Serialize(m_elencoLuoghiLavoro);
-                return serialized;
+                return mySer.Serialize(m_elencoLuoghiLavoro);
             }
             // An empty value keeps the current list. Data in the fast format is read directly;
             // anything else is read as XML from the older format.

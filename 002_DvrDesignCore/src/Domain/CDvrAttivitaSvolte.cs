@@ -65,8 +65,7 @@ namespace DvrDesign.Core.Domain
             get
             {
                 FastSimpleStringSerialization Serializer = new FastSimpleStringSerialization();
-                string Ret = Serializer.Serialize(this.m_elencoAttivita);
-                return Ret;
+                return Serializer.Serialize(this.m_elencoAttivita);
             }
             set
             {

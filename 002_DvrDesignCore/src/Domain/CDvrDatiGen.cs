@@ -60,8 +60,7 @@ namespace DvrDesign.Core.Domain
 
         public override int GetHashCode()
         {
-            string key = GetType().FullName + "|" + ID;
-            return key.GetHashCode();
+            return (GetType().FullName + "|" + ID).GetHashCode();
         }
     }
 }

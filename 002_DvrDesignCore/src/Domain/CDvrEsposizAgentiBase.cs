@@ -225,9 +225,7 @@ namespace DvrDesign.Core.Domain
                 // only Titolo and Testo and not Nodo.
                 foreach (var l in Testi)
                     l.Nodo = this;
-                // When the list read back is not a List<CPersonaBase>, the "as" cast leaves
-                // Lavoratori null.
-                Lavoratori = r.ReadList<CPersonaBase>() as List<CPersonaBase>;
+                Lavoratori = r.ReadList<CPersonaBase>();
             }
         }
 

@@ -175,9 +175,9 @@ namespace DvrDesign.Core.Domain
 
             // Field order must match the read order in the serialization constructor: title,
             // category as int, activity flag, nodes.
-            w.Write((string)this.Titolo);
+            w.Write(this.Titolo);
             w.Write((int)CategoriaFattori);
-            w.Write((bool)IsAttivitaLav);
+            w.Write(IsAttivitaLav);
             w.Write<CActiveDocNode>(Nodi);
 
             w.AddToInfo(info);
@@ -242,9 +242,9 @@ namespace DvrDesign.Core.Domain
         {
             DMSoft.ObjectRepository.Interf.SerializationWriter w = DMSoft.ObjectRepository.Interf.SerializationWriter.GetWriter(this);
 
-            w.Write((string)this.Titolo);
+            w.Write(this.Titolo);
             w.Write((int)CategoriaFattori);
-            w.Write((bool)IsAttivitaLav);
+            w.Write(IsAttivitaLav);
             w.Write<CActiveDocNode>(Nodi);
 
             w.AddToInfo(info);

@@ -34,11 +34,9 @@ namespace DvrDesign.Core.Domain
         bool AggiungiLavoratoriMancanti(IList<CLavoratore> lavoratoriDvr)
         {
             bool added = false;
-            CLavoratore l1;
             foreach (CLavoratore l0 in lavoratoriDvr)
             {
-                l1 = GetLavoratore(l0);
-                if (l1 == null)
+                if (GetLavoratore(l0) == null)
                 {
                     ElencoLavoratori.Add(l0);
                     added = true;

@@ -28,8 +28,8 @@ namespace DvrDesign.Core.Domain
 			set {
                 for (int i = value.Count-1; i >= 0; i--)
                 {
-                    CAttivitaOrario listaAzioni = value[i];
-                    if (string.IsNullOrEmpty(listaAzioni.Nome))
+                    CAttivitaOrario orario = value[i];
+                    if (string.IsNullOrEmpty(orario.Nome))
                     {
                         value.RemoveAt(i);
                     }
