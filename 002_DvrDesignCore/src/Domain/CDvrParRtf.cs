@@ -269,9 +269,9 @@ namespace DvrDesign.Core.Domain
 		{
 			// Case-insensitive prefix test against the RTF header; text shorter than the header
 			// counts as plain.
-			return aText.Length < is_IsSRTF.Length || aText.ToString(0, is_IsSRTF.Length).ToLower() != is_IsSRTF;
+			return aText.Length < RtfHeader.Length || aText.ToString(0, RtfHeader.Length).ToLower() != RtfHeader;
 		}
-		private const string is_IsSRTF = @"{\rtf1";
+		private const string RtfHeader = @"{\rtf1";
 		#endregion
 
 		public virtual CDvrSezione ItsSezione

@@ -31,7 +31,7 @@ namespace DvrDesign.Core.Domain
 
 		/// <summary>
 		/// The base gets an empty StringBuilder so it loads no stock text of its own; RtfData is
-		/// set here only when a bin manager is given and a text other than NONE is requested.
+		/// set here only when a bin manager is given and a text other than ETestiPredefiniti._undef is requested.
 		/// </summary>
 		public CDvrParRtfPrecomp(string titolo, IBinManager binMan, ETestiPredefiniti testoDaCaricare, params CMenuTestoPredef[] listaTestiPredef)
 			: base (titolo, new StringBuilder("")) //in questo modo non carica il testo predef
@@ -54,8 +54,7 @@ namespace DvrDesign.Core.Domain
 			get
 			{
 				FastSimpleStringSerialization formatter = new FastSimpleStringSerialization();
-				string s = formatter.Serialize( m_lista );
-				return s;
+				return formatter.Serialize( m_lista );
 			}
 			// A null, empty or unsupported string leaves the current list untouched instead of
 			// clearing it.

@@ -52,7 +52,7 @@ namespace DvrDesign.Core.Domain
                     return nd as CDvrFattoriRischioSicurezza;
                 } // if
             } // foreach
-            return null as CDvrFattoriRischioSicurezza;
+            return null;
         } // GetNodoRischiSicurezza
         // ------------------------------------------------------------------------------------
         public CDvrFattoriRischioSalute GetNodoRischiSalute()
@@ -64,7 +64,7 @@ namespace DvrDesign.Core.Domain
                     return nd as CDvrFattoriRischioSalute;
                 } // if
             } // foreach
-            return null as CDvrFattoriRischioSalute;
+            return null;
         } // GetNodoRischiSalute
         // ------------------------------------------------------------------------------------
         protected override bool _CanPasteFromClipboard(CActiveDocNode nodeOnClipboard)

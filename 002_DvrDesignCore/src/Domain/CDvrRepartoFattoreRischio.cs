@@ -23,7 +23,7 @@ namespace DvrDesign.Core.Domain
         /// <summary>
         /// Costruttore da db
         /// </summary>
-        public CDvrRepartoFattoreRischio(CFattoreRischioReparto fattore) : base((CFattoreRischio)fattore)
+        public CDvrRepartoFattoreRischio(CFattoreRischioReparto fattore) : base(fattore)
         {
             // The base constructor receives the record as a plain CFattoreRischio, so it is
             // assigned to Fattore here as well to keep the department-specific record.

@@ -123,10 +123,10 @@ namespace DvrDesign.Core.Domain
             // Each task is reduced to the case for the worker's sex and age band. Tasks that
             // return no case for that worker are left out, so the combined index covers only the
             // tasks that apply.
-            foreach (CValNiosh novax in Compiti)
+            foreach (CValNiosh compito in Compiti)
             {
-                CValNiosh sec = novax.GetCaso(isMaschio, fasciaEta);
-                if (sec != null) lista.Add(sec);
+                CValNiosh caso = compito.GetCaso(isMaschio, fasciaEta);
+                if (caso != null) lista.Add(caso);
             }
             return lista;
         }
@@ -291,7 +291,7 @@ namespace DvrDesign.Core.Domain
                 Fattore.ItsDvrNode = this;
                 Introduzione      =                reader.ReadString();
                 NoteAnalisi       =                reader.ReadString();
-                Compiti           =     reader.ReadList<CValNiosh>() as List<CValNiosh>;
+                Compiti           =     reader.ReadList<CValNiosh>();
             }
         }
 

@@ -47,7 +47,7 @@ namespace DvrDesign.Core.Domain {
         #region Metodi e proprietà pubbliche
 
         /// <summary>
-        /// Proprietà DESCRINDENT: Nome della classe 
+        /// Proprietà ClassDescr: Nome della classe 
         /// </summary>
         public static string ClassDescr {
             get { return CDvrAttivitaFattoreRischioCaricoFisico.NOME_FATTORE_CARICO_FISICO_MOV_RIP; }
@@ -128,8 +128,7 @@ namespace DvrDesign.Core.Domain {
         /// </summary>
         public string ValutazioneComplessivaAsString {
             get {
-                CValOcraCheckList.EGravita gravita = m_rischioMovimRipetitivo.GravitaValutazione;
-                return CValOcraCheckList.GravitaCommento(gravita);
+                return CValOcraCheckList.GravitaCommento(m_rischioMovimRipetitivo.GravitaValutazione);
             }
         }
 

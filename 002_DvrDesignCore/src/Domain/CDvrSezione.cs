@@ -236,8 +236,7 @@ namespace DvrDesign.Core.Domain
 					return new List<Type>();
 				else
 				{
-					List<Type> res = base.TipiNodiFiglioAmissibili;
-					return res;
+					return base.TipiNodiFiglioAmissibili;
 				}
 			}
 		}

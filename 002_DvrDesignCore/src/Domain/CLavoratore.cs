@@ -170,8 +170,7 @@ namespace DvrDesign.Core.Domain
     /// collection is left as returned.
     /// </summary>
     public void DetachIncarchi() {
-      IList<CIncarico> incarichi = Incarichi;
-      foreach (CIncarico i in incarichi) {
+      foreach (CIncarico i in Incarichi) {
         i.Persone.Remove(this);
       }
     }

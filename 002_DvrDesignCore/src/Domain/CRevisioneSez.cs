@@ -46,8 +46,7 @@ namespace DvrDesign.Core.Domain
 
 		public string GetAsString()
 		{
-			string str = RevNumAsString + " del " + DateAsString;
-			return str;
+			return RevNumAsString + " del " + DateAsString;
 		}
 		#endregion
 

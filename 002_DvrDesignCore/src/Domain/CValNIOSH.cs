@@ -394,9 +394,9 @@ namespace DvrDesign.Core.Domain
             if (indice == null)
                 return Color.FromArgb(0xB0B0B0);
 
-            if (indice.Value <= (decimal)0.85)
+            if (indice.Value <= CDvrAttivitaFattoreRischioCaricoFisico.SNOOK_NIOSH_LIM1)
                 return Color.LimeGreen;
-            if (indice.Value <= (decimal)1.0)
+            if (indice.Value <= CDvrAttivitaFattoreRischioCaricoFisico.SNOOK_NIOSH_LIM2)
                 return Color.Yellow;
             return Color.Red;
         }
@@ -406,9 +406,9 @@ namespace DvrDesign.Core.Domain
             if (indice == null)
                 return EGradoRischio._undef;
 
-            if (indice.Value <= (decimal)0.85)
+            if (indice.Value <= CDvrAttivitaFattoreRischioCaricoFisico.SNOOK_NIOSH_LIM1)
                 return EGradoRischio.basso;
-            if (indice.Value <= (decimal)1.0)
+            if (indice.Value <= CDvrAttivitaFattoreRischioCaricoFisico.SNOOK_NIOSH_LIM2)
                 return EGradoRischio.medio;
             return EGradoRischio.alto;
         }
@@ -416,9 +416,9 @@ namespace DvrDesign.Core.Domain
         {
             if (indice == null)
                 return "indefinito";
-            if (indice.Value <= (decimal)0.85)
+            if (indice.Value <= CDvrAttivitaFattoreRischioCaricoFisico.SNOOK_NIOSH_LIM1)
                 return "livello accettabile";
-            if (indice.Value <= (decimal)1.0)
+            if (indice.Value <= CDvrAttivitaFattoreRischioCaricoFisico.SNOOK_NIOSH_LIM2)
                 return "livello di attenzione";
             return "livello di rischio";
         }
@@ -640,8 +640,7 @@ namespace DvrDesign.Core.Domain
                 decimal f = (NumAddetti < 2) ? 1.0M : 0.85M;
                 decimal f2 = (NumBraccia == 1) ? (6.0M / 10.0M) : 1.0M;
 
-                decimal fFin = f * f2 * FattoriComplementari;
-                return fFin;
+                return f * f2 * FattoriComplementari;
             }
         }
 
@@ -761,8 +760,7 @@ namespace DvrDesign.Core.Domain
         {
             EFasceDurata fd = MinutiToFasciaDurata(durataMinuti);
             decimal? fFreq = CalcFattoreFrequenza(fd, m_frequenzaAlMin);
-            decimal? ind = CalcolaIndice(fFreq);
-            return ind;
+            return CalcolaIndice(fFreq);
         }
 
         static decimal Arrotonda(decimal v)

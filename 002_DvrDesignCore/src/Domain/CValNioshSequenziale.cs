@@ -55,8 +55,8 @@ namespace DvrDesign.Core.Domain
                 // ISC = IS_1 + (ISmax1 - IS_1) * K, where IS_1 is the top task's own index and
                 // ISmax1 the same task's index over the total minutes.
                 decimal isc = (decimal)Compiti[0].IndiceSollevamento;
-                decimal is1 = (decimal)Compiti[0].CalcolaIndiceDaMinuti(tmin_tot);
-                isc += (is1 - (decimal)Compiti[0].IndiceSollevamento) * FattoreK(is1, tmin_tot);
+                decimal ismax1 = (decimal)Compiti[0].CalcolaIndiceDaMinuti(tmin_tot);
+                isc += (ismax1 - (decimal)Compiti[0].IndiceSollevamento) * FattoreK(ismax1, tmin_tot);
                 return isc;
             }
         }

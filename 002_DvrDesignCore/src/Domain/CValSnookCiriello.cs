@@ -594,9 +594,9 @@ namespace DvrDesign.Core.Domain
                 {
                     // Bounds are inclusive: exactly 0.85 is accettabile and exactly 1.00 is
                     // attenzione. Example: 0.86 is attenzione and 1.01 is rischio.
-                    if (indice.Value <= 0.85M)
+                    if (indice.Value <= CDvrAttivitaFattoreRischioCaricoFisico.SNOOK_NIOSH_LIM1)
                         return ESituazione.accettabile;
-                    else if (indice.Value <= 1.0M)
+                    else if (indice.Value <= CDvrAttivitaFattoreRischioCaricoFisico.SNOOK_NIOSH_LIM2)
                         return ESituazione.attenzione;
                     else
                         return ESituazione.rischio;
@@ -658,8 +658,7 @@ namespace DvrDesign.Core.Domain
         {
             get
             {
-                ESituazione s = this.Situazione;
-                switch (s)
+                switch (this.Situazione)
                 {
                     case ESituazione.undef:
                         return "poichè l'indice risulta indefinito non è possibile stabilire quanto la situazione sia a rischio.";
@@ -955,18 +954,18 @@ namespace DvrDesign.Core.Domain
 		{
 			//iniziamo con i primi valori della lista
 			decimal distanza = Math.Abs(lista[0] - valore);
-			decimal indice = lista[0];
+			decimal piuVicino = lista[0];
 			for(int i = 1;  i < lista.Length; i++)
 			{
 				decimal distanzaTmp = Math.Abs(lista[i] - valore);
 				// The second condition keeps ties on the lower value whatever order the list has.
-				if(distanzaTmp < distanza || (distanzaTmp == distanza && indice > lista[i]))
+				if(distanzaTmp < distanza || (distanzaTmp == distanza && piuVicino > lista[i]))
 				{
 					distanza = distanzaTmp;
-					indice = lista[i];
+					piuVicino = lista[i];
 				}
 			}
-			return indice;
+			return piuVicino;
 		}
     }
 }

@@ -39,8 +39,7 @@ namespace DvrDesign.Core.Domain.FoglioPrescr
         {
             get
             {
-                List<Type> list = base.TipiNodiFiglioAmissibili;
-                return list;
+                return base.TipiNodiFiglioAmissibili;
             }
         }
 
