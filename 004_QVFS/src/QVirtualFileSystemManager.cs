@@ -58,27 +58,26 @@ namespace QVFS
         /// </summary>
         public static short Defrag(string FilePath)
         {
-            short funResult;
             try
             {
                 // The fresh container is created first, so a failure here happens before the live
                 // container is touched.
                 CreateQVFSFile(FilePath + ".tmp", true);
                 string tmpOut;
-                QVirtualFileSystemManager sourceFS;
-                QVirtualFileSystemManager desFS = new QVirtualFileSystemManager();
-                sourceFS = new QVirtualFileSystemManager();
+                QVirtualFileSystemManager newFS;
+                QVirtualFileSystemManager oldFS = new QVirtualFileSystemManager();
+                newFS = new QVirtualFileSystemManager();
                 // A 3-character temp path such as "C:\" already ends in a separator; any other
                 // path gets one added before the random folder name.
                 tmpOut = Conversions.ToString(Interaction.IIf(Path.GetTempPath().Length == 3, Path.GetTempPath() + "$QVFS$Tmp@" + Conversions.ToString(VBMath.Rnd()), Path.GetTempPath() + Path.DirectorySeparatorChar + "$QVFS$Tmp@" + Conversions.ToString(VBMath.Rnd())));
-                desFS.OpenQVFSFile(FilePath);
+                oldFS.OpenQVFSFile(FilePath);
                 // Deleted entries, and names that are not plain disk names, are not exported, so
                 // they are dropped from the rebuilt container.
-                desFS.ExportVFiles("\\", tmpOut, true);
-                desFS.CloseQVFSFile();
-                sourceFS.OpenQVFSFile(FilePath + ".tmp");
-                sourceFS.ImportVFiles(tmpOut, "\\", true);
-                sourceFS.CloseQVFSFile();
+                oldFS.ExportVFiles("\\", tmpOut, true);
+                oldFS.CloseQVFSFile();
+                newFS.OpenQVFSFile(FilePath + ".tmp");
+                newFS.ImportVFiles(tmpOut, "\\", true);
+                newFS.CloseQVFSFile();
                 Directory.Delete(tmpOut, true);
                 // The renames run in this order so the old pair is set aside before the new pair
                 // takes its names; File.Move fails on an existing file, so an earlier ".old" pair
@@ -93,9 +92,8 @@ namespace QVFS
             }
             catch (Exception)
             {
-                funResult = -1;
+                return -1;
             }
-            return funResult;
         }
 
         /// <summary>
@@ -105,7 +103,6 @@ namespace QVFS
         /// </summary>
         public static short Backup(string FilePath)
         {
-            short funResult;
             try
             {
                 File.Copy(FilePath, FilePath + ".bak", true);
@@ -114,9 +111,8 @@ namespace QVFS
             }
             catch (Exception)
             {
-                funResult = -1;
+                return -1;
             }
-            return funResult;
         }
 
         /// <summary>
@@ -374,53 +370,49 @@ namespace QVFS
             VDirPath = VFileNameStandardization(VDirPath);
             if (!IsExisted(VDirPath, true))
             {
-                string present = GetVParentPath(VDirPath);
+                string parentPath = GetVParentPath(VDirPath);
                 // The 64-byte capacity is only a starting size; the stream grows as needed.
                 MemoryStream tempStream = new MemoryStream(QVirtualFileSystemManager.EachDirEntryLength);
                 BinaryWriter tempBW = new BinaryWriter(tempStream);
                 FileEntry item = new FileEntry();
-                FileEntry fileEntry = item;
-                fileEntry.Name = ".";
-                fileEntry.Property = Properties.IsDirectory | Properties.IsHidden;
-                fileEntry.CreateDateTime = DateAndTime.Now;
-                fileEntry.ModifyDateTime = DateAndTime.Now;
+                item.Name = ".";
+                item.Property = Properties.IsDirectory | Properties.IsHidden;
+                item.CreateDateTime = DateAndTime.Now;
+                item.ModifyDateTime = DateAndTime.Now;
                 // "." carries -1 for both start cluster and size, so it does not point back at its
                 // own cluster.
-                fileEntry.ClusterStartIndex = -1;
-                fileEntry.Size = -1;
-                byte[] tmpByteFileName = Encoding.UTF8.GetBytes(fileEntry.Name);
+                item.ClusterStartIndex = -1;
+                item.Size = -1;
+                byte[] tmpByteFileName = Encoding.UTF8.GetBytes(item.Name);
                 if (tmpByteFileName.Length > QVirtualFileSystemManager.FileNameMaxLengthInBytes)
                 {
-                    throw new Exception("The file name of " + fileEntry.Name + " is too long");
+                    throw new Exception("The file name of " + item.Name + " is too long");
                 }
                 if (tmpByteFileName.Length < QVirtualFileSystemManager.FileNameMaxLengthInBytes)
                 {
                     tmpByteFileName = (byte[])Utils.CopyArray(tmpByteFileName, new byte[QVirtualFileSystemManager.FileNameMaxLengthInBytes]);
                 }
-                tempBW.Write((byte)fileEntry.Property);
+                tempBW.Write((byte)item.Property);
                 tempBW.Write(tmpByteFileName);
-                tempBW.Write(GetDateInTwoByte(fileEntry.CreateDateTime));
-                tempBW.Write(GetTimeInTwoByte(fileEntry.CreateDateTime));
-                tempBW.Write(GetDateInTwoByte(fileEntry.ModifyDateTime));
-                tempBW.Write(GetTimeInTwoByte(fileEntry.ModifyDateTime));
-                tempBW.Write(fileEntry.ClusterStartIndex);
-                tempBW.Write(fileEntry.Size);
-                fileEntry = null;
+                tempBW.Write(GetDateInTwoByte(item.CreateDateTime));
+                tempBW.Write(GetTimeInTwoByte(item.CreateDateTime));
+                tempBW.Write(GetDateInTwoByte(item.ModifyDateTime));
+                tempBW.Write(GetTimeInTwoByte(item.ModifyDateTime));
+                tempBW.Write(item.ClusterStartIndex);
+                tempBW.Write(item.Size);
                 // -1 asks for fresh clusters. The returned index is the start of the new
                 // directory's cluster chain.
                 int tmpStartIndex = SaveFileToVDisk(tempStream, -1);
                 // The same FileEntry object is reused; the fields set for "." are overwritten to
                 // describe the new subdirectory.
-                FileEntry fileEntry2 = item;
-                fileEntry2.Name = GetVName(VDirPath);
+                item.Name = GetVName(VDirPath);
                 // Directory entries carry only the directory flag, so file listings leave them out.
-                fileEntry2.Property = Properties.IsDirectory;
-                fileEntry2.CreateDateTime = DateAndTime.Now;
-                fileEntry2.ModifyDateTime = DateAndTime.Now;
-                fileEntry2.ClusterStartIndex = tmpStartIndex;
-                fileEntry2.Size = -1;
-                fileEntry2 = null;
-                RegNewFileInfoIntoDirEntry(present, item);
+                item.Property = Properties.IsDirectory;
+                item.CreateDateTime = DateAndTime.Now;
+                item.ModifyDateTime = DateAndTime.Now;
+                item.ClusterStartIndex = tmpStartIndex;
+                item.Size = -1;
+                RegNewFileInfoIntoDirEntry(parentPath, item);
             }
             else
             {
@@ -564,16 +556,14 @@ namespace QVFS
             FileEntry item;
             int tmpStartIndex = SaveFileToVDisk(SourceFileStream);
             item = new FileEntry();
-            FileEntry fileEntry = item;
-            fileEntry.Name = GetVName(VFilePath);
-            fileEntry.Property = Properties.IsFile | Properties.WaitToParse;
-            fileEntry.CreateDateTime = DateAndTime.Now;
-            fileEntry.ModifyDateTime = DateAndTime.Now;
-            fileEntry.ClusterStartIndex = tmpStartIndex;
+            item.Name = GetVName(VFilePath);
+            item.Property = Properties.IsFile | Properties.WaitToParse;
+            item.CreateDateTime = DateAndTime.Now;
+            item.ModifyDateTime = DateAndTime.Now;
+            item.ClusterStartIndex = tmpStartIndex;
             // The size is checked for overflow, so a stream of 2 GB or more throws instead of
             // storing a wrong size.
-            fileEntry.Size = checked((int)SourceFileStream.Length);
-            fileEntry = null;
+            item.Size = checked((int)SourceFileStream.Length);
             RegNewFileInfoIntoDirEntry(GetVParentPath(VFilePath), item);
         }
 
@@ -592,7 +582,7 @@ namespace QVFS
             BinaryReader binSource;
             byte[] tmpByte;
             EmptyCluster[] freeSpots;
-            int thisPosition;
+            int nextCluster;
             try
             {
                 binSource = new BinaryReader(SourceStream);
@@ -623,18 +613,18 @@ namespace QVFS
                         {
                             if (i < freeSpots.Length - 1)
                             {
-                                thisPosition = freeSpots[i + 1].StartIndex;
+                                nextCluster = freeSpots[i + 1].StartIndex;
                             }
                             else
                             {
-                                thisPosition = -1;
+                                nextCluster = -1;
                             }
                         }
                         else
                         {
-                            thisPosition = freeSpots[i].StartIndex + j;
+                            nextCluster = freeSpots[i].StartIndex + j;
                         }
-                        binInfoWriter.Write(thisPosition);
+                        binInfoWriter.Write(nextCluster);
                         tmpByte = binSource.ReadBytes(QVirtualFileSystemManager.EachClusterLength);
                         if (tmpByte.Length < QVirtualFileSystemManager.EachClusterLength)
                         {
@@ -658,7 +648,7 @@ namespace QVFS
         /// otherwise appends after the last entry, then rewrites the directory's clusters starting
         /// from the same first cluster.
         /// </summary>
-        protected void RegNewFileInfoIntoDirEntry(string VFolder, FileEntry FileInfo)
+        protected void RegNewFileInfoIntoDirEntry(string VFolder, FileEntry file)
         {
             BinaryReader tempReader;
             BinaryWriter tempWriter;
@@ -669,9 +659,9 @@ namespace QVFS
             tempStream.Seek(0L, SeekOrigin.Begin);
             // PeekChar decodes a character rather than a raw byte. Bit 64 is the deleted flag and
             // a 0 byte marks the end of the listing; the seek steps over one whole 64-byte entry.
-            while (!(tempReader.PeekChar() == 0) & !((tempReader.PeekChar() & 64) == 64))
+            while (!(tempReader.PeekChar() == 0) & !((tempReader.PeekChar() & (int)Properties.IsDeleted) == (int)Properties.IsDeleted))
             {
-                tempStream.Seek(64L, SeekOrigin.Current);
+                tempStream.Seek(QVirtualFileSystemManager.EachDirEntryLength, SeekOrigin.Current);
                 if (tempStream.Position == tempStream.Length)
                 {
                     break;
@@ -681,7 +671,6 @@ namespace QVFS
             tempStream.Seek(currentPosition, SeekOrigin.Begin);
             tempWriter = new BinaryWriter(tempStream);
             byte[] tmpByteFileName;
-            FileEntry file = FileInfo;
             tmpByteFileName = Encoding.UTF8.GetBytes(file.Name);
             if (tmpByteFileName.Length > QVirtualFileSystemManager.FileNameMaxLengthInBytes)
             {
@@ -699,7 +688,6 @@ namespace QVFS
             tempWriter.Write(GetTimeInTwoByte(file.ModifyDateTime));
             tempWriter.Write(file.ClusterStartIndex);
             tempWriter.Write(file.Size);
-            file = null;
             // The directory keeps its start cluster, so entries pointing at it stay valid. The rest
             // of its old chain is freed and the listing's other clusters are taken from free space.
             SaveFileToVDisk(tempStream, parentDirStartIndex);
@@ -722,16 +710,16 @@ namespace QVFS
                     tempStream = GetVDirEntry(GetVParentPath(VFilePath), ref tmpStartIndex);
                     BinaryReader tempReader = new BinaryReader(tempStream);
                     tempStream.Seek(0L, SeekOrigin.Begin);
-                    byte num;
+                    byte tmpProperty;
                     string tmpFileName = GetVName(VFilePath);
                     while (tempStream.Position < tempStream.Length)
                     {
-                        num = tempReader.ReadByte();
-                        if (num == 0)
+                        tmpProperty = tempReader.ReadByte();
+                        if (tmpProperty == 0)
                         {
                             break;
                         }
-                        if (num != 0 && (num & QVirtualFileSystemManager.EachDirEntryLength) != QVirtualFileSystemManager.EachDirEntryLength && (num & (byte)FileOrDirProperty) == (byte)FileOrDirProperty)
+                        if (tmpProperty != 0 && (tmpProperty & QVirtualFileSystemManager.EachDirEntryLength) != QVirtualFileSystemManager.EachDirEntryLength && (tmpProperty & (byte)FileOrDirProperty) == (byte)FileOrDirProperty)
                         {
                             if (Operators.CompareString(tmpFileName, Encoding.UTF8.GetString(tempReader.ReadBytes(QVirtualFileSystemManager.FileNameMaxLengthInBytes)).Replace("\0", ""), false) == 0)
                             {
@@ -741,7 +729,7 @@ namespace QVFS
                                 int tmpPosition = (int)tempStream.Position;
                                 // The deleted bit is known to be clear here, so adding 64 only
                                 // sets that bit and cannot overflow a byte.
-                                tempStream.WriteByte(checked((byte)(num + QVirtualFileSystemManager.EachDirEntryLength)));
+                                tempStream.WriteByte(checked((byte)(tmpProperty + QVirtualFileSystemManager.EachDirEntryLength)));
                                 SaveFileToVDisk(tempStream, tmpStartIndex);
                                 if (PhysicallyDelete)
                                 {
@@ -945,7 +933,7 @@ namespace QVFS
                 {
                     // A matched entry is read in full, 1 + 47 + 4 + 4 + 4 + 4 = 64 bytes, so the
                     // stream lands on the next entry.
-                    item.Name = Encoding.UTF8.GetString(tempReader.ReadBytes(47)).Replace("\0", "");
+                    item.Name = Encoding.UTF8.GetString(tempReader.ReadBytes(QVirtualFileSystemManager.FileNameMaxLengthInBytes)).Replace("\0", "");
                     item.CreateDateTime = GetDateTimeFromFourByte(tempReader.ReadBytes(4));
                     item.ModifyDateTime = GetDateTimeFromFourByte(tempReader.ReadBytes(4));
                     item.ClusterStartIndex = tempReader.ReadInt32();
@@ -1034,7 +1022,7 @@ namespace QVFS
             byte[] tempByte = new byte[QVirtualFileSystemManager.EachClusterLength];
             int tempPosition;
             MemoryStream funResult = new MemoryStream();
-            strmInfoFile.Seek(QVirtualFileSystemManager.FATSectionStartIndex + 4 * ClusterStartIndex, SeekOrigin.Begin);
+            strmInfoFile.Seek(QVirtualFileSystemManager.FATSectionStartIndex + QVirtualFileSystemManager.EachFATEntryLength * ClusterStartIndex, SeekOrigin.Begin);
             strmDataFile.Seek(QVirtualFileSystemManager.EachClusterLength * ClusterStartIndex, SeekOrigin.Begin);
             while (true)
             {
@@ -1104,8 +1092,7 @@ namespace QVFS
                 tmpMinute = (short)(tmpByte * 8 + tmpByte2);
                 tmpByte = (byte)(buffer[3] & 31);
                 tmpSecond = (short)(tmpByte * 2);
-                DateTime funResult = new DateTime(TmpYear, TmpMonth, TmpDay, tmpHour, tmpMinute, tmpSecond);
-                return funResult;
+                return new DateTime(TmpYear, TmpMonth, TmpDay, tmpHour, tmpMinute, tmpSecond);
             }
             return DateAndTime.Now;
         }
@@ -1300,7 +1287,7 @@ namespace QVFS
                 {
                     break;
                 }
-                if (tmpProperty != 0 && (tmpProperty & QVirtualFileSystemManager.EachDirEntryLength) != QVirtualFileSystemManager.EachDirEntryLength && (tmpProperty & 16) == 16)
+                if (tmpProperty != 0 && (tmpProperty & QVirtualFileSystemManager.EachDirEntryLength) != QVirtualFileSystemManager.EachDirEntryLength && (tmpProperty & (byte)Properties.IsDirectory) == (byte)Properties.IsDirectory)
                 {
                     FileEntry item = new FileEntry();
                     item.Property = (Properties)tmpProperty;
