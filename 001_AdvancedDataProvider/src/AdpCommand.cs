@@ -158,8 +158,8 @@ namespace Advanced.Data.Provider
 		/// </summary>
 		private void PrepareExecute()
 		{
-			if(((IDbConnection)this.connection).State != System.Data.ConnectionState.Open)
-				((IDbConnection)this.connection).Open();
+			if(this.connection.State != System.Data.ConnectionState.Open)
+				this.connection.Open();
 		}
 
 		#region adp implementation
@@ -269,8 +269,7 @@ namespace Advanced.Data.Provider
 		
 		public IAdpParameter CreateParameter()
 		{
-			IAdpParameter adpParameter = (IAdpParameter)((IDbCommand)this).CreateParameter();
-			return adpParameter;
+			return (IAdpParameter)((IDbCommand)this).CreateParameter();
 		}
 
 		public IAdpParameter CreateParameter(string parameterName, object value)

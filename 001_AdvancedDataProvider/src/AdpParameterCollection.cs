@@ -50,8 +50,7 @@ namespace Advanced.Data.Provider
 			get{return ((IList)this._Collection)[index];}
 			set
 			{
-				IList list = this._Collection;
-				list[index] = value;
+				((IList)this._Collection)[index] = value;
 			}
 		}
 

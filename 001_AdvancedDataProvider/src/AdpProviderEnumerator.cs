@@ -10,7 +10,7 @@ namespace Advanced.Data.Provider
 		IEnumerable enumerable;
 		public AdpProviderEnumerator(AdpProviderCollection mappings)
 		{
-			enumerable = (IEnumerable)mappings;
+			enumerable = mappings;
 			enumerator = enumerable.GetEnumerator();
 		}
 		#region IEnumerator Members

@@ -190,7 +190,7 @@ namespace UIWindowsControls
                     item_Click(Items[0], null);
                     break;
                 default:
-                    string footer = ErrorTerminology.ToString() + "s";
+                    string caption = ErrorTerminology.ToString() + "s";
                     DialogBox.Icon iconValue;
                     switch (ErrorTerminology)
                     {
@@ -201,7 +201,7 @@ namespace UIWindowsControls
                             iconValue = DialogBox.Icon.Error;
                             break;
                     }
-                    DialogBox.Display(this.Owner, Text, Errors, footer, iconValue);
+                    DialogBox.Display(this.Owner, Text, Errors, caption, iconValue);
                     break;
             }
         }
@@ -294,13 +294,12 @@ namespace UIWindowsControls
         {
             if (this.Owner != null && this.Owner.Created)
             {
-                MethodInvoker method = null;
                 // Six steps of 500 ms each make about 3 seconds. The last step (i = 5) is odd, so
                 // the normal icon and colours are restored.
                 for (int i = 0; i < 6; i++)
                 {
                     if (this.Owner == null || this.Owner.IsDisposed) return;
-                    this.Owner.Invoke(method ?? new MethodInvoker(() =>
+                    this.Owner.Invoke(new MethodInvoker(() =>
                         {
                             // Invoke blocks until the delegate has run, so the delegate always
                             // reads the current i.
@@ -326,12 +325,11 @@ namespace UIWindowsControls
 
         private void FlashThread(Control control)
         {
-            MethodInvoker method = null;
             for (int i = 0; i < 6; i++)
             {
                 if (control.IsDisposed)
                     return;
-                control.Invoke(method ?? new MethodInvoker(() =>
+                control.Invoke(new MethodInvoker(() =>
                     {
                         if (i % 2 == 0)
                         {
