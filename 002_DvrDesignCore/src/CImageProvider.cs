@@ -13,8 +13,8 @@ namespace DvrDesign.Core
         /// </summary>
         public Image GetImage(string keyName, EImageFormat imgFormat)
         {
-            // The resource key is the node key plus a size suffix, for example "sezione" at img16
-            // becomes "sezione_16"; any other format uses the bare key.
+            // The resource key is the node type name plus a size suffix, for example "CDvrSezione" at
+            // img16 becomes "CDvrSezione_16"; any other format uses the bare key.
             string innerKey = keyName;
             if (imgFormat == EImageFormat.img16)
             {

@@ -77,9 +77,8 @@ namespace DvrDesign
                 CActiveDocNode parent = NodoSelezionato;
                 if (parent != null)
                 {
-                    foreach (Type tipo in parent.TipiNodiFiglioAmissibili)
+                    foreach (Type t in parent.TipiNodiFiglioAmissibili)
                     {
-                        Type t = tipo;
                         aggiungi.DropDownItems.Add(Voce(DescrizioneTipo(t), () => AggiungiNodo(parent, t)));
                     }
                     AggiungiVociValutazioni(aggiungi.DropDownItems, parent);

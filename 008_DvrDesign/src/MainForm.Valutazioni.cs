@@ -185,9 +185,8 @@ namespace DvrDesign
         {
             CDvrFattoriRischio cartella = nodo as CDvrFattoriRischio;
             if (cartella != null && cartella.IsAttivitaLav)
-                foreach (MethodInfo mi in FattoriCreabili)
+                foreach (MethodInfo m in FattoriCreabili)
                 {
-                    MethodInfo m = mi;
                     voci.Add(Voce((string)m.DeclaringType.GetField("NOME_FATTORE").GetValue(null), () => CreaFattore(cartella, m)));
                 }
             if (nodo is CDvrValGruppiOmogeneiSLC)
@@ -204,13 +203,11 @@ namespace DvrDesign
                 CDvrSezioneVRE vre = (CDvrSezioneVRE)nodo;
                 voci.Add(VoceConNome("Elemento (rischio esplosione)...", nome => AggiungiElemento(vre, nome)));
                 voci.Add(Voce("Immagini delle zone dei casi...", () => ModificaElenco("Immagini delle zone dei casi", ImmaginiZone(vre), vre)));
-                foreach (CElementoEsplosione el in vre.RischioEsplosione.Elementi)
+                foreach (CElementoEsplosione e in vre.RischioEsplosione.Elementi)
                 {
-                    CElementoEsplosione e = el;
                     voci.Add(VoceConNome("Caso di esplosione in \"" + e.Nome + "\"...", nome => AggiungiCaso(vre, e, nome)));
-                    foreach (CCasoEsplosioneVRE caso in e.Casi)
+                    foreach (CCasoEsplosioneVRE c in e.Casi)
                     {
-                        CCasoEsplosioneVRE c = caso;
                         voci.Add(Voce("Sorgenti di accensione di \"" + c.Nome + "\"...", () => ModificaElenco("Sorgenti di accensione di \"" + c.Nome + "\"", c.GetSorgenti(), vre)));
                     }
                 }
@@ -218,23 +215,20 @@ namespace DvrDesign
             if (nodo is CDvrRischioCaricoFisicoOcraCheckList)
             {
                 voci.Add(VoceConNome("Compito (OCRA)...", nome => AggiungiCompitoOcra((CDvrRischioCaricoFisicoOcraCheckList)nodo, nome)));
-                foreach (CCompitoOcra compito in ((CDvrRischioCaricoFisicoOcraCheckList)nodo).Compiti)
+                foreach (CCompitoOcra c in ((CDvrRischioCaricoFisicoOcraCheckList)nodo).Compiti)
                 {
-                    CCompitoOcra c = compito;
                     voci.Add(Voce("Forza e fattori complementari di \"" + c.Denominazione + "\"...", () => ModificaElenco("Forza e fattori complementari di \"" + c.Denominazione + "\"", VociOcra(c), nodo)));
                 }
             }
             if (nodo is CDvrRischioCaricoFisicoSnookCiriello)
-                foreach (CValSnookCiriello.ETipoAzione tipo in Enum.GetValues(typeof(CValSnookCiriello.ETipoAzione)))
+                foreach (CValSnookCiriello.ETipoAzione t in Enum.GetValues(typeof(CValSnookCiriello.ETipoAzione)))
                 {
-                    CValSnookCiriello.ETipoAzione t = tipo;
                     if (t != CValSnookCiriello.ETipoAzione.undef)
                         voci.Add(VoceConNome("Azione di " + t + "...", nome => AggiungiAzioneSnook((CDvrRischioCaricoFisicoSnookCiriello)nodo, t, nome)));
                 }
             if (nodo is CDvrEsposizAgentiChimici)
-                foreach (Type t in new Type[] { typeof(CRischioChimicoInalazione), typeof(CRischioChimicoCutaneo), typeof(CRischioChimicoCumulativo), typeof(CRischioChimicoAttivita) })
+                foreach (Type tipo in new Type[] { typeof(CRischioChimicoInalazione), typeof(CRischioChimicoCutaneo), typeof(CRischioChimicoCumulativo), typeof(CRischioChimicoAttivita) })
                 {
-                    Type tipo = t;
                     voci.Add(VoceConNome("Agente chimico (" + tipo.Name.Substring("CRischioChimico".Length) + ")...", nome => AggiungiAgenteChimico((CDvrEsposizAgentiChimici)nodo, tipo, nome)));
                 }
         }

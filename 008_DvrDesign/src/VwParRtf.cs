@@ -37,9 +37,8 @@ namespace DvrDesign
             base.Initialize(nodo, daoManProv);
             CDvrParRtf par = (CDvrParRtf)nodo;
             Mostra(par.RtfData);
-            foreach (AutoCompileMenu voce in par.AutoCompleteMenu)
+            foreach (AutoCompileMenu v in par.AutoCompleteMenu)
             {
-                AutoCompileMenu v = voce;
                 m_completa.DropDownItems.Add(v.VoceMenu, null, (s, e) => Completa(v));
                 if (v.Tag is ETestiPredefiniti)
                     m_salva.DropDownItems.Add(v.VoceMenu, null, (s, e) => CDvrParRtf.SetTestoPredefinito(m_binMan, (ETestiPredefiniti)v.Tag, par.RtfData));

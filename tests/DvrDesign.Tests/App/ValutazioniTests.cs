@@ -249,7 +249,7 @@ namespace DvrDesign.Tests.App
         public void Generico_PxDSulRischioDelFattore()
         {
             CDvrAttivitaFattoreRischioVDT nodo = InGriglia<CDvrAttivitaFattoreRischioVDT>(Fattore<CDvrAttivitaFattoreRischioVDT>());
-            CRischio r = (CRischio)nodo.Fattore.Rischi.Single();
+            CRischio r = nodo.Fattore.Rischi.Single();
             Imposta(r, "TipoValutazione", "PxD");
             Imposta(r.ValRischioPxD, "ValutazioneP", "2");
             Imposta(r.ValRischioPxD, "ValutazioneD", "3");

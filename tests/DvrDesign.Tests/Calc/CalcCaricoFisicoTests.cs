@@ -44,7 +44,7 @@ namespace DvrDesign.Tests.Calc
         [Theory]
         [InlineData("altezza")]      // V > 175 cm
         [InlineData("dislocazione")] // D > 175 cm
-        [InlineData("orizzontale")]  // H > 63 cm (was 1: slip mended)
+        [InlineData("orizzontale")]  // H > 63 cm
         [InlineData("asimmetria")]   // > 135°
         [InlineData("frequenza")]    // > 15 lifts/min
         [InlineData("presa")]        // grip not given

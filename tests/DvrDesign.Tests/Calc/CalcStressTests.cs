@@ -117,7 +117,7 @@ namespace DvrDesign.Tests.Calc
 
             List<InsiemeQuestionari> eta = new CFilterEta().Apply(lista);
             Assert.Equal(2, eta[(int)EQuesTipoEta.anni25_34].Count);
-            Assert.Same(c, eta[0].Single());
+            Assert.Same(c, eta[(int)EQuesTipoEta.indefinito].Single());
             Assert.Same(a, new CFilterScolarita().Apply(lista)[(int)EQuesTipoScolarita.laurea].Single());
             Assert.Same(a, new CFilterAnzianitaMansione().Apply(lista)[(int)EQuesTipoAnzianitaMansione.da_10].Single());
 

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace DvrDesign.Tests.App
 {
-    public class MendTests
+    public class DominioTests
     {
         [Fact]
         public void CAzienda_LocalitaAndRiferimenti_OfEmptyCompanyAreEmpty()
