@@ -321,7 +321,7 @@ namespace Advanced.Data.Provider
 		IDbConnection IDbCommand.Connection
 		{
 			get{return this.connection;}
-			set{this.connection = (AdpConnection)value;}
+			set{this.connection = (AdpConnection)value; this.command.Connection = ((AdpConnection)value).connection;}
 		}
 
 		public IAdpConnection Connection
@@ -385,7 +385,7 @@ namespace Advanced.Data.Provider
 		IDbTransaction IDbCommand.Transaction
 		{
 			get{return this.transaction;}
-			set{this.transaction = (AdpTransaction)value;}
+			set{this.Transaction = (AdpTransaction)value;}
 		}
 		public IAdpTransaction Transaction
 		{

@@ -525,12 +525,12 @@ namespace QVFS
         }
 
         /// <summary>
-        /// Opens the disk file for read and write with no sharing, so a file held open elsewhere
-        /// cannot be imported.
+        /// Opens the disk file for reading with no sharing, so a file held open elsewhere cannot be
+        /// imported.
         /// </summary>
         public void AddNewVFile(string FilePath, string VFilePath, bool AutoOverWrite = false)
         {
-            FileStream strmFile = new FileStream(FilePath, FileMode.Open, FileAccess.ReadWrite, FileShare.None);
+            FileStream strmFile = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.None);
             AddNewVFile(strmFile, VFilePath, AutoOverWrite);
             strmFile.Close();
         }
@@ -569,7 +569,7 @@ namespace QVFS
 
         /// <summary>
         /// Writes the whole stream into clusters and links them through the allocation table.
-        /// Returns the first cluster index, or -1 on any error. Errors are swallowed, so a partial
+        /// Returns the first cluster index; an error is passed on to the caller, and a partial
         /// write can leave table slots already linked. A forced start index makes the first cluster
         /// reuse that index, which is how directory clusters are rewritten in place; the old chain
         /// from that index is freed first, so its other clusters can be taken again.
@@ -639,7 +639,7 @@ namespace QVFS
             }
             catch (Exception)
             {
-                funResult = -1;
+                throw;
             }
             return funResult;
         }

@@ -92,9 +92,8 @@ namespace DvrDesign.Core.Domain
             {
                 return this.Fattore.Rischi;
             }
-            // The assigned list is never stored: each risk is only re-pointed to this node's
-            // factor and given a placeholder title if it has none, and the getter keeps returning
-            // Fattore.Rischi.
+            // Each assigned risk is re-pointed to this node's factor and given a placeholder title
+            // if it has none; the list is then stored in the factor.
             set
             {
                 foreach (CRischio r in value)
@@ -102,6 +101,7 @@ namespace DvrDesign.Core.Domain
                     r.FattoreRischio = this.Fattore;
                     if (string.IsNullOrEmpty(r.Titolo)) r.Titolo = "senza titolo";
                 }
+                this.Fattore.Rischi = value;
             }
         }
 

@@ -77,8 +77,8 @@ namespace DvrDesign.Core.Domain
             // The getter hands out the factor's own list, so adding to it changes the factor
             // directly.
             get { return Fattore.Rischi; }
-            // The setter never replaces the stored list: it only points each given risk at this
-            // factor and fills an empty title. The caller must add the items to the list itself.
+            // The setter points each given risk at this factor, fills an empty title, then stores
+            // the list in the factor.
             set
             {
                 // A null value throws here.
@@ -92,6 +92,7 @@ namespace DvrDesign.Core.Domain
                         rischio.Titolo = "senza titolo";
                     }
                 }
+                Fattore.Rischi = value;
             }
         }
         /// <summary>

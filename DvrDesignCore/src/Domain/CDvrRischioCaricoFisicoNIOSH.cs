@@ -281,8 +281,9 @@ namespace DvrDesign.Core.Domain
             int storeVer;
             SerializationReader reader = SerializationReader.GetReader(info, this, out storeVer);
 
-            // Only stream version 1 is read. Any other version leaves every field at its default.
-            if (storeVer == 1)
+            // Stream versions 1 and 2 are read; version 1 has no procedure, which then stays at
+            // distinct tasks. Any other version leaves every field at its default.
+            if (storeVer == 1 || storeVer == 2)
             {
                 Titolo            =                reader.ReadString();
                 RtfData           =                reader.ReadObject() as StringBuilder;
@@ -292,6 +293,8 @@ namespace DvrDesign.Core.Domain
                 Introduzione      =                reader.ReadString();
                 NoteAnalisi       =                reader.ReadString();
                 Compiti           =     reader.ReadList<CValNiosh>();
+                if (storeVer == 2)
+                    ProceduraCalcoloMultipli = (CValNiosh.EProceduraCalcoloMultipli)reader.ReadInt32();
             }
         }
 
@@ -306,12 +309,13 @@ namespace DvrDesign.Core.Domain
                 writer.Write            (Introduzione);
                 writer.Write            (NoteAnalisi);
                 writer.Write            (Compiti);
+                writer.Write            ((int)ProceduraCalcoloMultipli);
             writer.AddToInfo(info);
         }
 
         public override int Version
         {
-            get { return 1; }
+            get { return 2; }
         }
 
         public override string DefaultName

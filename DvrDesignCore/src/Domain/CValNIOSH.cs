@@ -392,7 +392,7 @@ namespace DvrDesign.Core.Domain
         public static Color SituazioneColoreIS(decimal? indice)
         {
             if (indice == null)
-                return Color.FromArgb(0xB0B0B0);
+                return Color.FromArgb(0xB0, 0xB0, 0xB0);
 
             if (indice.Value <= CDvrAttivitaFattoreRischioCaricoFisico.SNOOK_NIOSH_LIM1)
                 return Color.LimeGreen;

@@ -641,7 +641,7 @@ namespace DvrDesign.Core.Domain
                     back = System.Drawing.Color.FromArgb(176, 176, 176);
                     return;
                 case ESituazione.accettabile:
-                    back = System.Drawing.Color.FromArgb(0x99CC00);
+                    back = System.Drawing.Color.FromArgb(0x99, 0xCC, 0x00);
                     return;
                 case ESituazione.attenzione:
                     back = System.Drawing.Color.Yellow;
@@ -690,7 +690,7 @@ namespace DvrDesign.Core.Domain
                     case ESituazione.undef:
                         return "pertanto non è possibile fornire alcun suggerimento sui provvedimenti da adottare.";
                     case ESituazione.accettabile:
-                        return "pertanto è neccessario adottare alcun provvedimento.";
+                        return "pertanto non è neccessario adottare alcun provvedimento.";
                     case ESituazione.attenzione:
                         return "pertanto si suggerisce di addottare provvedimenti relativi a sorvaglianza sanitaria e formazione, informazione e addestramento.";
                     case ESituazione.rischio:
@@ -767,7 +767,8 @@ namespace DvrDesign.Core.Domain
             get
             {
                 decimal dist, alt, temp;
-                this.GetNormalizedValues(this.m_tipoAzione, out dist, out alt, out temp);
+                // An undefined action reads the pulling and pushing distances, as ListaDistanze does.
+                this.GetNormalizedValues(TipoAzione == ETipoAzione.trasporto ? ETipoAzione.trasporto : ETipoAzione.spinta, out dist, out alt, out temp);
                 if (TipoAzione == ETipoAzione.trasporto)
                 {
                     if (dist <= 2M)

@@ -103,6 +103,13 @@ namespace DvrDesign.Core.DomainDB
         #endregion
 
         #region Sovrascrittura
+        public override bool Equals(object obj)
+        {
+            // Equal unit and number make equal periods, in line with GetHashCode.
+            CPeriodicita p = obj as CPeriodicita;
+            return p != null && p.UM == this.UM && p.Num == this.Num;
+        }
+
         public override int GetHashCode()
         {
             // Based on unit and number, so equal periods give equal hashes.

@@ -182,9 +182,8 @@ namespace DvrDesign.Core.DomainDB
         }
 
         /// <summary>
-        /// Child collections are rebuilt with their back-reference set to the copy, but the
-        /// evaluation objects are assigned by reference, so the copy and the source share
-        /// ValRischioPxD and ValRischioElenco.
+        /// Child collections are rebuilt with their back-reference set to the copy, and the
+        /// evaluation objects are copied, so editing the copy leaves the source unchanged.
         /// </summary>
         private void CopyTo(CRischio nuovoRischio)
         {
@@ -232,9 +231,9 @@ namespace DvrDesign.Core.DomainDB
             }
             nuovoRischio.HasVociProgrammaMisure = HasVociProgrammaMisure;
             nuovoRischio.Quando = Quando;
-            nuovoRischio.ValRischioPxD = ValRischioPxD;
+            nuovoRischio.ValRischioPxD = new CValRischioPxD(ValRischioPxD);
             nuovoRischio.ValutazioneNota = ValutazioneNota;
-            nuovoRischio.ValRischioElenco = ValRischioElenco;
+            nuovoRischio.ValRischioElenco = new CValRischioElenco(ValRischioElenco.ValutazioneCategoria, ValRischioElenco.ValutazioneVoce);
         }
 
         #endregion

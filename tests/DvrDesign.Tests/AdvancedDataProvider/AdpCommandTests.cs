@@ -99,6 +99,21 @@ namespace DvrDesign.Tests.AdvancedDataProvider
         }
 
         [Fact]
+        public void ConnectionAndTransaction_SetThroughIDbCommand_RunTheStatementThere()
+        {
+            AdpConnection altra = new AdpConnection(Cs);
+            altra.Open();
+            AdpTransaction tx = altra.BeginTransaction();
+            IDbCommand cmd = new AdpCommand("INSERT INTO adp_test_item (id, name) VALUES (4, 'quattro')", conn);
+            cmd.Connection = altra;
+            cmd.Transaction = tx;
+            cmd.ExecuteNonQuery();
+            tx.Rollback();
+            altra.Close();
+            Assert.Equal(3L, Count());
+        }
+
+        [Fact]
         public void AuditEvents_FireOnceWithParameters_UnnamedOnesAutoNamed()
         {
             List<string> log = new List<string>();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DvrDesign.Core.Domain;
 using DvrDesign.Core.DomainDB;
+using DMSoft.ObjectRepository.Interf;
 using Xunit;
 using static DvrDesign.Core.Domain.CValNiosh;
 
@@ -129,6 +130,12 @@ namespace DvrDesign.Tests.Calc
             nodo.GetDescrSinteticaCompiti(true, 30, out valutazione, out grado);
             Assert.Equal(EGradoRischio.medio, grado);
             Assert.Equal("livello di attenzione", valutazione);
+
+            // the procedure is kept when the node is saved and read back
+            CDvrRischioCaricoFisicoNIOSH copia = (CDvrRischioCaricoFisicoNIOSH)SerializationReader.BytesToObject(SerializationWriter.ObjectToBytes(nodo));
+            Assert.Equal(EProceduraCalcoloMultipli.frammisti, copia.ProceduraCalcoloMultipli);
+            copia.GetDescrSinteticaCompiti(true, 30, out valutazione, out grado);
+            Assert.Equal(EGradoRischio.medio, grado);
         }
 
         [Fact]
@@ -198,6 +205,11 @@ namespace DvrDesign.Tests.Calc
             // male pull, 15 m, 65 cm, 8 h: initial force 31 kg (the table held 11), sustained 18 kg
             Assert.Equal(31M, tiro.FI_Raccomandato);
             Assert.Equal(20M / 31M, tiro.IndiceDiRischio);
+            // an acceptable action shows on opaque green and asks for no measures
+            System.Drawing.Color back, fore;
+            tiro.SituazioneColori(out back, out fore);
+            Assert.Equal(System.Drawing.Color.FromArgb(255, 0x99, 0xCC, 0x00), back);
+            Assert.StartsWith("pertanto non è", tiro.SituazioneProvvedimentiSuggeriti);
             nodo.RischiTiroSpintaTrasporto.Add(tiro);
             Assert.Equal(CValSnookCiriello.ESituazione.accettabile, nodo.ValutazioneComplessiva);
 
@@ -268,6 +280,8 @@ namespace DvrDesign.Tests.Calc
             Assert.Throws<ApplicationException>(() => spinta.Descrizione = "");
             Assert.Null(new CValSnookCiriello().IndiceDiRischio);
             Assert.Equal(CValSnookCiriello.ESituazione.undef, new CValSnookCiriello().Situazione);
+            // an action not yet typed lists the pulling and pushing intervals
+            Assert.Equal("6s", new CValSnookCiriello().ListaTempi[0]);
         }
 
         [Fact]

@@ -209,6 +209,12 @@ namespace DvrDesign.Tests.Calc
 
             // with company indicators alto the whole checklist counts again
             Assert.Equal(67, CQuestionarioModelloSpisal.CalcolaStressLavoroCorrelato(Ispesl("a", "b", "c"), true).MaxVal);
+
+            // the worst checklist is the medio 2 of 5, not a basso one scored out of 67
+            CQuestionarioISPESL intera = Ispesl("a");
+            Assert.Equal(Fascia.basso, CQuestionarioModelloSpisal.CalcolaStressLavoroCorrelato(intera, true).Fascia);
+            bool molestie;
+            Assert.Same(q, CQuestionarioModelloSpisal.GetWorstCheckList(new List<CQuestionarioSpisal> { intera, q }, out molestie, true));
         }
 
         [Fact]

@@ -159,6 +159,8 @@ namespace DvrDesign.Tests.Dao
             Assert.Same(r2, m_factory.GetMisurePrevProtDao().GetById(mpp.ID).Rischio);
             Assert.Same(mpp2, m_factory.GetSorveglianzaMisurazioneDao().GetById(sm.ID).SorvMisMpp.Single().MisuraPrevProt);
             Assert.Same(r2, m_factory.GetRischioLinkDao().GetAll().Single().Rischio);
+            // periods loaded unchanged compare equal to their snapshots, so nothing is dirty
+            Assert.False(m_factory.Session.IsDirty());
 
             // A risk taken off its factor and sectors is deleted with what hangs on it; the
             // catalogue entries (DPI, training, checks) stay.

@@ -56,6 +56,10 @@ namespace DvrDesign.Tests.QVFS
             fs.SaveVFileToDisk(@"\src.bin", dst);
             Assert.Equal(data, File.ReadAllBytes(dst));
             Assert.Throws<Exception>(() => fs.AddNewVFile(src, @"\src.bin"));
+            // a stream that cannot be read is refused, and no entry is left behind
+            using (FileStream w = new FileStream(Path.Combine(dir, "w.bin"), FileMode.Create, FileAccess.Write))
+                Assert.ThrowsAny<Exception>(() => fs.AddNewVFile(w, @"\w.bin"));
+            Assert.False(fs.IsExisted(@"\w.bin"));
         }
 
         [Fact]

@@ -1068,15 +1068,17 @@ namespace DvrDesign.Core.Domain.Stress
         public static CQuestionarioSpisal GetWorstCheckList(IList<CQuestionarioSpisal> listaChecklist, out bool presentiMolestie, bool finoA10)
         {
             CQuestionarioSpisal quest = null;
-            int maxVal = int.MinValue;
+            // Scores are compared as a share of their own maximum, because an ISPESL checklist up to
+            // 10 workers may be scored out of 5 while another is scored out of 67.
+            decimal maxVal = decimal.MinValue;
             bool molestiePresenti = false;
             foreach (CQuestionarioSpisal q in listaChecklist)
             {
                 molestiePresenti = molestiePresenti || CQuestionarioModelloSpisal.EsistonoIstanzePerMolestie(q);
                 CRisultatoFinaleStressSpisal ris = CQuestionarioModelloSpisal.CalcolaStressLavoroCorrelato(q, finoA10);
-                if (ris != null && ris.Valore > maxVal)
+                if (ris != null && (decimal)ris.Valore / ris.MaxVal > maxVal)
                 {
-                    maxVal = ris.Valore;
+                    maxVal = (decimal)ris.Valore / ris.MaxVal;
                     quest = q;
                 }
             }
